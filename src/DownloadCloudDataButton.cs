@@ -1,0 +1,17 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no behaviour; it exists only as a scene component.
+/// </summary>
+public class DownloadCloudDataButton : MonoBehaviour
+{
+    void Start()
+    {
+
+    }
+
+    void Update()
+    {
+
+    }
+}

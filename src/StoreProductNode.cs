@@ -1,0 +1,69 @@
+using UnityEngine;
+
+public class StoreProductNode : MonoBehaviour
+{
+
+    [SerializeField]
+    UILabel gameMoney;
+
+    [SerializeField]
+    UILabel storePrice;
+
+    [SerializeField]
+    UISprite moneyIcon;
+
+    [SerializeField]
+    GameObject discountObj;
+
+    public MarketUrun urun;
+
+    public void SetCoin(int ind, MarketUrun product)
+    {
+        urun = product;
+
+        // Products without an id or a store price are hidden and the grid is re-laid out to close
+        // the gap.
+        if (product == null || string.IsNullOrEmpty(product.urunId) || string.IsNullOrEmpty(product.marketFiyat))
+        {
+            gameObject.SetActive(false);
+            GetComponentInParent<UIGrid>().Reposition();
+            return;
+        }
+
+        GetComponentInChildren<StoreProductButton>().SetPurchaseButton(urun);
+
+        storePrice.text = product.marketFiyat;
+
+        // The discount label is shown only when the percentage is above zero, e.g. 20 becomes
+        // "%20".
+        discountObj.SetActive(product.iskontoYuzdesi > 0);
+
+        if (discountObj.activeSelf)
+        {
+            discountObj.GetComponent<UILabel>().text = "%" + Custom.ToString(product.iskontoYuzdesi);
+
+        }
+
+        if (moneyIcon != null)
+        {
+            // The icon is chosen by position, so index 0 uses "CoinIcon1".
+            string sprite = "CoinIcon" + (ind + 1);
+            moneyIcon.spriteName = sprite;
+        }
+        for (int i = 0; i < product.varliklar.Count; i++)
+        {
+            MarketVarlik var = product.varliklar[i];
+            // Only the PARA asset sets the label; any other asset type leaves it unchanged.
+            switch (var.enumTip)
+            {
+                case OyunParaCurrencyTip.PARA:
+                    //Money
+                    gameMoney.text = Custom.ToCurrency(var.oyunPara);
+                    break;
+
+
+            }
+        }
+
+    }
+}
