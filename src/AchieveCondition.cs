@@ -8,11 +8,11 @@ using System;
 
 [System.Serializable]
 public class AchieveCondition {
-	public Parameter param;
+	public AchievementParameter parameter;
 	public float score;
-	public bool boolCond;
+	public bool boolValue;
 	public bool completed;
-	public CustomOperator comparing;
+	public CustomOperator comparer;
 	public AchievementCheckTime checkTime;
 	public AchievementScoreType scoreType;
 	public CareerSeasonObj season;
@@ -28,5 +28,9 @@ public class AchieveCondition {
 		duration = 0.0f;
 		checkTime = AchievementCheckTime.Runtime;
 		m_timer = 0.0f;
+	}
+
+	public void SetOk() {
+		completed = true;
 	}
 }

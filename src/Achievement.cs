@@ -50,4 +50,16 @@ public class Achievement {
 		this.socialPlatform = obj.socialPlatform;
 	}
 
+	/// <summary>
+	/// With allCond every condition must be completed; without it one completed condition is enough.
+	/// </summary>
+	public bool IsOk(){
+		for (int i = 0; i < this.conditions.Count; i++) {
+			if (this.conditions[i].completed != this.allCond) {
+				return !this.allCond;
+			}
+		}
+		return this.allCond;
+	}
+
 }

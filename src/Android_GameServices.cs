@@ -211,7 +211,7 @@ public class Android_GameServices : GSObject {
 	{
 	}
 		
-	public override void SubmitScore ( long _score  , string _leaderboardId , bool getPlayerScore) {
+	public override void SubmitScore ( long _score  , string _leaderboardId , bool getPlayerScore = false) {
 		// Empty ids and non-positive scores are never sent.
 		if ( string.IsNullOrEmpty ( _leaderboardId ) || _score <= 0 ) { return;}
 

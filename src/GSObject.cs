@@ -75,5 +75,5 @@ public abstract class GSObject {
 	public abstract void ResetPlayerAchievements ();
 
 	public abstract void GetPlayerScore ( string _leaderboardId );
-	public abstract void SubmitScore ( long _score, string _leaderboardId, bool getPlayerScore );
+	public abstract void SubmitScore ( long _score, string _leaderboardId, bool getPlayerScore = false );
 }

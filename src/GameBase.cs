@@ -377,7 +377,7 @@ public class GameBase : GameSettings
 	/// _serverResponse and its data to be non-null; GetServerResponseObj leaves data null when the
 	/// reply had no "data" object.
 	/// </summary>
-	public bool CheckServerHandshake (ref ServerResponse _serverResponse, Custom.DebugType _debugType)
+	public bool CheckServerHandshake (ref ServerResponse _serverResponse, Custom.DebugType _debugType = Custom.DebugType.None)
 	{
 		// güvenlik ve bundle kontrolü
 		if (!_serverResponse.CheckToken(serverSignature))

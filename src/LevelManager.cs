@@ -2147,7 +2147,7 @@ public class LevelManager : LevelUIs
             }
         }
     }
-    public void CheckAchievement(AchievementCheckTime checkTime, Parameter m_param, float m_score, bool boolScore)
+    public void CheckAchievement(AchievementCheckTime checkTime, AchievementParameter m_param, float m_score, bool boolScore)
     {
         List<Achievement> checkAchievements = checkTime == AchievementCheckTime.Runtime ? runtimeAchievements : gameOverAchievements;
 

@@ -24,7 +24,7 @@ public class MenuTree : WindowUI {
     /// kucult true starts the window at 1.7 and shrinks it to 1; false starts it at 0.5 and grows
     /// it. Alpha is set to 0 before activation so the panel does not show at full for a frame.
     /// </summary>
-    public void Open(bool kucult, MenuNode _node)
+    public void Open(bool kucult = false, MenuNode _node = null)
     {
         ClearNodes();
         //Menu opening
@@ -123,7 +123,7 @@ public class MenuTree : WindowUI {
     /// Without animation the window deactivates at once. Otherwise it deactivates after the 0.3 s
     /// tween.
     /// </summary>
-    public void Close(bool kucult, MenuNode _node)
+    public void Close(bool kucult = false, MenuNode _node = null)
     {
 		if (!shouldAnimate) {
 			Deactivate ();

@@ -99,6 +99,9 @@ public class StoreManager : MonoBehaviour, IStoreListener
 
 	void RefreshStore(bool success = true)
 	{
+		StoreUIManager storeUI = FindObjectOfType<StoreUIManager>();
+		if (storeUI != null)
+			storeUI.Refresh();
 	}
 
 	/// <summary>

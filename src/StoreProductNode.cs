@@ -56,7 +56,7 @@ public class StoreProductNode : MonoBehaviour
             // Only the PARA asset sets the label; any other asset type leaves it unchanged.
             switch (var.enumTip)
             {
-                case OyunParaCurrencyTip.PARA:
+                case PriceType.Money:
                     //Money
                     gameMoney.text = Custom.ToCurrency(var.oyunPara);
                     break;

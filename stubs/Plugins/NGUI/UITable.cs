@@ -1,0 +1,6 @@
+// Stand-in of NGUI (UITable): the game only names the type.
+using UnityEngine;
+
+public partial class UITable : MonoBehaviour
+{
+}
