@@ -14,7 +14,6 @@ namespace UnityEngine.Advertisements
 	public partial class ShowOptions
 	{
 		public Action<ShowResult> resultCallback { get; set; }
-		public string gamerSid { get; set; }
 	}
 
 	public static partial class Advertisement
@@ -22,8 +21,6 @@ namespace UnityEngine.Advertisements
 		public static bool isInitialized { get; private set; }
 
 		public static void Initialize(string gameId) { isInitialized = true; }
-
-		public static void Initialize(string gameId, bool testMode) { isInitialized = true; }
 
 		public static bool IsReady(string placementId) { return isInitialized; }
 

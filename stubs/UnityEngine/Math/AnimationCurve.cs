@@ -1,7 +1,6 @@
 // Stand-in of the Unity engine (UnityEngine.AnimationCurve and Keyframe, core module): Evaluate is real,
 // cubic Hermite between keys with their tangents, clamped to the first and last key's values.
 using System;
-using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine
@@ -44,22 +43,6 @@ namespace UnityEngine
 		}
 
 		public int length { get { return m_Keys.Length; } }
-
-		public Keyframe this[int index] { get { return m_Keys[index]; } }
-
-		public int AddKey(float time, float value) { return AddKey(new Keyframe(time, value)); }
-
-		public int AddKey(Keyframe key)
-		{
-			for (int i = 0; i < m_Keys.Length; i++)
-				if (m_Keys[i].time == key.time) return -1;
-			List<Keyframe> list = new List<Keyframe>(m_Keys);
-			int index = 0;
-			while (index < list.Count && list[index].time < key.time) index++;
-			list.Insert(index, key);
-			m_Keys = list.ToArray();
-			return index;
-		}
 
 		public float Evaluate(float time)
 		{

@@ -7,28 +7,16 @@ namespace UnityEngine
 	{
 		public const float PI = (float)Math.PI;
 		public const float Infinity = float.PositiveInfinity;
-		public const float NegativeInfinity = float.NegativeInfinity;
 		public const float Deg2Rad = PI * 2f / 360f;
 		public const float Rad2Deg = 1f / Deg2Rad;
 		public static readonly float Epsilon = float.Epsilon;
 
-		public static float Sin(float f) { return (float)Math.Sin(f); }
-		public static float Cos(float f) { return (float)Math.Cos(f); }
-		public static float Tan(float f) { return (float)Math.Tan(f); }
-		public static float Asin(float f) { return (float)Math.Asin(f); }
-		public static float Acos(float f) { return (float)Math.Acos(f); }
-		public static float Atan(float f) { return (float)Math.Atan(f); }
 		public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
 		public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
 		public static float Abs(float f) { return Math.Abs(f); }
-		public static int Abs(int value) { return Math.Abs(value); }
-		public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
 		public static float Exp(float power) { return (float)Math.Exp(power); }
-		public static float Log(float f) { return (float)Math.Log(f); }
-		public static float Log10(float f) { return (float)Math.Log10(f); }
 
 		public static float Min(float a, float b) { return a < b ? a : b; }
-		public static int Min(int a, int b) { return a < b ? a : b; }
 		public static float Min(params float[] values)
 		{
 			if (values.Length == 0) return 0f;
@@ -37,7 +25,6 @@ namespace UnityEngine
 			return m;
 		}
 		public static float Max(float a, float b) { return a > b ? a : b; }
-		public static int Max(int a, int b) { return a > b ? a : b; }
 		public static float Max(params float[] values)
 		{
 			if (values.Length == 0) return 0f;
@@ -62,12 +49,6 @@ namespace UnityEngine
 			else if (value > max) value = max;
 			return value;
 		}
-		public static int Clamp(int value, int min, int max)
-		{
-			if (value < min) value = min;
-			else if (value > max) value = max;
-			return value;
-		}
 		public static float Clamp01(float value)
 		{
 			if (value < 0f) return 0f;
@@ -76,7 +57,6 @@ namespace UnityEngine
 		}
 
 		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
-		public static float LerpUnclamped(float a, float b, float t) { return a + (b - a) * t; }
 		public static float InverseLerp(float a, float b, float value)
 		{
 			if (a != b) return Clamp01((value - a) / (b - a));
@@ -96,13 +76,6 @@ namespace UnityEngine
 			return current + Sign(target - current) * maxDelta;
 		}
 
-		public static float DeltaAngle(float current, float target)
-		{
-			float delta = Repeat(target - current, 360f);
-			if (delta > 180f) delta -= 360f;
-			return delta;
-		}
-
 		public static float Repeat(float t, float length)
 		{
 			return Clamp(t - Floor(t / length) * length, 0f, length);
@@ -114,13 +87,6 @@ namespace UnityEngine
 			return length - Abs(t - length);
 		}
 
-		public static float SmoothStep(float from, float to, float t)
-		{
-			t = Clamp01(t);
-			t = -2f * t * t * t + 3f * t * t;
-			return to * t + from * (1f - t);
-		}
-
 		public static bool Approximately(float a, float b)
 		{
 			return Abs(b - a) < Max(1E-06f * Max(Abs(a), Abs(b)), Epsilon * 8f);
@@ -129,11 +95,6 @@ namespace UnityEngine
 		public static float SmoothDamp(float current, float target, ref float currentVelocity, float smoothTime)
 		{
 			return SmoothDamp(current, target, ref currentVelocity, smoothTime, Infinity, Time.deltaTime);
-		}
-
-		public static float SmoothDamp(float current, float target, ref float currentVelocity, float smoothTime, float maxSpeed)
-		{
-			return SmoothDamp(current, target, ref currentVelocity, smoothTime, maxSpeed, Time.deltaTime);
 		}
 
 		// Critically damped spring (Game Programming Gems 4, 1.10), as Unity documents it.

@@ -5,9 +5,8 @@ using System.Globalization;
 
 namespace UnityEngine
 {
-	public partial struct Quaternion : IEquatable<Quaternion>
+	public partial struct Quaternion
 	{
-		const float kEpsilon = 1E-06f;
 		public float x;
 		public float y;
 		public float z;
@@ -17,13 +16,7 @@ namespace UnityEngine
 
 		public static Quaternion identity { get { return new Quaternion(0f, 0f, 0f, 1f); } }
 
-		public Vector3 eulerAngles
-		{
-			get { return ToEuler(this); }
-			set { this = Euler(value); }
-		}
-
-		public Quaternion normalized { get { return Normalize(this); } }
+		public Vector3 eulerAngles { get { return ToEuler(this); } }
 
 		public static Quaternion Normalize(Quaternion q)
 		{
@@ -126,7 +119,7 @@ namespace UnityEngine
 
 		public static Quaternion Slerp(Quaternion a, Quaternion b, float t) { return SlerpUnclamped(a, b, Mathf.Clamp01(t)); }
 
-		public static Quaternion SlerpUnclamped(Quaternion a, Quaternion b, float t)
+		static Quaternion SlerpUnclamped(Quaternion a, Quaternion b, float t)
 		{
 			float dot = Dot(a, b);
 			if (dot < 0f)
@@ -144,23 +137,10 @@ namespace UnityEngine
 
 		public static Quaternion Lerp(Quaternion a, Quaternion b, float t) { return LerpUnclamped(a, b, Mathf.Clamp01(t)); }
 
-		public static Quaternion LerpUnclamped(Quaternion a, Quaternion b, float t)
+		static Quaternion LerpUnclamped(Quaternion a, Quaternion b, float t)
 		{
 			if (Dot(a, b) < 0f) b = new Quaternion(-b.x, -b.y, -b.z, -b.w);
 			return Normalize(new Quaternion(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t, a.w + (b.w - a.w) * t));
-		}
-
-		public static Quaternion RotateTowards(Quaternion from, Quaternion to, float maxDegreesDelta)
-		{
-			float angle = Angle(from, to);
-			if (angle == 0f) return to;
-			return SlerpUnclamped(from, to, Mathf.Min(1f, maxDegreesDelta / angle));
-		}
-
-		public static float Angle(Quaternion a, Quaternion b)
-		{
-			float dot = Mathf.Min(Math.Abs(Dot(a, b)), 1f);
-			return dot > 1f - kEpsilon ? 0f : (float)Math.Acos(dot) * 2f * Mathf.Rad2Deg;
 		}
 
 		public static Quaternion operator *(Quaternion a, Quaternion b)
@@ -184,12 +164,6 @@ namespace UnityEngine
 				v.z + q.w * tz + (q.x * ty - q.y * tx));
 		}
 
-		public static bool operator ==(Quaternion lhs, Quaternion rhs) { return Dot(lhs, rhs) > 1f - kEpsilon; }
-		public static bool operator !=(Quaternion lhs, Quaternion rhs) { return !(lhs == rhs); }
-
-		public bool Equals(Quaternion other) { return x.Equals(other.x) && y.Equals(other.y) && z.Equals(other.z) && w.Equals(other.w); }
-		public override bool Equals(object other) { return other is Quaternion && Equals((Quaternion)other); }
-		public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2) ^ (w.GetHashCode() >> 1); }
 		public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w); }
 	}
 }

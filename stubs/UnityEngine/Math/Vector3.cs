@@ -12,48 +12,18 @@ namespace UnityEngine
 		public float z;
 
 		public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-		public Vector3(float x, float y) { this.x = x; this.y = y; z = 0f; }
-
-		public float this[int index]
-		{
-			get
-			{
-				switch (index)
-				{
-					case 0: return x;
-					case 1: return y;
-					case 2: return z;
-					default: throw new IndexOutOfRangeException("Invalid Vector3 index!");
-				}
-			}
-			set
-			{
-				switch (index)
-				{
-					case 0: x = value; break;
-					case 1: y = value; break;
-					case 2: z = value; break;
-					default: throw new IndexOutOfRangeException("Invalid Vector3 index!");
-				}
-			}
-		}
 
 		public static Vector3 zero { get { return new Vector3(0f, 0f, 0f); } }
 		public static Vector3 one { get { return new Vector3(1f, 1f, 1f); } }
 		public static Vector3 up { get { return new Vector3(0f, 1f, 0f); } }
-		public static Vector3 down { get { return new Vector3(0f, -1f, 0f); } }
-		public static Vector3 left { get { return new Vector3(-1f, 0f, 0f); } }
 		public static Vector3 right { get { return new Vector3(1f, 0f, 0f); } }
 		public static Vector3 forward { get { return new Vector3(0f, 0f, 1f); } }
-		public static Vector3 back { get { return new Vector3(0f, 0f, -1f); } }
 
 		public float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
 		public float sqrMagnitude { get { return x * x + y * y + z * z; } }
 		public Vector3 normalized { get { return Normalize(this); } }
 
-		public void Set(float newX, float newY, float newZ) { x = newX; y = newY; z = newZ; }
 		public void Normalize() { this = Normalize(this); }
-		public void Scale(Vector3 scale) { x *= scale.x; y *= scale.y; z *= scale.z; }
 
 		public static Vector3 Normalize(Vector3 value)
 		{
@@ -62,8 +32,6 @@ namespace UnityEngine
 			return zero;
 		}
 
-		public static float Magnitude(Vector3 v) { return v.magnitude; }
-		public static float SqrMagnitude(Vector3 v) { return v.sqrMagnitude; }
 		public static float Dot(Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
 		public static Vector3 Cross(Vector3 a, Vector3 b)
 		{
@@ -71,27 +39,11 @@ namespace UnityEngine
 		}
 		public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
 		public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
-		public static Vector3 Min(Vector3 a, Vector3 b) { return new Vector3(Mathf.Min(a.x, b.x), Mathf.Min(a.y, b.y), Mathf.Min(a.z, b.z)); }
-		public static Vector3 Max(Vector3 a, Vector3 b) { return new Vector3(Mathf.Max(a.x, b.x), Mathf.Max(a.y, b.y), Mathf.Max(a.z, b.z)); }
 
-		public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { return LerpUnclamped(a, b, Mathf.Clamp01(t)); }
-		public static Vector3 LerpUnclamped(Vector3 a, Vector3 b, float t)
+		public static Vector3 Lerp(Vector3 a, Vector3 b, float t)
 		{
+			t = Mathf.Clamp01(t);
 			return new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
-		}
-
-		public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDistanceDelta)
-		{
-			Vector3 d = target - current;
-			float dist = d.magnitude;
-			if (dist <= maxDistanceDelta || dist == 0f) return target;
-			return current + d / dist * maxDistanceDelta;
-		}
-
-		public static Vector3 ClampMagnitude(Vector3 vector, float maxLength)
-		{
-			if (vector.sqrMagnitude > maxLength * maxLength) return vector.normalized * maxLength;
-			return vector;
 		}
 
 		public static Vector3 Project(Vector3 vector, Vector3 onNormal)
@@ -101,16 +53,6 @@ namespace UnityEngine
 			return onNormal * Dot(vector, onNormal) / sqr;
 		}
 
-		public static Vector3 ProjectOnPlane(Vector3 vector, Vector3 planeNormal)
-		{
-			return vector - Project(vector, planeNormal);
-		}
-
-		public static Vector3 Reflect(Vector3 inDirection, Vector3 inNormal)
-		{
-			return -2f * Dot(inNormal, inDirection) * inNormal + inDirection;
-		}
-
 		// Unsigned angle in degrees, 0..180.
 		public static float Angle(Vector3 from, Vector3 to)
 		{
@@ -118,24 +60,6 @@ namespace UnityEngine
 			if (denominator < 1E-15f) return 0f;
 			float dot = Mathf.Clamp(Dot(from, to) / denominator, -1f, 1f);
 			return (float)Math.Acos(dot) * Mathf.Rad2Deg;
-		}
-
-		public static float SignedAngle(Vector3 from, Vector3 to, Vector3 axis)
-		{
-			float angle = Angle(from, to);
-			float sign = Mathf.Sign(Dot(axis, Cross(from, to)));
-			return angle * sign;
-		}
-
-		public static Vector3 SmoothDamp(Vector3 current, Vector3 target, ref Vector3 currentVelocity, float smoothTime)
-		{
-			float vx = currentVelocity.x, vy = currentVelocity.y, vz = currentVelocity.z;
-			Vector3 r = new Vector3(
-				Mathf.SmoothDamp(current.x, target.x, ref vx, smoothTime),
-				Mathf.SmoothDamp(current.y, target.y, ref vy, smoothTime),
-				Mathf.SmoothDamp(current.z, target.z, ref vz, smoothTime));
-			currentVelocity = new Vector3(vx, vy, vz);
-			return r;
 		}
 
 		public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
@@ -149,7 +73,6 @@ namespace UnityEngine
 		public static bool operator ==(Vector3 lhs, Vector3 rhs) { return (lhs - rhs).sqrMagnitude < 9.99999944E-11f; }
 		public static bool operator !=(Vector3 lhs, Vector3 rhs) { return !(lhs == rhs); }
 
-		public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
 		public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0f); }
 
 		public bool Equals(Vector3 other) { return x.Equals(other.x) && y.Equals(other.y) && z.Equals(other.z); }
@@ -160,9 +83,10 @@ namespace UnityEngine
 		{
 			return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1})", x, y, z);
 		}
+
 		public string ToString(string format)
 		{
-			return string.Format(CultureInfo.InvariantCulture, "({0}, {1}, {2})", x.ToString(format, CultureInfo.InvariantCulture), y.ToString(format, CultureInfo.InvariantCulture), z.ToString(format, CultureInfo.InvariantCulture));
+			return "(" + x.ToString(format, CultureInfo.InvariantCulture) + ", " + y.ToString(format, CultureInfo.InvariantCulture) + ", " + z.ToString(format, CultureInfo.InvariantCulture) + ")";
 		}
 	}
 }

@@ -6,13 +6,12 @@ using System;
 using System.IO;
 using System.Net.Http;
 using System.Net.Http.Headers;
-using System.Threading;
 
 namespace UnityEngine.Networking
 {
-	internal sealed class StandInHttp
+	internal sealed partial class StandInHttp
 	{
-		static readonly HttpClient client = new HttpClient { Timeout = Timeout.InfiniteTimeSpan };
+		static readonly HttpClient client = new HttpClient();
 
 		public long responseCode;
 		public string reason;
@@ -20,7 +19,7 @@ namespace UnityEngine.Networking
 		// Set when no HTTP answer came (Unity's network error texts).
 		public string networkError;
 
-		public static StandInHttp Send(string url, string method, byte[] body, string contentType, int timeoutSeconds)
+		public static StandInHttp Send(string url, string method, byte[] body, string contentType)
 		{
 			StandInHttp result = new StandInHttp();
 			string server = Environment.GetEnvironmentVariable("GAME_SERVER_URL");
@@ -41,27 +40,24 @@ namespace UnityEngine.Networking
 				request.Content = new ByteArrayContent(body);
 				request.Content.Headers.ContentType = MediaTypeHeaderValue.Parse(contentType);
 			}
-			using (CancellationTokenSource cts = timeoutSeconds > 0 ? new CancellationTokenSource(TimeSpan.FromSeconds(timeoutSeconds)) : new CancellationTokenSource())
+			try
 			{
-				try
+				using (HttpResponseMessage response = client.Send(request))
+				using (MemoryStream buffer = new MemoryStream())
 				{
-					using (HttpResponseMessage response = client.Send(request, cts.Token))
-					using (MemoryStream buffer = new MemoryStream())
-					{
-						response.Content.ReadAsStream(cts.Token).CopyTo(buffer);
-						result.responseCode = (long)response.StatusCode;
-						result.reason = response.ReasonPhrase;
-						result.data = buffer.ToArray();
-					}
+					response.Content.ReadAsStream().CopyTo(buffer);
+					result.responseCode = (long)response.StatusCode;
+					result.reason = response.ReasonPhrase;
+					result.data = buffer.ToArray();
 				}
-				catch (OperationCanceledException)
-				{
-					result.networkError = "Request timeout";
-				}
-				catch (HttpRequestException)
-				{
-					result.networkError = "Cannot connect to destination host";
-				}
+			}
+			catch (OperationCanceledException)
+			{
+				result.networkError = "Request timeout";
+			}
+			catch (Exception e) when (e is HttpRequestException || e is IOException)
+			{
+				result.networkError = "Cannot connect to destination host";
 			}
 			return result;
 		}

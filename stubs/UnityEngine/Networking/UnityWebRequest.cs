@@ -1,20 +1,15 @@
 // Stand-in of the Unity engine (UnityEngine.Networking.UnityWebRequest, DownloadHandler, unitywebrequest
 // module): real HTTP through GAME_SERVER_URL (see StandInHttp), done inside Send / SendWebRequest, so
 // the returned operation is already done within the frame that sends it.
-using System;
 using System.Text;
 
 namespace UnityEngine.Networking
 {
-	public partial class DownloadHandler : IDisposable
+	public partial class DownloadHandler
 	{
 		internal byte[] bytes;
 
-		public bool isDone { get { return bytes != null; } }
-		public byte[] data { get { return bytes; } }
 		public string text { get { return bytes == null ? null : Encoding.UTF8.GetString(bytes); } }
-
-		public void Dispose() { }
 	}
 
 	public partial class DownloadHandlerBuffer : DownloadHandler
@@ -23,51 +18,32 @@ namespace UnityEngine.Networking
 
 	public partial class UnityWebRequestAsyncOperation : AsyncOperation
 	{
-		public UnityWebRequest webRequest { get; internal set; }
 	}
 
-	public partial class UnityWebRequest : IDisposable
+	public partial class UnityWebRequest
 	{
-		public const string kHttpVerbGET = "GET";
-		public const string kHttpVerbPOST = "POST";
-
-		byte[] body;
-		string contentType;
+		readonly string url;
+		readonly byte[] body;
 		StandInHttp result;
 
-		public UnityWebRequest() { }
-
-		public UnityWebRequest(string url) { this.url = url; }
-
-		public UnityWebRequest(string url, string method)
+		UnityWebRequest(string url, byte[] body)
 		{
 			this.url = url;
-			this.method = method;
+			this.body = body;
 		}
 
-		public string url { get; set; }
-		public string method { get; set; } = kHttpVerbGET;
-		public int timeout { get; set; }
 		public DownloadHandler downloadHandler { get; set; }
-
-		public static UnityWebRequest Get(string uri)
-		{
-			return new UnityWebRequest(uri, kHttpVerbGET) { downloadHandler = new DownloadHandlerBuffer() };
-		}
 
 		public static UnityWebRequest Post(string uri, WWWForm formData)
 		{
-			UnityWebRequest request = new UnityWebRequest(uri, kHttpVerbPOST) { downloadHandler = new DownloadHandlerBuffer() };
-			request.body = formData.data;
-			request.contentType = formData.headers["Content-Type"];
-			return request;
+			return new UnityWebRequest(uri, formData.data) { downloadHandler = new DownloadHandlerBuffer() };
 		}
 
 		public UnityWebRequestAsyncOperation SendWebRequest()
 		{
-			result = StandInHttp.Send(url, method, body, contentType, timeout);
+			result = StandInHttp.Send(url, "POST", body, WWWForm.ContentType);
 			if (downloadHandler != null) downloadHandler.bytes = result.data;
-			UnityWebRequestAsyncOperation operation = new UnityWebRequestAsyncOperation { webRequest = this };
+			UnityWebRequestAsyncOperation operation = new UnityWebRequestAsyncOperation();
 			operation.Finish();
 			return operation;
 		}
@@ -75,7 +51,6 @@ namespace UnityEngine.Networking
 		// The old name of SendWebRequest.
 		public AsyncOperation Send() { return SendWebRequest(); }
 
-		public bool isDone { get { return result != null; } }
 		public bool isNetworkError { get { return result != null && result.networkError != null; } }
 		public bool isHttpError { get { return result != null && result.networkError == null && result.responseCode >= 400; } }
 		// The old name of isNetworkError.
@@ -91,7 +66,5 @@ namespace UnityEngine.Networking
 				return null;
 			}
 		}
-
-		public void Dispose() { }
 	}
 }

@@ -21,10 +21,7 @@ namespace UnityEngine
 			AddField(fieldName, i.ToString(CultureInfo.InvariantCulture));
 		}
 
-		public Dictionary<string, string> headers
-		{
-			get { return new Dictionary<string, string> { { "Content-Type", "application/x-www-form-urlencoded" } }; }
-		}
+		internal const string ContentType = "application/x-www-form-urlencoded";
 
 		public byte[] data
 		{

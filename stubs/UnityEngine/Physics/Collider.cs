@@ -4,8 +4,6 @@ namespace UnityEngine
 {
 	public partial class Collider : Component
 	{
-		public bool enabled { get; set; } = true;
-		public bool isTrigger { get; set; }
 		public PhysicMaterial sharedMaterial { get; set; }
 
 		public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody>(); } }
@@ -13,12 +11,9 @@ namespace UnityEngine
 
 	public partial class BoxCollider : Collider
 	{
-		public Vector3 center { get; set; }
-		public Vector3 size { get; set; } = Vector3.one;
 	}
 
 	public partial class MeshCollider : Collider
 	{
-		public bool convex { get; set; }
 	}
 }

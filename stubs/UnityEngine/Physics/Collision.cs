@@ -1,5 +1,6 @@
-// Stand-in of the Unity engine (UnityEngine.Collision, physics module): the contact the start reports
-// to OnCollisionEnter / Stay / Exit; the start sets collider and relativeVelocity (stand-in setters).
+// Stand-in of the Unity engine (UnityEngine.Collision, physics module): a contact for OnCollisionEnter /
+// Stay / Exit, which reaches the scripts only when the start reports one; it sets collider and
+// relativeVelocity (stand-in setters).
 namespace UnityEngine
 {
 	public partial class Collision
@@ -7,8 +8,6 @@ namespace UnityEngine
 		public Collider collider { get; set; }
 		public Vector3 relativeVelocity { get; set; }
 
-		public Rigidbody rigidbody { get { return collider == null ? null : collider.attachedRigidbody; } }
 		public GameObject gameObject { get { return collider == null ? null : collider.gameObject; } }
-		public Transform transform { get { return collider == null ? null : collider.transform; } }
 	}
 }

@@ -11,21 +11,11 @@ namespace UnityEngine
 			"LapTrigger", "Offroad", "Car", "ReplayCameraTrigger", "Wheel", "OnlyPlayerInteraction", "Plant", "Duba"
 		};
 
-		public int value { get; set; }
-
-		public static implicit operator int(LayerMask mask) { return mask.value; }
-		public static implicit operator LayerMask(int intVal) { return new LayerMask { value = intVal }; }
-
 		// -1 for a name no layer has.
 		public static int NameToLayer(string layerName)
 		{
 			if (string.IsNullOrEmpty(layerName)) return -1;
 			return System.Array.IndexOf(names, layerName);
-		}
-
-		public static string LayerToName(int layer)
-		{
-			return layer >= 0 && layer < names.Length ? names[layer] : "";
 		}
 	}
 }

@@ -1,14 +1,8 @@
-// Stand-in of the Unity engine (UnityEngine.PhysicMaterial, physics module): a data holder.
+// Stand-in of the Unity engine (UnityEngine.PhysicMaterial, physics module): a named surface (ground
+// materials are told apart by it); nothing is simulated.
 namespace UnityEngine
 {
 	public partial class PhysicMaterial : Object
 	{
-		public float dynamicFriction { get; set; } = 0.6f;
-		public float staticFriction { get; set; } = 0.6f;
-		public float bounciness { get; set; }
-
-		public PhysicMaterial() { }
-
-		public PhysicMaterial(string name) { this.name = name; }
 	}
 }

@@ -1,5 +1,5 @@
-// Stand-in of the Unity engine (UnityEngine.Physics, physics module): the settings only; nothing is
-// simulated.
+// Stand-in of the Unity engine (UnityEngine.Physics, RaycastHit, physics module): the settings and a
+// hit's data only; nothing is simulated.
 namespace UnityEngine
 {
 	public partial class Physics
@@ -7,19 +7,9 @@ namespace UnityEngine
 		public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
 	}
 
-	public enum ForceMode
-	{
-		Force = 0,
-		Acceleration = 5,
-		Impulse = 1,
-		VelocityChange = 2
-	}
-
 	public partial struct RaycastHit
 	{
 		public Vector3 point { get; set; }
 		public Vector3 normal { get; set; }
-		public float distance { get; set; }
-		public Collider collider { get; set; }
 	}
 }

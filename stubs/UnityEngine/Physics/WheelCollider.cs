@@ -7,9 +7,6 @@ namespace UnityEngine
 	{
 		public float extremumSlip { get; set; }
 		public float extremumValue { get; set; }
-		public float asymptoteSlip { get; set; }
-		public float asymptoteValue { get; set; }
-		public float stiffness { get; set; }
 	}
 
 	public partial struct WheelHit
@@ -20,7 +17,6 @@ namespace UnityEngine
 		public Vector3 forwardDir { get; set; }
 		public Vector3 sidewaysDir { get; set; }
 		public float force { get; set; }
-		public float forwardSlip { get; set; }
 		public float sidewaysSlip { get; set; }
 	}
 
@@ -29,18 +25,12 @@ namespace UnityEngine
 		public Vector3 center { get; set; }
 		public float radius { get; set; } = 0.5f;
 		public float suspensionDistance { get; set; } = 0.3f;
-		public float mass { get; set; } = 20f;
 		public float motorTorque { get; set; }
 		public float brakeTorque { get; set; }
 		public float steerAngle { get; set; }
-		public float rpm { get; set; }
-		public bool isGrounded { get { return false; } }
 
-		// Unity's defaults for a new wheel.
-		public WheelFrictionCurve forwardFriction { get; set; } = new WheelFrictionCurve
-		{ extremumSlip = 0.4f, extremumValue = 1f, asymptoteSlip = 0.8f, asymptoteValue = 0.5f, stiffness = 1f };
-		public WheelFrictionCurve sidewaysFriction { get; set; } = new WheelFrictionCurve
-		{ extremumSlip = 0.2f, extremumValue = 1f, asymptoteSlip = 0.5f, asymptoteValue = 0.75f, stiffness = 1f };
+		// Unity's default for a new wheel.
+		public WheelFrictionCurve sidewaysFriction { get; set; } = new WheelFrictionCurve { extremumSlip = 0.2f, extremumValue = 1f };
 
 		public bool GetGroundHit(out WheelHit hit)
 		{

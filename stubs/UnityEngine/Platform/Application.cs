@@ -17,7 +17,6 @@ namespace UnityEngine
 	public partial class Application
 	{
 		public static string identifier { get { return "com.example.game"; } }
-		public static string version { get { return "1.0"; } }
 		public static bool isPlaying { get { return true; } }
 		public static int targetFrameRate { get; set; } = -1;
 

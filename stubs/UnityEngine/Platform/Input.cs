@@ -1,6 +1,6 @@
 // Stand-in of the Unity engine (UnityEngine.Input, input module): no device; the start and the tests
-// hold keys and axes with the stand-in setters SetKey / SetAxis. GetKeyDown / GetKeyUp are true during
-// the frame after the change: the frame loop calls Input.EndFrame() at the end of every frame.
+// hold keys and axes with the stand-in setters SetKey / SetAxis. GetKeyDown is true during the frame
+// after the key went down: the frame loop calls Input.EndFrame() at the end of every frame.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -14,15 +14,14 @@ namespace UnityEngine
 	{
 		static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
 		static readonly HashSet<KeyCode> wentDown = new HashSet<KeyCode>();
-		static readonly HashSet<KeyCode> wentUp = new HashSet<KeyCode>();
 		static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 		static readonly Gyroscope m_Gyro = new Gyroscope();
 
 		// Stand-in extra: press (true) or release (false) a key.
 		public static void SetKey(KeyCode key, bool down)
 		{
-			if (down && held.Add(key)) wentDown.Add(key);
-			else if (!down && held.Remove(key)) wentUp.Add(key);
+			if (!down) held.Remove(key);
+			else if (held.Add(key)) wentDown.Add(key);
 		}
 
 		// Stand-in extra: hold an axis at a value (-1..1); 0 lets it go.
@@ -35,7 +34,6 @@ namespace UnityEngine
 		public static void EndFrame()
 		{
 			wentDown.Clear();
-			wentUp.Clear();
 		}
 
 		// Lets go of every key and axis (EngineLoop.Reset may call it).
@@ -48,7 +46,6 @@ namespace UnityEngine
 
 		public static bool GetKey(KeyCode key) { return held.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return wentDown.Contains(key); }
-		public static bool GetKeyUp(KeyCode key) { return wentUp.Contains(key); }
 
 		public static float GetAxis(string axisName)
 		{

@@ -6,9 +6,8 @@ namespace UnityEngine
 	{
 		public int width { get; set; }
 		public int height { get; set; }
-		public int refreshRate { get; set; }
 
-		public override string ToString() { return width + " x " + height + " @ " + refreshRate + "Hz"; }
+		public override string ToString() { return width + " x " + height; }
 	}
 
 	public sealed partial class SleepTimeout
@@ -22,19 +21,17 @@ namespace UnityEngine
 		public static int width { get; private set; } = 1920;
 		public static int height { get; private set; } = 1080;
 		public static float dpi { get { return 96f; } }
-		public static bool fullScreen { get; set; } = true;
 		public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
 
 		public static Resolution currentResolution
 		{
-			get { return new Resolution { width = width, height = height, refreshRate = 60 }; }
+			get { return new Resolution { width = width, height = height }; }
 		}
 
 		public static void SetResolution(int width, int height, bool fullscreen)
 		{
 			Screen.width = width;
 			Screen.height = height;
-			fullScreen = fullscreen;
 		}
 	}
 }

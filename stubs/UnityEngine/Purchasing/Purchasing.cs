@@ -10,34 +10,24 @@ namespace UnityEngine.Purchasing
 {
 	public enum ProductType
 	{
-		Consumable = 0,
-		NonConsumable = 1,
-		Subscription = 2
+		Consumable = 0
 	}
 
 	public enum InitializationFailureReason
 	{
-		PurchasingUnavailable = 0,
-		NoProductsAvailable = 1,
-		AppNotKnown = 2
+		NoProductsAvailable = 1
 	}
 
 	public enum PurchaseFailureReason
 	{
-		PurchasingUnavailable = 0,
-		ExistingPurchasePending = 1,
 		ProductUnavailable = 2,
-		SignatureInvalid = 3,
 		UserCancelled = 4,
-		PaymentDeclined = 5,
-		DuplicateTransaction = 6,
-		Unknown = 7
+		PaymentDeclined = 5
 	}
 
 	public enum PurchaseProcessingResult
 	{
-		Complete = 0,
-		Pending = 1
+		Complete = 0
 	}
 
 	// The billing stand-in's switches and catalogue.
@@ -61,18 +51,15 @@ namespace UnityEngine.Purchasing
 
 	public partial class ProductDefinition
 	{
-		public ProductDefinition(string id, string storeSpecificId, ProductType type)
+		// The store-specific id is the id.
+		public ProductDefinition(string id, ProductType type)
 		{
 			this.id = id;
-			this.storeSpecificId = storeSpecificId;
-			this.type = type;
+			storeSpecificId = id;
 		}
-
-		public ProductDefinition(string id, ProductType type) : this(id, id, type) { }
 
 		public string id { get; private set; }
 		public string storeSpecificId { get; private set; }
-		public ProductType type { get; private set; }
 
 		public override bool Equals(object obj) { ProductDefinition o = obj as ProductDefinition; return o != null && o.id == id; }
 		public override int GetHashCode() { return id.GetHashCode(); }
@@ -82,8 +69,6 @@ namespace UnityEngine.Purchasing
 	{
 		public string localizedPriceString { get; internal set; } = "";
 		public string localizedTitle { get; internal set; } = "";
-		public string localizedDescription { get; internal set; } = "";
-		public string isoCurrencyCode { get; internal set; } = "";
 	}
 
 	public partial class Product
@@ -98,14 +83,12 @@ namespace UnityEngine.Purchasing
 				availableToPurchase = true;
 				metadata.localizedTitle = known.Key;
 				metadata.localizedPriceString = known.Value;
-				metadata.isoCurrencyCode = "USD";
 			}
 		}
 
 		public ProductDefinition definition { get; private set; }
 		public ProductMetadata metadata { get; private set; }
 		public bool availableToPurchase { get; private set; }
-		public string transactionID { get; internal set; }
 		public string receipt { get; internal set; }
 		public bool hasReceipt { get { return !string.IsNullOrEmpty(receipt); } }
 
@@ -117,9 +100,7 @@ namespace UnityEngine.Purchasing
 		internal readonly List<Product> list = new List<Product>();
 
 		public Product[] all { get { return list.ToArray(); } }
-		public HashSet<Product> set { get { return new HashSet<Product>(list); } }
 
-		public Product WithID(string id) { return list.FirstOrDefault(p => p.definition.id == id); }
 		public Product WithStoreSpecificID(string id) { return list.FirstOrDefault(p => p.definition.storeSpecificId == id); }
 	}
 
@@ -138,7 +119,6 @@ namespace UnityEngine.Purchasing
 	{
 		ProductCollection products { get; }
 		void InitiatePurchase(Product product);
-		void InitiatePurchase(string productId);
 		void ConfirmPendingPurchase(Product product);
 		void FetchAdditionalProducts(HashSet<ProductDefinition> additionalProducts, Action successCallback, Action<InitializationFailureReason> failCallback);
 	}
@@ -189,11 +169,11 @@ namespace UnityEngine.Purchasing
 		}
 	}
 
-	sealed class StandInExtensionProvider : IExtensionProvider
+	sealed partial class StandInExtensionProvider : IExtensionProvider
 	{
 	}
 
-	sealed class StandInStoreController : IStoreController
+	sealed partial class StandInStoreController : IStoreController
 	{
 		readonly IStoreListener listener;
 
@@ -204,8 +184,6 @@ namespace UnityEngine.Purchasing
 		}
 
 		public ProductCollection products { get; private set; }
-
-		public void InitiatePurchase(string productId) { InitiatePurchase(products.WithID(productId)); }
 
 		public void InitiatePurchase(Product product)
 		{
@@ -219,15 +197,14 @@ namespace UnityEngine.Purchasing
 				listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
 				return;
 			}
-			product.transactionID = StandStore.NextTransactionId();
-			product.receipt = Receipt(product);
+			product.receipt = Receipt(StandStore.NextTransactionId());
 			listener.ProcessPurchase(new PurchaseEventArgs(product));
 		}
 
 		// Unity IAP's receipt shape; its payload carries no signed purchase data.
-		static string Receipt(Product product)
+		static string Receipt(string transactionId)
 		{
-			return "{\"Store\":\"GooglePlay\",\"TransactionID\":\"" + product.transactionID + "\",\"Payload\":\"\"}";
+			return "{\"Store\":\"GooglePlay\",\"TransactionID\":\"" + transactionId + "\",\"Payload\":\"\"}";
 		}
 
 		public void ConfirmPendingPurchase(Product product)
@@ -238,7 +215,7 @@ namespace UnityEngine.Purchasing
 		public void FetchAdditionalProducts(HashSet<ProductDefinition> additionalProducts, Action successCallback, Action<InitializationFailureReason> failCallback)
 		{
 			foreach (ProductDefinition definition in additionalProducts)
-				if (products.WithID(definition.id) == null) products.list.Add(new Product(definition));
+				if (!products.list.Any(p => p.definition.Equals(definition))) products.list.Add(new Product(definition));
 			successCallback();
 		}
 	}
@@ -248,9 +225,6 @@ namespace UnityEngine.Purchasing.Security
 {
 	public partial class IAPSecurityException : Exception
 	{
-		public IAPSecurityException() { }
-
-		public IAPSecurityException(string message) : base(message) { }
 	}
 
 	public partial class InvalidSignatureException : IAPSecurityException
@@ -259,18 +233,14 @@ namespace UnityEngine.Purchasing.Security
 
 	public partial interface IPurchaseReceipt
 	{
-		string transactionID { get; }
-		string productID { get; }
-		DateTime purchaseDate { get; }
 	}
 
+	// Never made here: the validator accepts no receipt.
 	public partial class GooglePlayReceipt : IPurchaseReceipt
 	{
 		public string productID { get; private set; }
 		public string transactionID { get; private set; }
-		public string packageName { get; private set; }
 		public string purchaseToken { get; private set; }
-		public DateTime purchaseDate { get; private set; }
 	}
 
 	// The receipt validator: a stand-in receipt carries no valid signature, so validation fails as it

@@ -5,9 +5,6 @@ namespace UnityEngine
 	public partial class Camera : Behaviour
 	{
 		public float fieldOfView { get; set; } = 60f;
-		public float nearClipPlane { get; set; } = 0.3f;
-		public float farClipPlane { get; set; } = 1000f;
-		public float depth { get; set; }
 		public int cullingMask { get; set; } = -1;
 		public Color backgroundColor { get; set; } = new Color(0.192f, 0.302f, 0.475f, 0f);
 
@@ -28,28 +25,11 @@ namespace UnityEngine
 		public Vector3 WorldToViewportPoint(Vector3 position)
 		{
 			Vector3 local = Quaternion.Inverse(transform.rotation) * (position - transform.position);
-			float tanHalf = Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
+			float tanHalf = (float)System.Math.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
 			return new Vector3(
 				0.5f + 0.5f * local.x / (local.z * tanHalf * aspect),
 				0.5f + 0.5f * local.y / (local.z * tanHalf),
 				local.z);
-		}
-
-		public Vector3 WorldToScreenPoint(Vector3 position)
-		{
-			Vector3 v = WorldToViewportPoint(position);
-			return new Vector3(v.x * Screen.width, v.y * Screen.height, v.z);
-		}
-
-		// position.z is the distance in front of the camera.
-		public Vector3 ScreenToWorldPoint(Vector3 position)
-		{
-			float tanHalf = Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
-			Vector3 local = new Vector3(
-				(position.x / Screen.width - 0.5f) * 2f * position.z * tanHalf * aspect,
-				(position.y / Screen.height - 0.5f) * 2f * position.z * tanHalf,
-				position.z);
-			return transform.position + transform.rotation * local;
 		}
 	}
 }

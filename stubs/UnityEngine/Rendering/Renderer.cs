@@ -4,58 +4,32 @@ namespace UnityEngine
 {
 	public partial class Renderer : Component
 	{
-		Material[] m_Materials = new Material[0];
-		bool[] m_Own = new bool[0];
-
-		public bool enabled { get; set; } = true;
+		Material m_Material;
+		bool m_OwnMaterial;
 
 		public Material sharedMaterial
 		{
-			get { return m_Materials.Length > 0 ? m_Materials[0] : null; }
-			set { sharedMaterials = new Material[] { value }; }
-		}
-
-		public Material[] sharedMaterials
-		{
-			get { return (Material[])m_Materials.Clone(); }
+			get { return m_Material; }
 			set
 			{
-				m_Materials = (Material[])value.Clone();
-				m_Own = new bool[m_Materials.Length];
+				m_Material = value;
+				m_OwnMaterial = false;
 			}
 		}
 
 		public Material material
 		{
-			get { return m_Materials.Length > 0 ? OwnMaterial(0) : null; }
-			set { materials = new Material[] { value }; }
-		}
-
-		public Material[] materials
-		{
 			get
 			{
-				for (int i = 0; i < m_Materials.Length; i++) OwnMaterial(i);
-				return (Material[])m_Materials.Clone();
+				if (!m_OwnMaterial && m_Material != null)
+				{
+					Material copy = new Material(m_Material);
+					copy.name = m_Material.name + " (Instance)";
+					m_Material = copy;
+					m_OwnMaterial = true;
+				}
+				return m_Material;
 			}
-			set
-			{
-				m_Materials = (Material[])value.Clone();
-				m_Own = new bool[m_Materials.Length];
-				for (int i = 0; i < m_Own.Length; i++) m_Own[i] = true;
-			}
-		}
-
-		Material OwnMaterial(int i)
-		{
-			if (!m_Own[i] && m_Materials[i] != null)
-			{
-				Material copy = new Material(m_Materials[i]);
-				copy.name = m_Materials[i].name + " (Instance)";
-				m_Materials[i] = copy;
-			}
-			m_Own[i] = true;
-			return m_Materials[i];
 		}
 	}
 

@@ -1,32 +1,24 @@
 // Stand-in of the Unity engine (UnityEngine.Texture, Texture2D, Cubemap, TextureFormat, core module):
-// data holders with a size; LoadImage reads the size of a PNG or JPEG image (no pixels are kept).
+// data holders with a size; LoadImage takes the size of a PNG or JPEG image (no pixels are kept).
 namespace UnityEngine
 {
 	public enum TextureFormat
 	{
-		RGB24 = 3,
-		RGBA32 = 4,
-		ARGB32 = 5,
 		ETC_RGB4 = 34
 	}
 
 	public partial class Texture : Object
 	{
-		public virtual int width { get; set; }
-		public virtual int height { get; set; }
+		public int width { get; internal set; }
+		public int height { get; internal set; }
 	}
 
 	public partial class Texture2D : Texture
 	{
-		public TextureFormat format { get; private set; }
-
-		public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
-
 		public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain)
 		{
 			this.width = width;
 			this.height = height;
-			format = textureFormat;
 		}
 
 		// Takes the image's size; data that is no PNG or JPEG leaves an 8x8 texture, as Unity does.
@@ -69,10 +61,5 @@ namespace UnityEngine
 
 	public partial class Cubemap : Texture
 	{
-		public Cubemap(int width, TextureFormat format, bool mipChain)
-		{
-			this.width = width;
-			height = width;
-		}
 	}
 }

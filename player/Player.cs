@@ -1,0 +1,227 @@
+// The start: plays the Unity player's part. Boot loads data/, builds the prefabs, registers the scene
+// builders and loads "Intro" (which loads the menu, as the game does); Run takes one typed command, lets
+// frames run and answers what the screen shows (tests drive the game through the same two calls).
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Reflection;
+using System.Text;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public static class Player
+{
+	/// <summary>Game time let pass after each command, so the screen has settled when it is shown.</summary>
+	public const float Settle = 1f;
+
+	public const string Help = "commands: show [NAME] | click NAME | slide NAME VALUE | drag NAME DX DY | key KEYCODE down|up | axis NAME VALUE | trigger enter|exit TRIGGER OTHER | wait SECONDS | quit";
+
+	static readonly CultureInfo inv = CultureInfo.InvariantCulture;
+
+	/// <summary>Starts the game from the data file: the engine starts afresh, the menu is up on return.</summary>
+	public static void Boot(string dataPath)
+	{
+		EngineLoop.Reset();
+		// A new process starts with the game's static state empty: the databases not yet set up and
+		// no handler of a former run left on the game's events.
+		typeof(GameSettings).GetField("isInit", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
+		foreach (FieldInfo f in typeof(Delegates).GetFields(BindingFlags.Static | BindingFlags.Public))
+			if (typeof(Delegate).IsAssignableFrom(f.FieldType))
+				f.SetValue(null, null);
+		MenuManager.resolutionSetted = false;
+		GameManager.selectedMenuSeason = null;
+		contacts.Clear();
+
+		GameData.Load(dataPath, Prefabs.Build());
+		Scenes.Register();
+		SceneManager.LoadScene("Intro");
+		for (int i = 0; i < 500 && MenuManager.Instance == null; i++)
+			EngineLoop.Frame();
+		Pass(1f);
+	}
+
+	/// <summary>Runs one command; answers what it printed (the screen for show).</summary>
+	public static string Run(string command)
+	{
+		TextWriter console = Console.Out;
+		StringWriter output = new StringWriter();
+		Console.SetOut(output);
+		try
+		{
+			Execute(command.Trim(), output);
+		}
+		catch (Exception e) when (e is FormatException || e is ArgumentException || e is IndexOutOfRangeException)
+		{
+			output.WriteLine("? " + e.Message + "\n" + Help);
+		}
+		finally
+		{
+			Console.SetOut(console);
+		}
+		return output.ToString();
+	}
+
+	static void Execute(string command, TextWriter output)
+	{
+		string[] w = command.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+		if (w.Length == 0)
+			return;
+		switch (w[0])
+		{
+			case "show":
+				if (w.Length > 1)
+					Show(Find(w[1]), 0, output);
+				else
+					foreach (Transform t in Roots())
+						Show(t.gameObject, 0, output);
+				return;
+			case "click":
+				Click(Find(w[1]));
+				break;
+			case "slide":
+				Find(w[1]).GetComponent<UISlider>().value = float.Parse(w[2], inv);
+				break;
+			case "drag":
+				Drag(Find(w[1]), new Vector2(float.Parse(w[2], inv), float.Parse(w[3], inv)));
+				break;
+			case "key":
+				Input.SetKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1], true), w[2] == "down");
+				break;
+			case "axis":
+				Input.SetAxis(w[1], float.Parse(w[2], inv));
+				break;
+			case "trigger":
+				Trigger(w[1] == "enter", Find(w[2]), Find(w[3]));
+				break;
+			case "wait":
+				Pass(float.Parse(w[1], inv));
+				return;
+			case "quit":
+				return;
+			default:
+				throw new ArgumentException("unknown command " + w[0]);
+		}
+		Pass(Settle);
+	}
+
+	/// <summary>Lets game time pass (unscaled while paused); colliders still inside a trigger stay in it.</summary>
+	public static void Pass(float seconds)
+	{
+		float end = Time.time + seconds, unscaledEnd = Time.unscaledTime + seconds;
+		while (Time.timeScale == 0f ? Time.unscaledTime < unscaledEnd - 1e-4f : Time.time < end - 1e-4f)
+		{
+			contacts.RemoveAll(c => c.Key == null || c.Value == null || !c.Key.gameObject.activeInHierarchy);
+			if (Time.timeScale > 0f)
+				foreach (var c in contacts.ToArray())
+					c.Key.SendMessage("OnTriggerStay", c.Value, SendMessageOptions.DontRequireReceiver);
+			EngineLoop.Frame();
+		}
+	}
+
+	// ---- what the player sees ----
+
+	static List<Transform> Roots()
+	{
+		List<Transform> roots = new List<Transform>();
+		foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
+			if (t.parent == null)
+				roots.Add(t);
+		return roots;
+	}
+
+	static void Show(GameObject go, int depth, TextWriter output)
+	{
+		if (!go.activeInHierarchy)
+			return;
+		StringBuilder line = new StringBuilder(new string(' ', depth * 2)).Append(go.name);
+		UILabel label = go.GetComponent<UILabel>();
+		UnityEngine.UI.Text text = go.GetComponent<UnityEngine.UI.Text>();
+		if (label != null && label.text.Length > 0)
+			line.Append(": ").Append(label.text.Replace("\n", " | "));
+		if (text != null && text.text.Length > 0)
+			line.Append(": ").Append(text.text.Replace("\n", " | "));
+		UISlider slider = go.GetComponent<UISlider>();
+		if (slider != null)
+			line.Append(" [slider ").Append(slider.value.ToString("0.00", inv)).Append(']');
+		else if (Clickable(go))
+			line.Append(" [click]");
+		output.WriteLine(line);
+		foreach (Transform child in go.transform)
+			Show(child.gameObject, depth + 1, output);
+	}
+
+	static bool Clickable(GameObject go)
+	{
+		foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>())
+			for (Type t = mb.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
+				if (t.GetMethod("OnClick", BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
+					if (!(mb is UIButton) || ((UIButton)mb).onClick.Count > 0)
+						return true;
+		return false;
+	}
+
+	/// <summary>An active object by name, or by a path of names ending in it ("Parent/Child"); first made first.</summary>
+	public static GameObject Find(string path)
+	{
+		string[] names = path.Split('/');
+		foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
+		{
+			Transform at = t;
+			int i = names.Length - 1;
+			while (i >= 0 && at != null && (at.name == names[i] || at.name == names[i] + "(Clone)"))
+			{
+				at = at.parent;
+				i--;
+			}
+			if (i < 0)
+				return t.gameObject;
+		}
+		throw new ArgumentException("nothing active is named " + path);
+	}
+
+	// ---- what the player does (NGUI's event system delivers touches as these messages) ----
+
+	static void Click(GameObject go)
+	{
+		UICamera.currentTouch = new UICamera.MouseOrTouch();
+		go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+		go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+		if (UICamera.currentTouch.clickNotification != UICamera.ClickNotification.None)
+			go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+	}
+
+	static void Drag(GameObject go, Vector2 delta)
+	{
+		UICamera.currentTouch = new UICamera.MouseOrTouch { totalDelta = delta };
+		go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+		go.SendMessage("OnDragStart", SendMessageOptions.DontRequireReceiver);
+		go.SendMessage("OnDrag", delta, SendMessageOptions.DontRequireReceiver);
+		EngineLoop.Frame();
+		go.SendMessage("OnDragEnd", SendMessageOptions.DontRequireReceiver);
+		go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+	}
+
+	// Colliders inside a trigger: physics tells the trigger each step that they stay.
+	static readonly List<KeyValuePair<GameObject, Collider>> contacts = new List<KeyValuePair<GameObject, Collider>>();
+
+	// A physics contact: every collider of OTHER (a car: its body and wheels) enters or leaves TRIGGER;
+	// the trigger's object and the one holding OTHER's rigidbody get the message, as in Unity.
+	static void Trigger(bool enter, GameObject trigger, GameObject other)
+	{
+		string message = enter ? "OnTriggerEnter" : "OnTriggerExit";
+		Collider triggerCollider = trigger.GetComponent<Collider>();
+		foreach (Collider col in other.GetComponentsInChildren<Collider>())
+		{
+			var contact = new KeyValuePair<GameObject, Collider>(trigger, col);
+			if (enter)
+				contacts.Add(contact);
+			else
+				contacts.Remove(contact);
+			trigger.SendMessage(message, col, SendMessageOptions.DontRequireReceiver);
+			Rigidbody body = col.GetComponentInParent<Rigidbody>();
+			if (body != null && triggerCollider != null)
+				body.gameObject.SendMessage(message, triggerCollider, SendMessageOptions.DontRequireReceiver);
+		}
+	}
+}

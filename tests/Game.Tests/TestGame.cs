@@ -1,0 +1,77 @@
+// Test helper: starts the server stand-in once on a free loopback port, boots the game through the start
+// (player/) with a fresh data folder, and runs the player's commands.
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Threading;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public static class TestGame
+{
+	public static readonly string Root = typeof(TestGame).Assembly.GetCustomAttributes<AssemblyMetadataAttribute>().First(a => a.Key == "RepoRoot").Value;
+	static Process server;
+	public static string ServerUrl;
+
+	/// <summary>Boots the game as the start does, with a fresh GAME_DATA_DIR (or the one given, to restart on saved data).</summary>
+	public static string Boot(string dataDir = null)
+	{
+		StartServer();
+		dataDir = dataDir ?? Directory.CreateTempSubdirectory("gamedata").FullName;
+		Environment.SetEnvironmentVariable("GAME_DATA_DIR", dataDir);
+		Player.Boot(Path.Combine(Root, "data", "settings.json"));
+		return dataDir;
+	}
+
+	/// <summary>Runs the commands in turn; answers what the last one printed.</summary>
+	public static string Run(params string[] commands)
+	{
+		string output = "";
+		foreach (string c in commands)
+			output = Player.Run(c);
+		return output;
+	}
+
+	public static string Show(string name = null) => Run(name == null ? "show" : "show " + name);
+
+	static void StartServer()
+	{
+		if (server != null)
+			return;
+		TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+		free.Start();
+		int port = ((IPEndPoint)free.LocalEndpoint).Port;
+		free.Stop();
+		ServerUrl = "http://127.0.0.1:" + port;
+		ProcessStartInfo start = new ProcessStartInfo("dotnet", $"run --no-build --project \"{Path.Combine(Root, "stubs", "GameServer")}\" -- --urls {ServerUrl}")
+		{
+			RedirectStandardOutput = true,
+			RedirectStandardError = true,
+			UseShellExecute = false,
+		};
+		server = Process.Start(start);
+		server.OutputDataReceived += (s, e) => { };
+		server.ErrorDataReceived += (s, e) => { };
+		server.BeginOutputReadLine();
+		server.BeginErrorReadLine();
+		AppDomain.CurrentDomain.ProcessExit += (s, e) => { try { server.Kill(true); } catch (InvalidOperationException) { } };
+		for (int i = 0; i < 300; i++)
+		{
+			try
+			{
+				using (TcpClient c = new TcpClient("127.0.0.1", port))
+					break;
+			}
+			catch (SocketException)
+			{
+				Thread.Sleep(100);
+			}
+		}
+		Environment.SetEnvironmentVariable("GAME_SERVER_URL", ServerUrl);
+	}
+}
