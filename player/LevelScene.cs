@@ -107,6 +107,9 @@ public static partial class Scenes
 		Set(level, "cupObj", cup);
 		Set(level, "checkpointFirstPos", spots.transform.GetChild(0));
 		level.checkpointObj = checkpoint.transform;
+		level.waypoints = new Transform[Waypoints];
+		for (int i = 0; i < Waypoints; i++)
+			level.waypoints[i] = circuit.transform.GetChild(i);
 		Set(level, "sunshine", tunnelLight.gameObject);
 
 		GameObject inGame = Obj("InGame", ui);
@@ -119,7 +122,11 @@ public static partial class Scenes
 		level.wrongWay = Label("WrongWay", inGame, "WRONG WAY").gameObject;
 		string[] signNames = { "easyLeft", "mediumLeft", "hardLeft", "easyRight", "mediumRight", "hardRight" };
 		for (int i = 0; i < signNames.Length; i++)
-			Set(level, signNames[i], Label(signTypes[i] + "Sign", inGame, signTypes[i]).gameObject);
+		{
+			GameObject sign = Label(signTypes[i] + "Sign", inGame, signTypes[i]).gameObject;
+			sign.SetActive(false);
+			Set(level, signNames[i], sign);
+		}
 		level.gasButton = Button("GasButton", inGame, null).gameObject;
 		level.brakeButton = Button("BrakeButton", inGame, null).gameObject;
 		level.brakeButton2 = Button("ReverseButton", inGame, null).gameObject;
@@ -136,6 +143,7 @@ public static partial class Scenes
 		Set(level.counter, "lights", new[] { Label("Light3", counter, "3").gameObject, Label("Light2", counter, "2").gameObject, Label("Light1", counter, "1").gameObject });
 
 		GameObject replay = Obj("ReplayUI", ui, false);
+		Add<UILabel>(replay);
 		level.replayUI = Add<ReplayStateUI>(replay);
 		Set(level.replayUI, "pauseReplayButton", Button("PauseReplayButton", replay, () => LevelManager.Instance.PauseReplayButton(), "PAUSE").gameObject);
 		Set(level.replayUI, "playReplayButton", Button("PlayReplayButton", replay, () => LevelManager.Instance.UnpauseReplayButton(), "PLAY").gameObject);
@@ -186,6 +194,9 @@ public static partial class Scenes
 		GameObject gameOver = Obj("GameOver", ui, false);
 		level.gameOverPanel = gameOver;
 		level.trainingResults = Add<TrainingResultsUI>(Obj("Results", gameOver, false));
+		UILabel score = Label("Score", level.trainingResults.gameObject);
+		Add<PositionTweener>(score.gameObject);
+		Set(level.trainingResults, "scoreLabel", score);
 		level.careerResults = Add<CareerResultsDetailUI>(Obj("CareerResults", gameOver, false));
 		Set(level.trainingResults, "replayButton", Button("ReplayButton", gameOver, () => LevelManager.Instance.WatchReplayButton(), "REPLAY").gameObject);
 		Button("NextButton", level.careerResults.gameObject, () => LevelManager.Instance.CareerNextButton(), "NEXT");

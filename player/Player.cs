@@ -105,16 +105,25 @@ public static class Player
 		Pass(Settle);
 	}
 
-	/// <summary>Lets game time pass (unscaled while paused); colliders still inside a trigger stay in it.</summary>
+	/// <summary>Lets game time pass (unscaled while paused). A collider inside a trigger stays in it each
+	/// physics step until it leaves or its car is moved away (placed elsewhere: reset, next course).</summary>
 	public static void Pass(float seconds)
 	{
 		float end = Time.time + seconds, unscaledEnd = Time.unscaledTime + seconds;
 		while (Time.timeScale == 0f ? Time.unscaledTime < unscaledEnd - 1e-4f : Time.time < end - 1e-4f)
 		{
-			contacts.RemoveAll(c => c.Key == null || c.Value == null || !c.Key.gameObject.activeInHierarchy);
-			if (Time.timeScale > 0f)
-				foreach (var c in contacts.ToArray())
-					c.Key.SendMessage("OnTriggerStay", c.Value, SendMessageOptions.DontRequireReceiver);
+			foreach (Contact c in contacts.ToArray())
+			{
+				if (c.trigger == null || c.other == null || !c.trigger.activeInHierarchy)
+					contacts.Remove(c);
+				else if ((c.other.transform.root.position - c.at).sqrMagnitude > 25f)
+				{
+					contacts.Remove(c);
+					c.trigger.SendMessage("OnTriggerExit", c.other, SendMessageOptions.DontRequireReceiver);
+				}
+				else if (Time.timeScale > 0f)
+					c.trigger.SendMessage("OnTriggerStay", c.other, SendMessageOptions.DontRequireReceiver);
+			}
 			EngineLoop.Frame();
 		}
 	}
@@ -202,8 +211,15 @@ public static class Player
 		go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
 	}
 
-	// Colliders inside a trigger: physics tells the trigger each step that they stay.
-	static readonly List<KeyValuePair<GameObject, Collider>> contacts = new List<KeyValuePair<GameObject, Collider>>();
+	// Colliders inside a trigger, and where their car was when they entered.
+	sealed class Contact
+	{
+		public GameObject trigger;
+		public Collider other;
+		public Vector3 at;
+	}
+
+	static readonly List<Contact> contacts = new List<Contact>();
 
 	// A physics contact: every collider of OTHER (a car: its body and wheels) enters or leaves TRIGGER;
 	// the trigger's object and the one holding OTHER's rigidbody get the message, as in Unity.
@@ -211,13 +227,15 @@ public static class Player
 	{
 		string message = enter ? "OnTriggerEnter" : "OnTriggerExit";
 		Collider triggerCollider = trigger.GetComponent<Collider>();
+		Vector3 triggerAt = trigger.transform.position;
 		foreach (Collider col in other.GetComponentsInChildren<Collider>())
 		{
-			var contact = new KeyValuePair<GameObject, Collider>(trigger, col);
+			// A trigger that was moved away or switched off by a contact is not met by the others.
+			if (!trigger.activeInHierarchy || trigger.transform.position != triggerAt)
+				break;
+			contacts.RemoveAll(c => c.trigger == trigger && c.other == col);
 			if (enter)
-				contacts.Add(contact);
-			else
-				contacts.Remove(contact);
+				contacts.Add(new Contact { trigger = trigger, other = col, at = col.transform.root.position });
 			trigger.SendMessage(message, col, SendMessageOptions.DontRequireReceiver);
 			Rigidbody body = col.GetComponentInParent<Rigidbody>();
 			if (body != null && triggerCollider != null)

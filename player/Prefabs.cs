@@ -32,7 +32,11 @@ public static class Prefabs
 			Label("LockedButton", go, "LOCKED");
 			Set(node, "lockedButton", go.transform.Find("LockedButton").gameObject);
 		});
-		AchievementNode = Prefab("AchievementNode", go => Add<AchievementNode>(go));
+		AchievementNode = Prefab("AchievementNode", go =>
+		{
+			Add<UIWidget>(go);
+			Add<AchievementNode>(go);
+		});
 		LeaderboardNode = Prefab("LeaderboardNode", go =>
 		{
 			Add<BoxCollider>(go);
@@ -40,7 +44,7 @@ public static class Prefabs
 		});
 		ProductNode = Prefab("ProductNode", go =>
 		{
-			Add<StoreProductNode>(go);
+			Set(Add<StoreProductNode>(go), "discountObj", Label("Discount", go).gameObject);
 			GameObject buy = Obj("BuyButton", go);
 			Add<BoxCollider>(buy);
 			Add<UIButton>(buy);

@@ -46,6 +46,10 @@ public static partial class Scenes
 	public static void Garage()
 	{
 		GameObject root = Obj("Garage");
+		GameObject camera = Obj("GarageCamera", root);
+		camera.tag = "MainCamera";
+		camera.transform.position = new Vector3(0f, 2f, -6f);
+		Add<Camera>(camera);
 		GameObject spin = Obj("Turntable", root);
 		SpinGarage spinGarage = Add<SpinGarage>(spin);
 		GarageBase garage = Add<GarageBase>(root);

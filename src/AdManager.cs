@@ -473,8 +473,8 @@ public class AdManager : MonoBehaviour
     /// </summary>
     bool shouldShowInterstitial => showAdStep == interstitialCalls;
     /// <summary>
-    /// Static, so the count survives scene loads. Starting at -1 means the first GameOver only
-    /// brings it to 0. With showAdStep = 1, the second GameOver reaches 1 and triggers the ad. It
+    /// Static, so the count survives scene loads. Starting at -1 means the first level start only
+    /// brings it to 0. With showAdStep = 1, the second level start reaches 1 and triggers the ad. It
     /// is set back to -1 only after an interstitial is actually shown.
     /// </summary>
     static int interstitialCalls = -1;
@@ -482,13 +482,13 @@ public class AdManager : MonoBehaviour
     bool interstitialActionExecuted;
     public void RequestInterstitial(LevelState state)
     {
-        if (state == LevelState.GameOver)
+        if (state == LevelState.Initialize)
         {
             interstitialCalls++;
         }
 
         // Clamping keeps the counter equal to showAdStep while no ad could be cached, so each
-        // later GameOver retries instead of skipping past the trigger value.
+        // later level start retries instead of skipping past the trigger value.
         if (interstitialCalls > showAdStep)
             interstitialCalls = showAdStep;
 
@@ -658,7 +658,6 @@ public class AdManager : MonoBehaviour
         //show rewarded ad
         if (!orderedAds.ContainsKey(AdCompany.UnityAds))
         {
-            orderedAds[AdCompany.UnityAds].isRewardedReady = false;
             RewardedFailed();
             return;
         }
@@ -724,7 +723,6 @@ public class AdManager : MonoBehaviour
         //show interstitial ad
         if (!orderedAds.ContainsKey(AdCompany.UnityAds))
         {
-            orderedAds[AdCompany.UnityAds].isInterstitialReady = false;
             ExecuteInterstitialAction();
             return;
         }
@@ -779,7 +777,6 @@ public class AdManager : MonoBehaviour
         //prepare rewarded
         if (!orderedAds.ContainsKey(AdCompany.Admob))
         {
-            orderedAds[AdCompany.Admob].isRewardedReady = false;
             odulluReklamCekiyorum = false;
             return;
         }

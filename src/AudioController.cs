@@ -244,7 +244,7 @@ public class AudioController : MonoBehaviour {
 		goOrgVol = go.volume;
 		finishOrgVol = finish.volume;
 		hiscoreOrgVol = hiscore.volume;
-		gameOverRowOrgVol = gameOver.volume;
+		gameOverRowOrgVol = gameOverRow.volume;
 		totalEarningsOrgVol = totalEarnings.volume;
 		counterOrgVol = counter.volume;
 		gameoverOrgVol = gameOver.volume;

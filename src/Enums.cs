@@ -9,7 +9,7 @@ public enum MissionType {
 	Distance,
 	Drift,
 	Overtake,
-	Classic
+	Classic = Route // career races: the value RuntimeStat and LevelValues read as Route
 }
 
 public enum ScoreType {

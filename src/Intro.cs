@@ -30,18 +30,15 @@ public class Intro : MonoBehaviour {
 		FadeOut(1.2f, 1f);
 	}
 
-	/// <summary>
-	/// Calis takes the duration first and the delay second, so these values reach it swapped.
-	/// </summary>
 	public void FadeOut (float duration, float delay) {
 		panel.alpha = 1;
 
-		StartCoroutine(Calis(delay, duration));
+		StartCoroutine(Calis(duration, delay));
 	}
 
 	/// <summary>
 	/// Disables the object 5 s after the fade ends plus another delay; for example, FadeOut(1,2)
-	/// waits 1 s, fades for 2 s, then waits 8 s.
+	/// waits 2 s, fades for 1 s, then waits 8 s.
 	/// </summary>
 	IEnumerator Calis (float duration, float delay) {
 		yield return Yielders.Get(delay);

@@ -36,6 +36,7 @@ public class LeaderboardTrackNode : MonoBehaviour {
         if (string.IsNullOrEmpty(leaderboardId)) {
             //return to Modes
             manager.ShowModes();
+            return;
         }
         GameManager.Instance.ShowLeaderboard(leaderboardId);
     }

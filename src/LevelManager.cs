@@ -344,6 +344,8 @@ public class LevelManager : LevelUIs
             CareerUpdate();
         else if (gameMode == typeof(Training))
             TrainingUpdate();
+        if (levelState == LevelState.Started && !player.demo)
+            CheckAchievements(AchievementCheckTime.Runtime, stat.lapTimer);
     }
     private void FixedUpdate()
     {
@@ -508,6 +510,7 @@ public class LevelManager : LevelUIs
             licenseManagerObj.SetActive(false);
         }
         PrepareModeGame();
+        PrepareAchievements();
     }
 
     private void DoQualitySettings()
@@ -828,7 +831,7 @@ public class LevelManager : LevelUIs
             replayExists = true;
         vehicleController.Clear();
         vehicleController.SlowDownCar(true, true, 45f);
-        StopCoroutine(ShowSigns());
+        StopCoroutine("ShowSigns");
         IngamePanelActive(false);
 
         // Licence results are handled by OnLicenseFinished and OnLicenseFailed, so nothing is paid
@@ -962,6 +965,7 @@ public class LevelManager : LevelUIs
         }
 
         GameManager.Instance.UpdateStatics(null, GameManager.Instance.currentTrack.sceneName, stat);
+        CheckAchievements(AchievementCheckTime.GameOver, stat.bestLapTime);
         StartCoroutine(GameOverEffect(success));
     }
 
@@ -1048,7 +1052,7 @@ public class LevelManager : LevelUIs
         else if (gameMode == typeof(Career))
         {
             //Career
-            StartCoroutine(ShowSigns());
+            StartCoroutine("ShowSigns");
             player.recorder.StartNewRecording();
             StartAIRecording();
             MoveAIs();
@@ -1058,7 +1062,7 @@ public class LevelManager : LevelUIs
         {
             //training
             player.recorder.StartNewRecording();
-            StartCoroutine(ShowSigns());
+            StartCoroutine("ShowSigns");
         }
     }
 
@@ -1093,6 +1097,7 @@ public class LevelManager : LevelUIs
             }
             SpawnPlayer();
         }
+        SpawnAIs();
         // A ghost is shown only when one already exists or the course has a recorded replay.
         if (ghost.exists || GameManager.Instance.licenseCourseRecorded)
         {
@@ -1592,8 +1597,7 @@ public class LevelManager : LevelUIs
                     ai.self = obj;
                     ai.vehicle = licenseAI.aiObj;
                     ai.spawnpoint = spawnpoint;
-                    // Unlike the non-licence branch, m_transform is not assigned from the new
-                    // object here before use.
+                    ai.m_transform = obj.transform;
                     ai.m_transform.position = spawnpoint.position;
                     ai.m_transform.rotation = spawnpoint.rotation;
                     ai.ModeSettings();
@@ -1988,6 +1992,10 @@ public class LevelManager : LevelUIs
         SetAssistState();
         ShowCounter(player.demo);
     }
+    public void PauseButton()
+    {
+        Delegates.OnGamePaused(true);
+    }
     public void PauseReplayButton()
     {
         if (levelState == LevelState.Started)
@@ -2103,8 +2111,11 @@ public class LevelManager : LevelUIs
         {
             return;
         }
-        // After the last point the index runs past the array and nothing more is enabled. This
-        // handler only advances; the reset happens in CacheReplayCamPoints.
+        // After the last point the index runs past the array, nothing more is enabled and later
+        // triggers return here. This handler only advances; the reset happens in
+        // CacheReplayCamPoints.
+        if (currentReplayPointInd >= replayCamPoints.Length)
+            return;
         replayCamPoints[currentReplayPointInd].enabled = false;
         currentReplayPointInd++;
         if (replayCamPoints.Length > currentReplayPointInd)
@@ -2146,6 +2157,15 @@ public class LevelManager : LevelUIs
                 }
             }
         }
+    }
+    private void CheckAchievements(AchievementCheckTime checkTime, float lapTime)
+    {
+        CheckAchievement(checkTime, AchievementParameter.Drift, stat.drift, false);
+        CheckAchievement(checkTime, AchievementParameter.Distance, stat.distance, false);
+        CheckAchievement(checkTime, AchievementParameter.Speed, vehicleController.currentSpeedKMH, false);
+        CheckAchievement(checkTime, AchievementParameter.Rank, stat.rank, false);
+        CheckAchievement(checkTime, AchievementParameter.LapTime, lapTime, false);
+        CheckAchievement(checkTime, AchievementParameter.Completed, 0, stat.completed);
     }
     public void CheckAchievement(AchievementCheckTime checkTime, AchievementParameter m_param, float m_score, bool boolScore)
     {

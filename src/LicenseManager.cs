@@ -139,6 +139,10 @@ public class LicenseManager : MonoBehaviour
 		}
 		currentCourseObj = m_courseObj;
 		currentCourseObj.Activate (true);
+		// The course's AIs start at the points placed under the player's start.
+		spawnpoints = new BetterList<Transform> ();
+		foreach (Transform point in Custom.GetChildren (currentCourseObj.playerSpawnpoint))
+			spawnpoints.Add (point);
 		uiManager.Hide ();
 	}
 

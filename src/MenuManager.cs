@@ -59,6 +59,10 @@ public class MenuManager : MenuUIManager
 			GameManager.Instance.SetScreenResolution();
 			resolutionSetted = true;
 		}
+
+		// Back from a career race: the menu opens at the season's events.
+		if (GameManager.selectedMenuSeason != null)
+			OpenEventsWindow();
 	}
 
 	public void OpenDailyRewards()

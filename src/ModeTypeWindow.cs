@@ -24,6 +24,7 @@ public class ModeTypeWindow : MonoBehaviour {
 	/// activated is not hidden again, even if an earlier entry shares it.
 	/// </summary>
 	void OnEnable () {
+		win = null;
 		for (int i = 0; i < windows.modeWindows.Length; i++) {
 			if (GameManager.Instance.currentGameMode == windows.modeWindows[i].mode.Type) {
 				windows.modeWindows[i].window.SetActive (true);

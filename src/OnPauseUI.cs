@@ -41,6 +41,9 @@ public class OnPauseUI : MonoBehaviour {
 		TweenAlpha.Begin (this.gameObject, 0.3f, 0f, 0);
 
 		Invoke ("Disable", 0.3f);
+
+		// Resuming restores timeScale, so the Invoke above can run.
+		Delegates.OnGamePaused (false);
 	}
 
 	void Reset () {

@@ -63,9 +63,8 @@ public class Oyunlarimiz : MonoBehaviour
     {
         get
         {
-            // Throws if "oyunGosterim" was never saved; gosterebilirMİ checks for it first, but
-            // Hazir reads this directly.
-            int showed = ES2.Load<int>("oyunGosterim");
+            // Nothing saved yet means no banner was shown automatically so far.
+            int showed = ES2.Exists("oyunGosterim") ? ES2.Load<int>("oyunGosterim") : 0;
             return showed < max_gosterim;
         }
     }

@@ -106,6 +106,7 @@ public class PlayerComponent : VehicleComponent
 	public void Reposition(){
 		m_transform.position = spawnpoint.position;
 		m_transform.rotation = spawnpoint.rotation;
+		lastPos = m_transform.localPosition;
 
 		if (waypointProgressTracker != null)
 			waypointProgressTracker.Refreshed();
@@ -216,6 +217,7 @@ public class PlayerComponent : VehicleComponent
         else
         {
             wheelsOkTime = Time.time;
+            SumDistance();
             // lastPos records the last grounded spot; the Arena reset returns there.
             lastPos = m_transform.localPosition;
         }

@@ -121,7 +121,7 @@ public class SYNCWindow : MonoBehaviour
             if (downloadDeneme < 2)
             {
                 //LOGIN
-                GameManager.Instance.Login(SocialMediaName.GameServices, LocalOverWrite, null);
+                GameManager.Instance.Login(SocialMediaName.GameServices, null, LocalOverWrite);
             }
         }
         else
@@ -159,12 +159,11 @@ public class SYNCWindow : MonoBehaviour
         if (!logged)
         {
             uploadDeneme++;
-            // Same one-login limit as the download; a failed login returns the user to the
-            // progress panel.
+            // Same one-login limit as the download.
             if (uploadDeneme < 2)
             {
                 //LOGIN
-                GameManager.Instance.Login(SocialMediaName.GameServices, UploadData, GoBack);
+                GameManager.Instance.Login(SocialMediaName.GameServices, null, UploadData);
             }
             return;
         }

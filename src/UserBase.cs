@@ -87,6 +87,8 @@ public class UserBase : GameBase
         GetLocalLicenses();
         GetLocalEvents();
         GetLocalStatics();
+        GetLocalAchievements();
+        GetLocalFrees();
     }
     /// <summary>
     /// One-time import of data saved under the older "uisd", "owncrs" and "c" keys. Each key is
@@ -946,9 +948,7 @@ public class UserBase : GameBase
                                 }
                                 else
                                 {
-                                    // This compares the millisecond gsScore with the seconds value
-                                    // localBestScore, not with localScoreLong.
-                                    if (gsScore != 0 && gsScore < localBestScore)//server'daki skor bizimkinden iyi ise, onu kaydet, biz de bu skoru kaydedeceğiz.
+                                    if (gsScore != 0 && gsScore < localScoreLong)//server'daki skor bizimkinden iyi ise, onu kaydet, biz de bu skoru kaydedeceğiz.
                                     {
                                         Custom.DebugLog("GS skor daha iyi: " + gsScore, Custom.DebugType.GameServices);
                                         localScoreLong = gsScore;
@@ -1132,6 +1132,7 @@ public class UserBase : GameBase
         if (serverResponse == null)
         {
             Custom.DebugLog("SUNUCUDAN CEVAP GELMEDi", Custom.DebugType.ServerLogin);
+            loginInProgress = false;
             StopCoroutine(loginCoroutine);
             yield break;
         }
