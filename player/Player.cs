@@ -24,13 +24,22 @@ public static class Player
 	{
 		EngineLoop.Reset();
 		// A new process starts with the game's static state empty: the databases not yet set up and
-		// no handler of a former run left on the game's events.
-		typeof(GameSettings).GetField("isInit", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
+		// no handler of a former run left on the game's events, the counters at their start.
 		foreach (FieldInfo f in typeof(Delegates).GetFields(BindingFlags.Static | BindingFlags.Public))
 			if (typeof(Delegate).IsAssignableFrom(f.FieldType))
 				f.SetValue(null, null);
 		MenuManager.resolutionSetted = false;
 		GameManager.selectedMenuSeason = null;
+		Oyunlarimiz.cektim = false;
+		SetStatic(typeof(GameSettings), "isInit", false);
+		SetStatic(typeof(AdManager), "interstitialCalls", -1);
+		SetStatic(typeof(MesajButon), "sunucuyaBakalimMi", true);
+		SetStatic(typeof(FirebaseInviteManager), "davetEdildim", false);
+		SetStatic(typeof(Oyunlarimiz), "interval", 120);
+		SetStatic(typeof(Oyunlarimiz), "otomatik_goster", false);
+		SetStatic(typeof(Oyunlarimiz), "max_gosterim", 3);
+		SetStatic(typeof(Oyunlarimiz), "oyunListesi", new List<LorroLia>());
+		SetStatic(typeof(Oyunlarimiz), "gosterim_sayisi", 0);
 		contacts.Clear();
 
 		GameData.Load(dataPath, Prefabs.Build());
@@ -39,6 +48,11 @@ public static class Player
 		for (int i = 0; i < 500 && MenuManager.Instance == null; i++)
 			EngineLoop.Frame();
 		Pass(1f);
+	}
+
+	static void SetStatic(Type type, string field, object value)
+	{
+		type.GetField(field, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).SetValue(null, value);
 	}
 
 	/// <summary>Runs one command; answers what it printed (the screen for show).</summary>

@@ -57,22 +57,25 @@ public class RaceRulesTests
 
 		TestGame.Run("click ReplayButton");
 		Assert.True(On(level.replayUI) && !On(level.ingamePanel) && On(level.counter) && !On(level.gameOverPanel));
+		// The car's recorded poses (the unsimulated wheels never touch ground, so the car was also reset once).
+		Func<int, Vector3> Recorded = j => player.replayer.replayData.snapshots[j].position;
+		Assert.True(Vector3.Distance(Path(start, 50), Recorded(50)) < 1e-3f);
 		for (int i = 0; i < 400 && player.replayer.state != ReplayState.Playbacking; i++)
 			EngineLoop.Frame();
 		for (int k = 1; k <= 40; k++)
 		{
 			EngineLoop.Frame();
-			AssertAt(Path(start, k), car);
+			AssertAt(Recorded(k), car);
 		}
 
 		TestGame.Run("click PauseReplayButton");
 		Assert.Equal(ReplayState.Paused, player.replayer.state);
-		AssertAt(Path(start, 40), car);
+		AssertAt(Recorded(40), car);
 		TestGame.Run("click PlayReplayButton");
-		AssertAt(Path(start, 40 + (int)Mathf.Round(Player.Settle / Time.fixedDeltaTime)), car);
+		AssertAt(Recorded(40 + (int)Mathf.Round(Player.Settle / Time.fixedDeltaTime)), car);
 
 		TestGame.Run("wait 3");
-		AssertAt(Path(start, 100), car);
+		AssertAt(Recorded(100), car);
 		Assert.Equal(1, finished);
 		Assert.Equal(LevelState.GameOver, level.levelState);
 		Assert.True(On(level.gameOverPanel) && On(level.trainingResults) && !On(level.replayUI));
