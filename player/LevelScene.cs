@@ -74,11 +74,11 @@ public static partial class Scenes
 			Add<ReplayCameraPoint>(point);
 		}
 		Obj("Assist", world).tag = "Assist";
-		GameObject tunnel = Obj("Tunnel", world);
-		Add<BoxCollider>(tunnel);
-		Add<TunelTrigger>(tunnel);
 		TunelSetter tunnelLight = Add<TunelSetter>(Obj("Sun", world));
 		Set(tunnelLight, "sceneLight", Add<Light>(tunnelLight.gameObject));
+		GameObject tunnel = Obj("Tunnel", tunnelLight.gameObject);
+		Add<BoxCollider>(tunnel);
+		Add<TunelTrigger>(tunnel);
 		Set(Add<QualityManager>(Obj("Quality", world)), "sceneLight", tunnelLight.GetComponent<Light>());
 		Add<GroundMaterialManager>(Obj("GroundMaterials", world));
 		Add<LevelFX>(Obj("LevelFX", world));
@@ -114,18 +114,22 @@ public static partial class Scenes
 
 		GameObject inGame = Obj("InGame", ui);
 		level.ingamePanel = inGame;
-		Add<HUDText>(Obj("HUD", inGame));
+		GameObject hud = Obj("HUD", inGame);
+		GameObject totalDrift = Label("totalDrift", hud).gameObject;
+		Add<ScaleTweener>(totalDrift);
+		Add<ColorTweener>(totalDrift);
+		Add<HUDText>(hud);
 		Add<SpeedMeterUI>(Obj("Speedometer", inGame));
-		level.driftUI = Add<DriftPanelUI>(Obj("DriftPanel", inGame));
-		Button("PauseButton", inGame, () => Delegates.OnGamePaused(true), "PAUSE");
+		level.driftUI = Add<DriftPanelUI>(Add<UIWidget>(Obj("DriftPanel", inGame)).gameObject);
+		Button("PauseButton", inGame, () => LevelManager.Instance.PauseButton(), "PAUSE");
 		Button("CameraButton", inGame, () => GameObject.FindGameObjectWithTag("MainCamera").GetComponentInParent<VehicleCamera>().SendMessage("ChangeCamera", true), "CAMERA");
 		level.wrongWay = Label("WrongWay", inGame, "WRONG WAY").gameObject;
 		string[] signNames = { "easyLeft", "mediumLeft", "hardLeft", "easyRight", "mediumRight", "hardRight" };
 		for (int i = 0; i < signNames.Length; i++)
 		{
-			GameObject sign = Label(signTypes[i] + "Sign", inGame, signTypes[i]).gameObject;
-			sign.SetActive(false);
-			Set(level, signNames[i], sign);
+			UILabel sign = Label(signTypes[i] + "Sign", inGame, signTypes[i]);
+			sign.alpha = 0f;
+			Set(level, signNames[i], sign.gameObject);
 		}
 		level.gasButton = Button("GasButton", inGame, null).gameObject;
 		level.brakeButton = Button("BrakeButton", inGame, null).gameObject;
@@ -156,11 +160,7 @@ public static partial class Scenes
 		GameObject tapToPlay = Obj("TapToPlay", pause, false);
 		Set(level.pauseUI, "tapToPlayPanel", tapToPlay);
 		Button("ResumeButton", pauseMenu.gameObject, () => tapToPlay.SetActive(true), "RESUME");
-		Button("TapToPlayButton", tapToPlay, () =>
-		{
-			LevelManager.Instance.pauseUI.TapToPlayClicked();
-			Delegates.OnGamePaused(false);
-		}, "TAP TO PLAY");
+		Button("TapToPlayButton", tapToPlay, () => LevelManager.Instance.pauseUI.TapToPlayClicked(), "TAP TO PLAY");
 		Button("ExitButton", pauseMenu.gameObject, () => LevelManager.Instance.ExitButton(), "EXIT");
 		Button("RestartButton", pauseMenu.gameObject, () => LevelManager.Instance.ReloadButton(), "RESTART");
 		GameObject pauseOptions = Obj("PauseOptions", pause, false);
@@ -186,7 +186,7 @@ public static partial class Scenes
 		level.timeUpPanel = timeUp;
 		Label("Title", timeUp, "TIME UP");
 		level.watchAdButton = Button("WatchAdButton", timeUp, () => AdManager.Instance.ShowRewardedAd(), "WATCH AD TO CONTINUE").gameObject;
-		level.tryAgainCounter = Add<TryAgainCounter>(Obj("TryAgainCounter", timeUp));
+		level.tryAgainCounter = Add<TryAgainCounter>(Label("TryAgainCounter", timeUp).gameObject);
 		GameObject price = Obj("TryAgainPrice", timeUp);
 		level.tryAgainPrice = Add<TryAgainPriceUI>(price);
 		Button("PayButton", price, () => LevelManager.Instance.PurchaseContinue(), "CONTINUE");
@@ -229,6 +229,9 @@ public static partial class Scenes
 			GameObject start = Obj("Start", course);
 			start.transform.position = world.transform.Find("Waypoints").GetChild(i * 2).position + Vector3.up * 0.5f;
 			courseObj.playerSpawnpoint = start.transform;
+			// The course's AIs start at the points under the player's start.
+			for (int j = 1; j <= 2; j++)
+				Obj("AISpawn" + j, start).transform.localPosition = new Vector3(j % 2 == 0 ? -4f : 4f, 0f, -8f * ((j + 1) / 2));
 			courseObj.startWaypointIndex = i * 2;
 			Set(courseObj, "finishTrigger", world.transform.Find("FinishLine"));
 		}
@@ -251,9 +254,16 @@ public static partial class Scenes
 		Button("ExitButton", detail.gameObject, () => LevelManager.Instance.ExitButton(), "EXIT");
 		Set(manager, "detailWindow", detailWindow);
 
+		// A passed course goes on to the next; a failed or crashed one is tried again (the scene reloads).
 		MenuTree result = Window("CourseResult", go);
-		Set(manager, "resultWindow", Add<LicenseCourseResultWindow>(result.gameObject));
-		Button("NextButton", result.gameObject, manager.NextButtonClicked, "NEXT");
+		LicenseCourseResultWindow resultWindow = Add<LicenseCourseResultWindow>(result.gameObject);
+		Set(manager, "resultWindow", resultWindow);
+		GameObject success = Obj("success", result.gameObject), failed = Obj("failed", result.gameObject);
+		Set(resultWindow, "scoreSuccess", Label("scoreSuccess", success));
+		Set(resultWindow, "scoreFailed", Label("scoreFailed", failed));
+		Button("NextButton", success, manager.NextButtonClicked, "NEXT");
+		Button("RetryButton", failed, () => LevelManager.Instance.ReloadButton(), "TRY AGAIN");
+		Button("RetryButton", Obj("crashed", result.gameObject), () => LevelManager.Instance.ReloadButton(), "TRY AGAIN");
 
 		MenuTree finished = Window("LicenseFinished", go);
 		LicenseFinishedWindow finishedWindow = Add<LicenseFinishedWindow>(finished.gameObject);

@@ -23,7 +23,16 @@ public static partial class Scenes
 		GameObject loading = Obj("LoadingScreen", gm, false);
 		Set(manager, "loadingScreen", loading);
 		Set(manager, "loadingLabel", Label("LoadingText", loading));
-		Add<AudioController>(Obj("Audio", gm));
+		AudioController audio = Add<AudioController>(Obj("Audio", gm));
+		// Each sound on its own source, named after its field, with a blank clip; the two soundtracks loop.
+		foreach (FieldInfo f in typeof(AudioController).GetFields(BindingFlags.Instance | BindingFlags.NonPublic))
+			if (f.FieldType == typeof(AudioSource))
+			{
+				AudioSource source = Add<AudioSource>(Obj(f.Name, audio.gameObject));
+				source.clip = new AudioClip { name = f.Name };
+				source.loop = f.Name.EndsWith("Soundtrack");
+				f.SetValue(audio, source);
+			}
 
 		GameObject ads = Obj("AdManager");
 		roots.Add(ads);

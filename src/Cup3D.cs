@@ -20,7 +20,8 @@ public class Cup3D : MonoBehaviour {
 		get{
 			if(mat == null){
 				// This is the shared material, so every renderer using it changes colour too.
-				mat = GetComponentInChildren<MeshRenderer>().sharedMaterial;
+				// Inactive ones too: SetCup runs before the hidden cup is shown again.
+				mat = GetComponentInChildren<MeshRenderer>(true).sharedMaterial;
 			}
 			return mat;
 		}

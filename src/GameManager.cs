@@ -55,9 +55,10 @@ public class GameManager : UserBase
 		DontDestroyOnLoad(gameObject);
 
 		AssetsInit();
+		// Before OnUserBaseAwake: achievementsDB.Init clears the completed flags the saved achievements set.
+		GS_Init();
 		OnUserBaseAwake();
 		SocialSettings();
-		GS_Init();
 
 		Delegates.OnSomethingLoading += OnSomethingLoading;
 		AttachOptionsListeners();

@@ -28,8 +28,8 @@ public class GarageAcceptUpgradeButton : MonoBehaviour {
     }
 
     /// <summary>
-    /// The level index is read again at click time, but the price still comes from the upgradeSpec
-    /// set in OnEnable.
+    /// The level index is read again at click time; the price comes from the upgradeSpec set in
+    /// OnEnable, which runs again after an upgrade so the next one shows and charges its own price.
     /// </summary>
     void OnClick() {
         if (GarageBase.Instance.canUpgrade) {
@@ -52,6 +52,7 @@ public class GarageAcceptUpgradeButton : MonoBehaviour {
                     FirebaseManager.Instance.VehicleUpgraded(currentVehicle.vehicleId, currentVehicle.level, upgradeSpec.price);
                 } catch {
                 }
+                OnEnable();
             } else {
                 TopMsgUI.Instance.Message(TopMsgType.Error, "WARNING", "Insufficient funds");
                 StartCoroutine(ParanYok());

@@ -2088,7 +2088,9 @@ public class LevelManager : LevelUIs
         }
         else
         {
-            replayCamPoints[currentReplayPointInd].enabled = false;
+            // Once the last point has been passed the index is past the array (see OnReplayTrigger).
+            if (currentReplayPointInd < replayCamPoints.Length)
+                replayCamPoints[currentReplayPointInd].enabled = false;
             currentReplayPointInd = 0;
             replayCamPoints[currentReplayPointInd].enabled = true;
         }

@@ -94,7 +94,8 @@ public class LicenseCourseDetailWindow : MonoBehaviour {
         // On later opens the buttons already exist. Button i is matched to currentCourseObjs[i] by
         // position, which assumes the grid holds one button per course in the same order.
         if (created) {
-            LicenseCourseButton[] list =  grid.transform.GetComponentsInChildren<LicenseCourseButton>();
+            // Inactive ones too: the window is still closed while the list is refreshed.
+            LicenseCourseButton[] list =  grid.transform.GetComponentsInChildren<LicenseCourseButton>(true);
             for (int i = 0; i < list.Length; i++) {
                 LicenseCourseObj item = LevelManager.Instance.currentCourseObjs[i];
                 bool isSelected = item.course.index == selected.course.index;

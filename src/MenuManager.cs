@@ -108,7 +108,8 @@ public class MenuManager : MenuUIManager
 			}
 			else
 			{
-				seasonsPanel.GetComponentInChildren<UIScrollToObject>().ScrollTo(readySeasonInd);
+				// The windows are still closed here, so their inactive scroll is looked up too.
+				seasonsPanel.GetComponentInChildren<UIScrollToObject>(true).ScrollTo(readySeasonInd);
 				OnMenuButtonClicked(seasonsPanel.window, null);
 			}
 		}
@@ -116,7 +117,7 @@ public class MenuManager : MenuUIManager
 		{
 			selectedSeason = GameManager.selectedMenuSeason;
 			int readyEventInd = selectedSeason.GetUnCompletedEventInd();
-			eventsPanel.GetComponentInChildren<UIScrollToObject>().ScrollTo(readyEventInd);
+			eventsPanel.GetComponentInChildren<UIScrollToObject>(true).ScrollTo(readyEventInd);
 			// The seasons window is opened first so that it sits in the history below the events
 			// window, and Back returns to it.
 			OnMenuButtonClicked(seasonsPanel.window, null);

@@ -26,6 +26,8 @@ public class MenuTree : WindowUI {
     /// </summary>
     public void Open(bool kucult = false, MenuNode _node = null)
     {
+        // A close still animating would deactivate the reopened window when it ends.
+        StopAllCoroutines();
         ClearNodes();
         //Menu opening
 

@@ -48,8 +48,12 @@ public static class TestGame
 		int port = ((IPEndPoint)free.LocalEndpoint).Port;
 		free.Stop();
 		ServerUrl = "http://127.0.0.1:" + port;
-		ProcessStartInfo start = new ProcessStartInfo("dotnet", $"run --no-build --project \"{Path.Combine(Root, "stubs", "GameServer")}\" -- --urls {ServerUrl}")
+		// The server lives while this test process does: a shell stops it (and dotnet run's child) once we are gone.
+		string run = $"dotnet run --no-build --project '{Path.Combine(Root, "stubs", "GameServer")}' -- --urls {ServerUrl}";
+		ProcessStartInfo start = new ProcessStartInfo("sh")
 		{
+			ArgumentList = { "-c", $"{run} & s=$!; while kill -0 {Environment.ProcessId} 2>/dev/null; do sleep 1; done; pkill -P $s; kill $s" },
+			RedirectStandardInput = true,
 			RedirectStandardOutput = true,
 			RedirectStandardError = true,
 			UseShellExecute = false,
@@ -59,7 +63,6 @@ public static class TestGame
 		server.ErrorDataReceived += (s, e) => { };
 		server.BeginOutputReadLine();
 		server.BeginErrorReadLine();
-		AppDomain.CurrentDomain.ProcessExit += (s, e) => { try { server.Kill(true); } catch (InvalidOperationException) { } };
 		for (int i = 0; i < 300; i++)
 		{
 			try

@@ -93,7 +93,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// Forgets every object, scene (and scene builder), timer, input and time (for tests). Old scene
+		/// Forgets every object, scene (and scene builder), timer, input, time and screen size (for tests). Old scene
 		/// objects read as destroyed (== null); prefabs and ScriptableObjects stay usable.
 		/// </summary>
 		public static void Reset()
@@ -117,6 +117,7 @@ namespace UnityEngine
 			SceneManager.ResetAll();
 			Time.Reset();
 			Input.ResetInputAxes();
+			Screen.SetResolution(1920, 1080, true);
 		}
 
 		/// <summary>

@@ -146,8 +146,9 @@ namespace UnityEngine.SceneManagement
 			foreach (GameObject root in new Scene(scene).GetRootGameObjects()) EngineLoop.DestroyNow(root);
 			scene.isLoaded = false;
 			s_Loaded.Remove(scene);
-			if (s_Active == scene) s_Active = s_Loaded.Count > 0 ? s_Loaded[0] : null;
+			// The scene left is still the active one while sceneUnloaded runs.
 			if (sceneUnloaded != null) sceneUnloaded(new Scene(scene));
+			if (s_Active == scene) s_Active = s_Loaded.Count > 0 ? s_Loaded[0] : null;
 		}
 
 		// The scene new objects go to: the one being built, else the active one.

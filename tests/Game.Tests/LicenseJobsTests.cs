@@ -1,0 +1,112 @@
+// The licence job, run from the start as a player would: the licence map, a course's detail, go, the
+// race and brake courses, the result with its cup money, next, licence finished and the bonus car; then
+// the rules it rests on: a failed course, a cup won again, the recorded demo and a course with an AI.
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+public class LicenseJobsTests
+{
+	static int Money => GameManager.Instance.finance.money;
+
+	static bool On(string name) => !TestGame.Show(name).StartsWith("?");
+
+	static string OpenLicense(string name) => TestGame.Run("click BackButton", "click PlayButton", "click LicenseMode", "click " + name, "show LevelUI");
+
+	static void Pass(int course) => GameManager.Instance.LicenseCoursePassed(VehicleClass.C, course, 10f, CupType.Gold, true);
+
+	[Fact]
+	public void LicenceC_BothCoursesPassed_PaysCupMoney_CompletesAndSavesTheLicence_AddsTheBonusCar()
+	{
+		string dir = TestGame.Boot();
+		int money = Money;
+		Assert.Contains("locked", TestGame.Run("click BackButton", "click PlayButton", "click LicenseMode", "click LicenseB", "show LicenseB"));
+		Assert.Contains("courseName: Slalom", TestGame.Run("click LicenseC", "show CourseDetail"));
+
+		string result = TestGame.Run("click GoButton", "wait 5", "trigger enter FinishLine PlayerCar", "wait 2", "show CourseResult");
+		Assert.Contains("label: 1,500", result);
+		Assert.Contains("NextButton", result);
+		Assert.True(On("Cup"));
+		Assert.Equal(money + 1500, Money);
+		string detail = TestGame.Run("click NextButton", "show CourseDetail");
+		Assert.Contains("courseName: Stop Zone", detail);
+		Assert.Matches(@"courseNo: 2\s+selectedMark\s+GoButton", detail);
+
+		TestGame.Run("click GoButton", "wait 5", "trigger enter BrakeZone PlayerCar", "trigger enter FinishLine PlayerCar", "wait 2");
+		Assert.Contains("label: 1,500", TestGame.Show("CourseResult"));
+		Assert.Contains("You have passed License C!", TestGame.Run("click NextButton", "show LicenseFinished"));
+		string map = TestGame.Run("click BackButton", "click ExitButton", "wait 2", "click BackButton", "click PlayButton", "click LicenseMode", "show LicensesWindow");
+		Assert.Contains("courseCount: 2/2", map);
+		Assert.DoesNotContain("locked", map);
+
+		TestGame.Boot(dir);
+		Assert.True(GameManager.Instance.licenses[0].completed);
+		Assert.True(GameManager.Instance.HasVehicle("Coupe"));
+		Assert.Equal(money + 3000, Money);
+	}
+
+	// Overshooting the brake zone fails the course: nothing paid or saved, and it is tried again.
+	[Fact]
+	public void BrakeCourse_LeftAtSpeed_Fails_PaysNothing_AndIsTriedAgain()
+	{
+		TestGame.Boot();
+		Pass(0);
+		int money = Money;
+		OpenLicense("LicenseC");
+		TestGame.Run("click GoButton", "wait 5");
+		LevelManager.Instance.player.self.GetComponent<Rigidbody>().velocity = new Vector3(10f, 0f, 0f);
+		string result = TestGame.Run("trigger enter BrakeZone PlayerCar", "trigger enter FinishLine PlayerCar", "wait 1", "trigger exit FinishLine PlayerCar", "show CourseResult");
+		Assert.Contains("label: 0", result);
+		Assert.DoesNotContain("NextButton", result);
+		Assert.Equal(money, Money);
+		Assert.False(GameManager.Instance.licenses[0].completed);
+		Assert.Single(GameManager.Instance.FindUserLicense(VehicleClass.C).courses);
+		Assert.Contains("courseName: Stop Zone", TestGame.Run("click RetryButton", "wait 2", "show CourseDetail"));
+	}
+
+	// A passed licence starts again at its first course; a cup already won pays nothing again.
+	[Fact]
+	public void PassedLicence_CupWonAgain_PaysNothing()
+	{
+		TestGame.Boot();
+		Pass(0);
+		Pass(1);
+		int money = Money;
+		Assert.Contains("courseName: Slalom", OpenLicense("LicenseC"));
+		Assert.Contains("label: 0", TestGame.Run("click GoButton", "wait 5", "trigger enter FinishLine PlayerCar", "wait 2", "show CourseResult"));
+		Assert.Equal(money, Money);
+	}
+
+	// A course with a recorded demo: the car follows the recording, then the detail is back, nothing completed.
+	[Fact]
+	public void Demo_PlaysTheCoursesRecording_ThenShowsTheDetailAgain()
+	{
+		TestGame.Boot();
+		List<Snapshot> snapshots = new List<Snapshot>();
+		List<float> times = new List<float>();
+		for (int i = 0; i <= 20; i++)
+		{
+			snapshots.Add(new Snapshot { position = new Vector3(1 + i, 0.5f, 0f), rotation = Quaternion.identity });
+			times.Add(i * 0.1f);
+		}
+		GameData.Get<LicenseObj>("License_C").license.courses[0].replayData = new ReplayData(snapshots, times);
+		OpenLicense("LicenseC");
+		Assert.Contains("ReplayUI: DEMO", TestGame.Run("click DemoButton", "show LevelUI"));
+		Assert.Contains("courseName: Slalom", TestGame.Run("wait 7", "show CourseDetail"));
+		Assert.Equal(new Vector3(21f, 0.5f, 0f), LevelManager.Instance.player.self.transform.position);
+		Assert.False(GameManager.Instance.licenses[0].courses[0].completed);
+	}
+
+	// Issue 10: a licence course's AIs spawn at the points under the course's start.
+	[Fact]
+	public void LicenceB_FirstCourse_SpawnsItsAIAtTheCourseStart()
+	{
+		TestGame.Boot();
+		Pass(0);
+		Pass(1);
+		OpenLicense("LicenseB");
+		TestGame.Run("click GoButton");
+		Assert.Equal(Player.Find("Course1/Start/AISpawn2").transform.position, Player.Find("AICar").transform.position);
+		Assert.Contains("totalRank: 2", TestGame.Show("HUD"));
+	}
+}
