@@ -1,7 +1,13 @@
 // The menu's jobs, each run from the start as a player would: start and first-run profile, navigation,
 // mode choice, store and purchase, free-coin offers, "our games", server messages, daily rewards,
 // friend invites, links and analytics.
+using System;
 using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading.Tasks;
 using Firebase.Analytics;
 using Firebase.Invites;
 using Xunit;
@@ -99,6 +105,51 @@ public class MenuJobsTests
 		Assert.Contains("OpenURL market://details?id=com.example.othergame", click);
 		TestGame.Run("wait 2");
 		Assert.Equal(money + 1000, Money);
+	}
+
+	// A server whose "our games" reply turns automatic banners off: the banner count is never saved, and the menu opened
+	// again (back from a race) still shows the game's button.
+	[Fact]
+	public void OurGames_WithoutAutomaticBanners_TheMenuOpensAgain()
+	{
+		TestGame.Boot();
+		TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+		free.Start();
+		string url = "http://127.0.0.1:" + ((IPEndPoint)free.LocalEndpoint).Port + "/";
+		free.Stop();
+		string reply = "{\"data\":{\"otomatik_goster\":false,\"oyunlar\":[{\"baslik\":\"Example Rally\",\"market_url\":\"market://details?id=com.example.othergame\",\"icon_url\":\"" + TestGame.ServerUrl + "/images/icon.png\",\"banner_url\":\"" + TestGame.ServerUrl + "/images/banner.png\"}]}}";
+		using (HttpListener server = new HttpListener())
+		{
+			server.Prefixes.Add(url);
+			server.Start();
+			Task.Run(() =>
+			{
+				while (server.IsListening)
+				{
+					HttpListenerContext c = server.GetContext();
+					byte[] body = Encoding.UTF8.GetBytes(reply);
+					if (c.Request.Url.AbsolutePath != "/Ads/oyunlarimiz.php")
+						using (HttpClient real = new HttpClient())
+							body = real.Send(new HttpRequestMessage(new HttpMethod(c.Request.HttpMethod), TestGame.ServerUrl + c.Request.Url.PathAndQuery) { Content = c.Request.HasEntityBody ? new StreamContent(c.Request.InputStream) { Headers = { { "Content-Type", c.Request.ContentType } } } : null }).Content.ReadAsByteArrayAsync().Result;
+					c.Response.OutputStream.Write(body);
+					c.Response.Close();
+				}
+			});
+			Environment.SetEnvironmentVariable("GAME_SERVER_URL", url);
+			try
+			{
+				TestGame.Boot();
+				ClaimAndGoToMainScreen();
+				Assert.Contains("OurGamesButton", TestGame.Show("Header"));
+				UnityEngine.SceneManagement.SceneManager.LoadScene("Menu");
+				Player.Pass(Player.Settle);
+				Assert.Contains("OurGamesButton", TestGame.Show("Header"));
+			}
+			finally
+			{
+				Environment.SetEnvironmentVariable("GAME_SERVER_URL", TestGame.ServerUrl);
+			}
+		}
 	}
 
 	[Fact]
