@@ -4,9 +4,7 @@
 using System;
 using System.Linq;
 using System.Net;
-using System.Net.Sockets;
 using System.Text;
-using System.Threading.Tasks;
 using GooglePlayGames;
 using Xunit;
 
@@ -146,30 +144,7 @@ public class AccountJobsTests
 	public void ServerLogin_AfterAReplyThatIsNotJson_CanBeTriedAgain()
 	{
 		TestGame.Boot();
-		TcpListener free = new TcpListener(IPAddress.Loopback, 0);
-		free.Start();
-		string url = "http://127.0.0.1:" + ((IPEndPoint)free.LocalEndpoint).Port + "/";
-		free.Stop();
-		using (HttpListener page = new HttpListener())
-		{
-			page.Prefixes.Add(url);
-			page.Start();
-			Task.Run(() =>
-			{
-				HttpListenerContext c = page.GetContext();
-				c.Response.OutputStream.Write(Encoding.UTF8.GetBytes("<html>Bad gateway</html>"));
-				c.Response.Close();
-			});
-			Environment.SetEnvironmentVariable("GAME_SERVER_URL", url);
-			try
-			{
-				LogIn();
-			}
-			finally
-			{
-				Environment.SetEnvironmentVariable("GAME_SERVER_URL", TestGame.ServerUrl);
-			}
-		}
+		TestGame.WithServer(request => Encoding.UTF8.GetBytes("<html>Bad gateway</html>"), LogIn);
 		Assert.Equal(0, Game.profile.client_id);
 		TestGame.Run("click LoginButton");
 		Assert.NotEqual(0, Game.profile.client_id);

@@ -5,9 +5,7 @@ using System;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
-using System.Net.Sockets;
 using System.Text;
-using System.Threading.Tasks;
 using Firebase.Analytics;
 using Firebase.Invites;
 using Xunit;
@@ -107,49 +105,30 @@ public class MenuJobsTests
 		Assert.Equal(money + 1000, Money);
 	}
 
-	// A server whose "our games" reply turns automatic banners off: the banner count is never saved, and the menu opened
-	// again (back from a race) still shows the game's button.
+	// A server whose "our games" reply turns automatic banners off: the banner count is never saved,
+	// and the menu opened again (back from a race) still shows the game's button.
 	[Fact]
 	public void OurGames_WithoutAutomaticBanners_TheMenuOpensAgain()
 	{
 		TestGame.Boot();
-		TcpListener free = new TcpListener(IPAddress.Loopback, 0);
-		free.Start();
-		string url = "http://127.0.0.1:" + ((IPEndPoint)free.LocalEndpoint).Port + "/";
-		free.Stop();
 		string reply = "{\"data\":{\"otomatik_goster\":false,\"oyunlar\":[{\"baslik\":\"Example Rally\",\"market_url\":\"market://details?id=com.example.othergame\",\"icon_url\":\"" + TestGame.ServerUrl + "/images/icon.png\",\"banner_url\":\"" + TestGame.ServerUrl + "/images/banner.png\"}]}}";
-		using (HttpListener server = new HttpListener())
+		// Every other request is handed on to the server stand-in.
+		Func<HttpListenerRequest, byte[]> answer = request =>
 		{
-			server.Prefixes.Add(url);
-			server.Start();
-			Task.Run(() =>
-			{
-				while (server.IsListening)
-				{
-					HttpListenerContext c = server.GetContext();
-					byte[] body = Encoding.UTF8.GetBytes(reply);
-					if (c.Request.Url.AbsolutePath != "/Ads/oyunlarimiz.php")
-						using (HttpClient real = new HttpClient())
-							body = real.Send(new HttpRequestMessage(new HttpMethod(c.Request.HttpMethod), TestGame.ServerUrl + c.Request.Url.PathAndQuery) { Content = c.Request.HasEntityBody ? new StreamContent(c.Request.InputStream) { Headers = { { "Content-Type", c.Request.ContentType } } } : null }).Content.ReadAsByteArrayAsync().Result;
-					c.Response.OutputStream.Write(body);
-					c.Response.Close();
-				}
-			});
-			Environment.SetEnvironmentVariable("GAME_SERVER_URL", url);
-			try
-			{
-				TestGame.Boot();
-				ClaimAndGoToMainScreen();
-				Assert.Contains("OurGamesButton", TestGame.Show("Header"));
-				UnityEngine.SceneManagement.SceneManager.LoadScene("Menu");
-				Player.Pass(Player.Settle);
-				Assert.Contains("OurGamesButton", TestGame.Show("Header"));
-			}
-			finally
-			{
-				Environment.SetEnvironmentVariable("GAME_SERVER_URL", TestGame.ServerUrl);
-			}
-		}
+			if (request.Url.AbsolutePath == "/Ads/oyunlarimiz.php")
+				return Encoding.UTF8.GetBytes(reply);
+			using (HttpClient real = new HttpClient())
+				return real.Send(new HttpRequestMessage(new HttpMethod(request.HttpMethod), TestGame.ServerUrl + request.Url.PathAndQuery) { Content = request.HasEntityBody ? new StreamContent(request.InputStream) { Headers = { { "Content-Type", request.ContentType } } } : null }).Content.ReadAsByteArrayAsync().Result;
+		};
+		TestGame.WithServer(answer, () =>
+		{
+			TestGame.Boot();
+			ClaimAndGoToMainScreen();
+			Assert.Contains("OurGamesButton", TestGame.Show("Header"));
+			UnityEngine.SceneManagement.SceneManager.LoadScene("Menu");
+			Player.Pass(Player.Settle);
+			Assert.Contains("OurGamesButton", TestGame.Show("Header"));
+		});
 	}
 
 	[Fact]

@@ -8,6 +8,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
+using System.Threading.Tasks;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -39,14 +40,49 @@ public static class TestGame
 
 	public static string Show(string name = null) => Run(name == null ? "show" : "show " + name);
 
-	static void StartServer()
+	/// <summary>Runs ACT with the game's server replaced by one that answers each request with ANSWER's bytes.</summary>
+	public static void WithServer(Func<HttpListenerRequest, byte[]> answer, Action act)
 	{
-		if (server != null)
-			return;
+		string url = "http://127.0.0.1:" + FreePort() + "/";
+		using (HttpListener server = new HttpListener())
+		{
+			server.Prefixes.Add(url);
+			server.Start();
+			Task.Run(() =>
+			{
+				while (server.IsListening)
+				{
+					HttpListenerContext c = server.GetContext();
+					c.Response.OutputStream.Write(answer(c.Request));
+					c.Response.Close();
+				}
+			});
+			Environment.SetEnvironmentVariable("GAME_SERVER_URL", url);
+			try
+			{
+				act();
+			}
+			finally
+			{
+				Environment.SetEnvironmentVariable("GAME_SERVER_URL", ServerUrl);
+			}
+		}
+	}
+
+	static int FreePort()
+	{
 		TcpListener free = new TcpListener(IPAddress.Loopback, 0);
 		free.Start();
 		int port = ((IPEndPoint)free.LocalEndpoint).Port;
 		free.Stop();
+		return port;
+	}
+
+	static void StartServer()
+	{
+		if (server != null)
+			return;
+		int port = FreePort();
 		ServerUrl = "http://127.0.0.1:" + port;
 		// The server lives while this test process does: a shell stops it (and dotnet run's child) once we are gone.
 		string run = $"dotnet run --no-build --project '{Path.Combine(Root, "stubs", "GameServer")}' -- --urls {ServerUrl}";
