@@ -152,6 +152,7 @@ public static partial class Scenes
 		Set(level.replayUI, "pauseReplayButton", Button("PauseReplayButton", replay, () => LevelManager.Instance.PauseReplayButton(), "PAUSE").gameObject);
 		Set(level.replayUI, "playReplayButton", Button("PlayReplayButton", replay, () => LevelManager.Instance.UnpauseReplayButton(), "PLAY").gameObject);
 		Button("ExitReplayButton", replay, () => LevelManager.Instance.ExitReplayButton(), "EXIT REPLAY");
+		Button("ReplayCameraButton", replay, () => LevelManager.Instance.vehicleCameraController.ChangeCamera(), "CAMERA");
 
 		GameObject pause = Obj("Pause", ui, false);
 		level.pauseUI = Add<OnPauseUI>(pause);
@@ -238,7 +239,7 @@ public static partial class Scenes
 	}
 
 	// The licence windows: course detail (go, demo, course list), course result (next), licence
-	// finished (back to the menu) and the bonus car.
+	// finished (back to the course detail; the card of a licence with a bonus car opens it) and the bonus car.
 	static LicenseUIManager LicenseWindows(GameObject ui)
 	{
 		GameObject go = Obj("LicenseUI", ui, false);
@@ -275,7 +276,10 @@ public static partial class Scenes
 		{
 			object c = Activator.CreateInstance(card, true);
 			Set(c, "licenseName", cards[i].license.licenseName);
-			Set(c, "licenseCard", Label("Card" + cards[i].license.licenseName, finished.gameObject, "LICENSE " + cards[i].license.licenseName).gameObject);
+			GameObject licenseCard = Label("Card" + cards[i].license.licenseName, finished.gameObject, "LICENSE " + cards[i].license.licenseName).gameObject;
+			if (cards[i].license.bonusVehicle != null)
+				Button("BonusCarButton", licenseCard, manager.OpenLicenseBonus, "BONUS CAR");
+			Set(c, "licenseCard", licenseCard);
 			cardArray.SetValue(c, i);
 		}
 		Set(finishedWindow, "licenseCards", cardArray);
@@ -283,7 +287,7 @@ public static partial class Scenes
 
 		MenuTree bonus = Window("LicenseBonus", go);
 		Set(manager, "licenseBonusWindow", Add<LicenseBonusWindow>(bonus.gameObject));
-		Button("CloseButton", bonus.gameObject, () => LevelManager.Instance.licenseUIManager.Hide(), "OK");
+		Button("CloseButton", bonus.gameObject, finishedWindow.BackButtonClicked, "OK");
 		return manager;
 	}
 }

@@ -45,7 +45,7 @@ public static partial class Scenes
 		GameObject services = Obj("Services");
 		roots.Add(services);
 		Add<FirebaseInviteManager>(services);
-		Add<DailyRewardsCek>(services);
+		DailyRewardsCek dailyRewardsCek = Add<DailyRewardsCek>(services);
 		Oyunlarimiz ourGames = Add<Oyunlarimiz>(services);
 
 		GameObject top = Obj("TopMessage");
@@ -88,14 +88,18 @@ public static partial class Scenes
 		Add<BoxCollider>(ourGamesButton);
 		Set(ourGames, "oyunlarimizButonUI", Add<OyunlarimizHeaderButon>(ourGamesButton));
 		Button("StoreButton", header, menu.GoToStore, "STORE");
-		Button("BackButton", header, () => MenuManager.Instance.GoBack(true), "BACK");
+		UIButton back = Button("BackButton", header, () => MenuManager.Instance.GoBack(true), "BACK");
 
 		// main screen (shown when the menu opens)
 		MenuTree main = Window("MainScreen", ui);
 		main.gameObject.SetActive(true);
-		Set(ourGames, "oyunlarimizBannerUI", Add<OyunlarimizListe>(Obj("OurGamesList", main.gameObject, false)));
+		OyunlarimizListe banner = Add<OyunlarimizListe>(Obj("OurGamesList", main.gameObject, false));
+		Set(ourGames, "oyunlarimizBannerUI", banner);
+		Add<BoxCollider>(banner.gameObject);
+		EventDelegate.Add(Add<UIButton>(banner.gameObject).onClick, banner.GoToUrl);
+		Button("CloseButton", banner.gameObject, banner.Kapat, "X");
 		GameObject play = WindowButton<SelectGameModeButton>("PlayButton", main.gameObject, "PLAY");
-		Button("DailyRewardsButton", main.gameObject, menu.OpenDailyRewards, "DAILY REWARDS");
+		Button("DailyRewardsButton", main.gameObject, dailyRewardsCek.Hazir, "DAILY REWARDS");
 		Button("FreeCoinsButton", main.gameObject, menu.GoToStoreFree, "FREE COINS");
 		GameObject achievementsButton = WindowButton<SelectGameModeButton>("AchievementsButton", main.gameObject, "ACHIEVEMENTS");
 		GameObject leaderboardsButton = WindowButton<OpenGameServicesButton>("LeaderboardsButton", main.gameObject, "LEADERBOARDS");
@@ -156,8 +160,10 @@ public static partial class Scenes
 		}
 		modeType.windows = new AllModeWindows { modeWindows = modeWindows.ToArray() };
 
-		// garage (its car and upgrade button come with the GarageAdditive scene)
+		// garage (its car and upgrade button come with the GarageAdditive scene); its own BACK hides them
 		MenuTree garage = Window("GarageWindow", ui, "GARAGE");
+		UIButton garageBack = Button("BackButton", garage.gameObject, menu.CloseGarage, "BACK");
+		EventDelegate.Add(garageBack.onClick, () => MenuManager.Instance.GoBack(true));
 		Button("RaceButton", garage.gameObject, () => GameManager.Instance.LoadGame(), "RACE");
 
 		// store
@@ -228,6 +234,7 @@ public static partial class Scenes
 		Set(menu, "seasonsPanel", seasons);
 		foreach (MenuTree window in new[] { modes, seasons, events, licenses, tracks, garage, store, daily, achievements, boards, options, profile, sync, assist })
 			window.window.objsToDeactive = new[] { main.gameObject };
+		garage.window.objsToDeactive = new[] { main.gameObject, back.gameObject };
 		play.GetComponent<MenuButton>().window = modes.window;
 		achievementsButton.GetComponent<MenuButton>().window = achievements.window;
 		leaderboardsButton.GetComponent<MenuButton>().window = boards.window;

@@ -7,6 +7,7 @@ using System.Globalization;
 using System.IO;
 using System.Reflection;
 using System.Text;
+using Firebase.Invites;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -40,6 +41,8 @@ public static class Player
 		SetStatic(typeof(Oyunlarimiz), "max_gosterim", 3);
 		SetStatic(typeof(Oyunlarimiz), "oyunListesi", new List<LorroLia>());
 		SetStatic(typeof(Oyunlarimiz), "gosterim_sayisi", 0);
+		SetStatic(typeof(FirebaseInvites), "inviteReceived", null);
+		SetStatic(typeof(FirebaseInvites), "inviteNotReceived", null);
 		contacts.Clear();
 
 		GameData.Load(dataPath, Prefabs.Build());
@@ -47,6 +50,8 @@ public static class Player
 		SceneManager.LoadScene("Intro");
 		for (int i = 0; i < 500 && MenuManager.Instance == null; i++)
 			EngineLoop.Frame();
+		// The app opened from an invite link (GAME_INVITE_ID) or not: the SDK tells its listener.
+		FirebaseInvites.Receive(Environment.GetEnvironmentVariable("GAME_INVITE_ID"));
 		Pass(1f);
 	}
 

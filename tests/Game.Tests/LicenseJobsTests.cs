@@ -16,7 +16,7 @@ public class LicenseJobsTests
 	static void Pass(int course) => GameManager.Instance.LicenseCoursePassed(VehicleClass.C, course, 10f, CupType.Gold, true);
 
 	[Fact]
-	public void LicenceC_BothCoursesPassed_PaysCupMoney_CompletesAndSavesTheLicence_AddsTheBonusCar()
+	public void LicenceC_BothCoursesPassed_PaysCupMoney_CompletesAndSavesTheLicence_AddsAndShowsTheBonusCar()
 	{
 		string dir = TestGame.Boot();
 		int money = Money;
@@ -35,7 +35,10 @@ public class LicenseJobsTests
 		TestGame.Run("click GoButton", "wait 5", "trigger enter BrakeZone PlayerCar", "trigger enter FinishLine PlayerCar", "wait 2");
 		Assert.Contains("label: 1,500", TestGame.Show("CourseResult"));
 		Assert.Contains("You have passed License C!", TestGame.Run("click NextButton", "show LicenseFinished"));
-		string map = TestGame.Run("click BackButton", "click ExitButton", "wait 2", "click BackButton", "click PlayButton", "click LicenseMode", "show LicensesWindow");
+		Assert.Contains("vehicleName: Kestrel Coupe", TestGame.Run("click BonusCarButton", "show LicenseBonus"));
+		Assert.Contains("courseName: Stop Zone", TestGame.Run("click CloseButton", "show CourseDetail"));
+		Assert.False(On("LicenseBonus"));
+		string map = TestGame.Run("click ExitButton", "wait 2", "click BackButton", "click PlayButton", "click LicenseMode", "show LicensesWindow");
 		Assert.Contains("courseCount: 2/2", map);
 		Assert.DoesNotContain("locked", map);
 

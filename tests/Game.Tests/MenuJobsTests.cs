@@ -7,7 +7,6 @@ using System.Net;
 using System.Net.Http;
 using System.Text;
 using Firebase.Analytics;
-using Firebase.Invites;
 using Xunit;
 
 public class MenuJobsTests
@@ -91,12 +90,17 @@ public class MenuJobsTests
 	}
 
 	[Fact]
-	public void OurGames_ShowsTheHeaderButtonAndBanner_TheStoreGameOpensItsLinkAndPays()
+	public void OurGames_ShowsTheHeaderButtonAndBanner_TheBannerOrTheStoreGameOpensItsLink_TheStoreGamePays()
 	{
 		TestGame.Boot();
 		ClaimAndGoToMainScreen();
 		Assert.Contains("OurGamesButton", TestGame.Show("Header"));
 		Assert.Contains("OurGamesList", TestGame.Show("MainScreen"));
+		// The banner opens the game's store page and closes; its close button only closes it.
+		Assert.Contains("OpenURL market://details?id=com.example.othergame", TestGame.Run("click OurGamesList"));
+		Assert.DoesNotContain("OurGamesList", TestGame.Show("MainScreen"));
+		Assert.DoesNotContain("OpenURL", TestGame.Run("click OurGamesButton", "click OurGamesList/CloseButton"));
+		Assert.DoesNotContain("OurGamesList", TestGame.Show("MainScreen"));
 
 		int money = Money;
 		string click = TestGame.Run("click StoreButton", "click NewGameNode");
@@ -144,7 +148,7 @@ public class MenuJobsTests
 	}
 
 	[Fact]
-	public void DailyRewards_ClaimDay1Pays_ASecondClaimTheSameDayIsRefused()
+	public void DailyRewards_ClaimDay1Pays_ASecondClaimTheSameDayIsRefused_TheButtonOpensDay2ADayLater()
 	{
 		string dir = TestGame.Boot();
 		GameManager game = GameManager.Instance;
@@ -158,7 +162,12 @@ public class MenuJobsTests
 		string menu = TestGame.Show("Menu");
 		Assert.Contains("MainScreen", menu);
 		Assert.DoesNotContain("ClaimButton", menu);
+		// The main screen's button checks the time too: nothing the same day, day 2 a day later.
+		Assert.DoesNotContain("ClaimButton", TestGame.Run("click DailyRewardsButton", "show Menu"));
 		Assert.Equal(paid, Money);
+		foreach (string id in GameManager.Instance.userDailyRewards.Keys.ToList())
+			GameManager.Instance.userDailyRewards[id] -= 24 * 3600;
+		Assert.Contains("Reward 2", TestGame.Run("click DailyRewardsButton", "show DailyRewardsWindow"));
 	}
 
 	[Fact]
@@ -172,9 +181,16 @@ public class MenuJobsTests
 		int money = Money;
 
 		// The friend's game opens from the invite link.
-		TestGame.Boot();
-		ClaimAndGoToMainScreen();
-		FirebaseInvites.Receive(invite);
+		Environment.SetEnvironmentVariable("GAME_INVITE_ID", invite);
+		try
+		{
+			TestGame.Boot();
+			ClaimAndGoToMainScreen();
+		}
+		finally
+		{
+			Environment.SetEnvironmentVariable("GAME_INVITE_ID", null);
+		}
 
 		TestGame.Boot(inviter);
 		Assert.Equal(money + GameManager.Instance.coinsPerInvite, Money);

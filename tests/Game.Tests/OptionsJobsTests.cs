@@ -21,10 +21,16 @@ public class OptionsJobsTests
 	static AudioSource Sound(string name) => Player.Find("Audio/" + name).GetComponent<AudioSource>();
 
 	[Fact]
-	public void Garage_ADragSpinsTheCarOrTiltsTheCamera_TheSavedPaintIsShown()
+	public void Garage_BackHidesIt_ADragSpinsTheCarOrTiltsTheCamera_TheSavedPaintIsShown()
 	{
 		string dir = TestGame.Boot();
 		ToGarage();
+		// BACK leaves the garage with its car and upgrade button; the track opens it again.
+		string tracks = TestGame.Run("click BackButton", "show");
+		Assert.Contains("TrainingTracks", tracks);
+		Assert.DoesNotContain("GarageCar", tracks);
+		Assert.DoesNotContain("UpgradeButton", tracks);
+		Assert.Contains("UpgradeButton", TestGame.Run("click TrainingTracks/Forest", "show Garage"));
 		Vehicle hatch = Game.GetUserCurrentVehicleDetails();
 		Assert.Same(hatch.defaultMaterial, Paint("GarageCar"));
 		Assert.Equal(hatch.FindColor("hatch_red").color, hatch.defaultMaterial.color);

@@ -142,27 +142,30 @@ public class RaceJobsTests
 	}
 
 	[Fact]
-	public void RaceCamera_TheCameraButtonMovesToTheDriversView_AndTheChoiceIsKept()
+	public void RaceCamera_TheCameraButtonMovesToTheDriversView_AndTheChoiceIsKept_TheReplaysButtonAlsoStepsThroughTheReplayCamera()
 	{
 		LevelManager level = Race("Training");
 		string dir = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
 		TestGame.Run("click CameraButton");
 		Assert.Equal(level.player.m_transform.Find("FrontViewPos").position, level.vehicleCameraController.transform.position);
+		// The replay panel's camera button steps REPLAY > TPS > FPS > REPLAY without saving its choice.
+		TestGame.Run("trigger enter FinishLine PlayerCar", "click ReplayButton");
+		foreach (CamMode mode in new[] { CamMode.TPS, CamMode.FPS, CamMode.REPLAY })
+		{
+			TestGame.Run("click ReplayCameraButton");
+			Assert.Equal(mode, Scenes.GetField<CamMode>(level.vehicleCameraController, "mode"));
+		}
 		TestGame.Boot(dir);
 		Assert.Equal((int)CamMode.FPS, GameManager.Instance.options.currentCamInd);
 	}
 
 	[Fact]
-	public void CameraMode_StepsTpsFpsAndWraps_AReplayAlsoStepsThroughTheReplayCamera()
+	public void CameraMode_StepsTpsFpsAndWraps()
 	{
 		LevelManager level = Race("Training");
 		VehicleCamera camera = level.vehicleCameraController;
 		Assert.Equal(CamMode.FPS, camera.ChangeCamera());
 		Assert.Equal(CamMode.TPS, camera.ChangeCamera());
-		TestGame.Run("trigger enter FinishLine PlayerCar", "click ReplayButton");
-		Assert.Equal(CamMode.TPS, camera.ChangeCamera());
-		Assert.Equal(CamMode.FPS, camera.ChangeCamera());
-		Assert.Equal(CamMode.REPLAY, camera.ChangeCamera());
 	}
 
 	// Issue 10: past the last replay camera point a late report, and watching the replay again, index past the points.

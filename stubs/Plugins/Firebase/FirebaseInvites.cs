@@ -1,6 +1,7 @@
 // Stand-in of Firebase Invites (Firebase.Invites): sending an invite answers at once with one new
-// invitation id; the events are raised only when the start or a test calls Receive (the app opened, or
-// not, from an invite link). Continuations run at once on the main thread (MainThreadTask).
+// invitation id, printed on standard error as "Invite <id>" (the link a friend would get); the start calls
+// Receive (the app opened, or not, from an invite link) and the event is raised once, when it has a
+// listener. Continuations run at once on the main thread (MainThreadTask).
 using System;
 using System.Collections.Generic;
 
@@ -31,13 +32,30 @@ namespace Firebase.Invites
 
 	public static partial class FirebaseInvites
 	{
-		public static event EventHandler<InviteReceivedEventArgs> InviteReceived;
-		public static event EventHandler InviteNotReceived;
+		static EventHandler<InviteReceivedEventArgs> inviteReceived;
+		static EventHandler inviteNotReceived;
+		static bool pending;
+		static string pendingId;
+
+		public static event EventHandler<InviteReceivedEventArgs> InviteReceived
+		{
+			add { inviteReceived += value; Deliver(); }
+			remove { inviteReceived -= value; }
+		}
+
+		public static event EventHandler InviteNotReceived
+		{
+			add { inviteNotReceived += value; Deliver(); }
+			remove { inviteNotReceived -= value; }
+		}
+
 		public static event EventHandler<InviteErrorReceivedEventArgs> ErrorReceived;
 
 		public static MainThreadTask<SendInviteResult> SendInviteAsync(Invite invite)
 		{
-			var result = new SendInviteResult { InvitationIds = new List<string> { Guid.NewGuid().ToString("N") } };
+			string id = Guid.NewGuid().ToString("N");
+			Console.Error.WriteLine("Invite " + id);
+			var result = new SendInviteResult { InvitationIds = new List<string> { id } };
 			return new MainThreadTask<SendInviteResult>(result);
 		}
 
@@ -46,17 +64,25 @@ namespace Firebase.Invites
 			return new MainThreadTask();
 		}
 
-		// Stand-in extra: what the SDK does at start-up; null raises InviteNotReceived.
+		// Stand-in extra: what the SDK does at start-up; null means the app was not opened from an invite.
 		public static void Receive(string invitationId)
 		{
-			if (invitationId == null)
+			pending = true;
+			pendingId = invitationId;
+			Deliver();
+		}
+
+		static void Deliver()
+		{
+			if (pending && pendingId == null && inviteNotReceived != null)
 			{
-				if (InviteNotReceived != null)
-					InviteNotReceived(null, EventArgs.Empty);
+				pending = false;
+				inviteNotReceived(null, EventArgs.Empty);
 			}
-			else if (InviteReceived != null)
+			else if (pending && pendingId != null && inviteReceived != null)
 			{
-				InviteReceived(null, new InviteReceivedEventArgs { InvitationId = invitationId });
+				pending = false;
+				inviteReceived(null, new InviteReceivedEventArgs { InvitationId = pendingId });
 			}
 		}
 	}
