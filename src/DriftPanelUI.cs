@@ -64,7 +64,6 @@ public class DriftPanelUI : MonoBehaviour {
 
 	public void Hide () {
 		TweenAlpha.Begin (this.gameObject, 0.4f, 0f, 0);
-		ResetEffects ();
 	}
 
 	/// <summary>

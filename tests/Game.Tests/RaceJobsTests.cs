@@ -107,7 +107,7 @@ public class RaceJobsTests
 	}
 
 	[Fact]
-	public void DriftPrize_ByTheDriftsPoints_NoneBelowPerfect_PerfectExcellentOutstanding_NothingForACrash()
+	public void DriftPrize_ByTheDriftsPoints_NoneBelowPerfect_PerfectExcellentOutstanding_TitledUntilTheNextDrift_NothingForACrash()
 	{
 		LevelManager level = Race("Training");
 		RuntimeStat stat = level.stat;
@@ -115,10 +115,15 @@ public class RaceJobsTests
 		Assert.False(stat.wonDriftPrize);
 		Drift(100);
 		Assert.Equal(DriftPrizeType.Perfect, stat.driftPrizeType);
-		Drift(200);
+		Assert.Equal("PERFECT", Text("driftTitle"));
+		Call("Drifting");
+		Assert.Equal("DRIFT", Text("driftTitle"));
+		Drift(199);
 		Assert.Equal(DriftPrizeType.Excellent, stat.driftPrizeType);
+		Assert.Equal("EXCELLENT", Text("driftTitle"));
 		Drift(300);
 		Assert.Equal(DriftPrizeType.Outstanding, stat.driftPrizeType);
+		Assert.Equal("OUTSTANDING", Text("driftTitle"));
 		Assert.Equal((1, 1, 1, 699f), (stat.perfects, stat.excellents, stat.outstanings, stat.drift));
 
 		GameObject wall = new GameObject("Wall") { layer = Layers.offroad };
