@@ -64,8 +64,15 @@ public class GameManager : UserBase
 		AttachOptionsListeners();
 		SceneManager.sceneLoaded += OnSceneLoaded;
 
-		// A first run has an empty inventory: the default vehicle is given and selected so the
-		// player can race at once.
+		GiveDefaultVehicle();
+	}
+
+	/// <summary>
+	/// A first run, or a reset profile, has an empty inventory: the default vehicle is given,
+	/// selected and saved so the player can race at once.
+	/// </summary>
+	public void GiveDefaultVehicle()
+	{
 		if (vehicleInventory.vehicles.Count == 0)
 		{
 			AddVehicleToInventory(GetVehicleById(defaultVehicle));

@@ -524,8 +524,8 @@ public class UserBase : GameBase
     }
     /// <summary>
     /// Deletes every saved key, clears the completion flags held in licenseDB and careerDB, writes
-    /// new defaults and reloads through OnUserBaseAwake. Any pending return to the menu is
-    /// cancelled so that only one is queued.
+    /// new defaults and reloads through OnUserBaseAwake, then gives the default vehicle as on a
+    /// first run. Any pending return to the menu is cancelled so that only one is queued.
     /// </summary>
     public void ResetProfile()
     {
@@ -584,6 +584,7 @@ public class UserBase : GameBase
         this.SaveLocalFrees();
         // Reloads all state from the files just written so the in-memory objects match storage.
         OnUserBaseAwake();
+        GameManager.Instance.GiveDefaultVehicle();
         ES2.Save(true, "resetlendi");
         Invoke(gobackToMenu, 3f);
     }

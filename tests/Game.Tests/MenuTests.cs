@@ -52,7 +52,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void ResetProfile_ConfirmErasesTheProgress_CancelKeepsIt()
+	public void ResetProfile_ConfirmErasesTheProgress_LeavesTheDefaultCarToRace_CancelKeepsIt()
 	{
 		string dir = TestGame.Boot();
 		GameManager.Instance.UpdateMoney(100, PriceType.Money, Operation.Equal);
@@ -66,6 +66,14 @@ public class MenuTests
 
 		TestGame.Run("click ResetProfileButton", "click YesButton");
 		Assert.DoesNotContain("Panel", TestGame.Show("PopUp"));
+		// Without a restart the default car is there: the garage shows it and a training race starts.
+		GameManager game = GameManager.Instance;
+		game.LicenseCoursePassed(VehicleClass.C, 0, 10f, CupType.Gold, true);
+		game.LicenseCoursePassed(VehicleClass.C, 1, 10f, CupType.Gold, true);
+		TestGame.Run("wait 2", "click PlayButton", "click TrainingMode", "click TrainingTracks/Forest");
+		Assert.Equal(game.defaultVehicle, GarageBase.Instance.currentVehicle.vehicleId);
+		TestGame.Run("click RaceButton", "wait 6");
+		Assert.Equal(LevelState.Started, LevelManager.Instance.levelState);
 		TestGame.Boot(dir);
 		Assert.Equal(GameManager.Instance.defaultMoney, GameManager.Instance.finance.money);
 	}
