@@ -42,7 +42,9 @@ public static class Player
 		SetStatic(typeof(Oyunlarimiz), "gosterim_sayisi", 0);
 		contacts.Clear();
 
-		GameData.Load(dataPath, Prefabs.Build());
+		AllSettings settings = GameData.Load(dataPath, Prefabs.Build());
+		// The game-services stand-in defines the game's achievements, as its Play Console entry would.
+		GooglePlayGames.PlayGamesPlatform.DefinedAchievements = settings.assets.achievementsDB.achievements.ConvertAll(a => a.androidId).ToArray();
 		Scenes.Register();
 		SceneManager.LoadScene("Intro");
 		for (int i = 0; i < 500 && MenuManager.Instance == null; i++)

@@ -63,6 +63,7 @@ public class GameManager : UserBase
 		Delegates.OnSomethingLoading += OnSomethingLoading;
 		AttachOptionsListeners();
 		SceneManager.sceneLoaded += OnSceneLoaded;
+		Delegates.OnServiceLoggedIn += OnServiceLoggedIn;
 
 		GiveDefaultVehicle();
 	}
@@ -90,8 +91,22 @@ public class GameManager : UserBase
 		Delegates.OnCameraColorChanged -= OnCameraColorChanged;
 		Delegates.OnCameraDOFChanged -= OnCameraDOFChanged;
 		SceneManager.sceneLoaded -= OnSceneLoaded;
+		Delegates.OnServiceLoggedIn -= OnServiceLoggedIn;
 		OnUserBaseDisabled();
 		Instance = null;
+	}
+
+	/// <summary>
+	/// A game-services sign-in that synced the scores also syncs the achievements: the services'
+	/// descriptions, then the player's, then SyncAchievements. OnLoggedIn marks the achievements
+	/// call finished without loading them, so the flag is cleared first.
+	/// </summary>
+	void OnServiceLoggedIn(SocialMediaName media, bool isLoggedIn)
+	{
+		if (media != SocialMediaName.GameServices || !isLoggedIn || !gameServices.shouldSyncServices)
+			return;
+		gameServices.isAchievementsCallFinished = false;
+		gameServices.GetAchievementsMetadata();
 	}
 
 	void OnSceneLoaded(Scene scene, LoadSceneMode loadMode)

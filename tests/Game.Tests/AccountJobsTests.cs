@@ -87,6 +87,23 @@ public class AccountJobsTests
 		Assert.Contains("title: Sideways\n        description: Score 500 drift points in one drift run.\n        lockedIcon", list);
 	}
 
+	// Achievement sync at login: one earned while signed out is sent, one completed on game services is added.
+	[Fact]
+	public void AchievementSync_AtLogin_SendsTheOneEarnedSignedOut_AndAddsTheOneDoneOnGameServices()
+	{
+		TestGame.Boot();
+		Game.CompleteAchievement(Game.achievements.Single(a => a.androidId == "ach_podium"));
+		PlayGamesPlatform.Instance.Authenticate(null);
+		PlayGamesPlatform.Instance.ReportProgress("ach_sideways", 100, null);
+		PlayGamesPlatform.Instance.SignOut();
+
+		LogIn();
+		bool sent = false;
+		PlayGamesPlatform.Instance.LoadAchievements(a => sent = a.Any(x => x.id == "ach_podium" && x.completed));
+		Assert.True(sent);
+		Assert.Contains("ach_sideways", Game.userAchievements);
+	}
+
 	[Fact]
 	public void Cloud_UploadThenDownloadOnAnotherDevice_ShowsTheSummaryAndRestoresTheProgress()
 	{

@@ -1,9 +1,11 @@
 // Stand-in of Google Play Games (GooglePlayGames.PlayGamesPlatform): a sign-in stand-in that signs in one
 // local player (id and name from GPG_PLAYER_ID / GPG_PLAYER_NAME, defaults "player1" / "Player") at once,
-// and keeps the scores and achievements reported in memory, where the loads answer from. Callbacks run at
-// once. The leaderboard and achievement screens print a line instead of showing.
+// and keeps the scores and achievements reported in memory, where the loads answer from (the achievement
+// descriptions also name those the game defines). Callbacks run at once. The leaderboard and achievement
+// screens print a line instead of showing.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using GooglePlayGames.BasicApi;
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
@@ -13,6 +15,10 @@ namespace GooglePlayGames
 	public partial class PlayGamesPlatform : ISocialPlatform
 	{
 		static PlayGamesPlatform sInstance;
+
+		// The achievement ids the game's entry on the service defines (what the Play Console holds); the start
+		// sets the game's own. Kept by InitializeInstance.
+		public static string[] DefinedAchievements = new string[0];
 
 		readonly PlayGamesClientConfiguration configuration;
 		readonly PlayGamesLocalUser user;
@@ -155,12 +161,12 @@ namespace GooglePlayGames
 			callback(list.ToArray());
 		}
 
-		// The service knows the achievements it has been told of: those reported so far.
+		// The service knows the achievements the game's entry defines and any other reported so far.
 		public void LoadAchievementDescriptions(Action<IAchievementDescription[]> callback)
 		{
 			var list = new List<IAchievementDescription>();
 			if (signedIn)
-				foreach (string id in achievements.Keys)
+				foreach (string id in DefinedAchievements.Union(achievements.Keys))
 					list.Add(new PlayGamesAchievementDescription(id));
 			callback(list.ToArray());
 		}
