@@ -63,9 +63,17 @@ public class GameManager : UserBase
 		Delegates.OnSomethingLoading += OnSomethingLoading;
 		AttachOptionsListeners();
 		SceneManager.sceneLoaded += OnSceneLoaded;
+		Delegates.OnServiceLoggedIn += OnServiceLoggedIn;
 
-		// A first run has an empty inventory: the default vehicle is given and selected so the
-		// player can race at once.
+		GiveDefaultVehicle();
+	}
+
+	/// <summary>
+	/// A first run, or a reset profile, has an empty inventory: the default vehicle is given,
+	/// selected and saved so the player can race at once.
+	/// </summary>
+	public void GiveDefaultVehicle()
+	{
 		if (vehicleInventory.vehicles.Count == 0)
 		{
 			AddVehicleToInventory(GetVehicleById(defaultVehicle));
@@ -83,8 +91,22 @@ public class GameManager : UserBase
 		Delegates.OnCameraColorChanged -= OnCameraColorChanged;
 		Delegates.OnCameraDOFChanged -= OnCameraDOFChanged;
 		SceneManager.sceneLoaded -= OnSceneLoaded;
+		Delegates.OnServiceLoggedIn -= OnServiceLoggedIn;
 		OnUserBaseDisabled();
 		Instance = null;
+	}
+
+	/// <summary>
+	/// A game-services sign-in that synced the scores also syncs the achievements: the services'
+	/// descriptions, then the player's, then SyncAchievements. OnLoggedIn marks the achievements
+	/// call finished without loading them, so the flag is cleared first.
+	/// </summary>
+	void OnServiceLoggedIn(SocialMediaName media, bool isLoggedIn)
+	{
+		if (media != SocialMediaName.GameServices || !isLoggedIn || !gameServices.shouldSyncServices)
+			return;
+		gameServices.isAchievementsCallFinished = false;
+		gameServices.GetAchievementsMetadata();
 	}
 
 	void OnSceneLoaded(Scene scene, LoadSceneMode loadMode)
