@@ -1,7 +1,6 @@
 // The licence job, run from the start as a player would: the licence map, a course's detail, go, the
 // race and brake courses, the result with its cup money, next, licence finished and the bonus car; then
 // the rules it rests on: a failed course, a cup won again, the recorded demo and a course with an AI.
-using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -77,29 +76,41 @@ public class LicenseJobsTests
 		Assert.Equal(money, Money);
 	}
 
-	// A course with a recorded demo: the car follows the recording, then the detail is back, nothing completed.
-	[Fact]
-	public void Demo_PlaysTheCoursesRecording_ThenShowsTheDetailAgain()
+	// Each licence's first course plays its recorded demo from the data: the car follows the recording, then the
+	// detail is back, nothing completed.
+	[Theory]
+	[InlineData(0, "Slalom")]
+	[InlineData(1, "Hairpins")]
+	public void Demo_PlaysTheCoursesRecording_ThenShowsTheDetailAgain(int license, string course)
 	{
 		TestGame.Boot();
-		List<Snapshot> snapshots = new List<Snapshot>();
-		List<float> times = new List<float>();
-		for (int i = 0; i <= 20; i++)
+		// Licence B opens once C is passed.
+		if (license == 1)
 		{
-			snapshots.Add(new Snapshot { position = new Vector3(1 + i, 0.5f, 0f), rotation = Quaternion.identity });
-			times.Add(i * 0.1f);
+			Pass(0);
+			Pass(1);
 		}
-		GameData.Get<LicenseObj>("License_C").license.courses[0].replayData = new ReplayData(snapshots, times);
-		OpenLicense("LicenseC");
+		License shown = GameManager.Instance.licenses[license];
+		ReplayData demo = shown.courses[0].replayData;
+		OpenLicense("License" + shown.licenseName);
 		Assert.Contains("ReplayUI: DEMO", TestGame.Run("click DemoButton", "show LevelUI"));
-		Assert.Contains("courseName: Slalom", TestGame.Run("wait 7", "show CourseDetail"));
-		Assert.Equal(new Vector3(21f, 0.5f, 0f), LevelManager.Instance.player.self.transform.position);
-		Assert.False(GameManager.Instance.licenses[0].courses[0].completed);
+		ObjectReplayer replayer = LevelManager.Instance.player.replayer;
+		for (int i = 0; i < 400 && replayer.state != ReplayState.Playbacking; i++)
+			EngineLoop.Frame();
+		Transform car = LevelManager.Instance.player.self.transform;
+		for (int k = 1; k < demo.times.Count; k++)
+		{
+			Player.Pass(demo.times[k] - demo.times[k - 1]);
+			Assert.True(Vector3.Distance(demo.snapshots[k].position, car.position) < 1e-3f, $"car at {car.position}, recorded {demo.snapshots[k].position}");
+		}
+		Assert.Contains("courseName: " + course, TestGame.Run("wait 1", "show CourseDetail"));
+		Assert.Equal(demo.snapshots[demo.times.Count - 1].position, car.position);
+		Assert.False(shown.courses[0].completed);
 	}
 
 	// Issue 10: a licence course's AIs spawn at the points under the course's start.
 	[Fact]
-	public void LicenceB_FirstCourse_SpawnsItsAIAtTheCourseStart()
+	public void LicenceB_FirstCourse_SpawnsItsAIAtTheCourseStart_ItsDemoPlaysAfterARun()
 	{
 		TestGame.Boot();
 		Pass(0);
@@ -108,5 +119,10 @@ public class LicenseJobsTests
 		TestGame.Run("click GoButton");
 		Assert.Equal(Player.Find("Course1/Start/AISpawn2").transform.position, Player.Find("AICar").transform.position);
 		Assert.Contains("totalRank: 2", TestGame.Show("HUD"));
+
+		// Its demo, watched after the run (the AI spawned, so it takes the AI's recording too), plays to its end;
+		// the course is passed, so the next one's detail follows.
+		TestGame.Run("wait 5", "trigger enter FinishLine PlayerCar", "wait 2", "click NextButton", "click Courses/CourseButton", "click DemoButton", "wait 10");
+		Assert.Contains("courseName: Hard Stop", TestGame.Show("CourseDetail"));
 	}
 }
