@@ -93,7 +93,7 @@ public class OptionsJobsTests
 	}
 
 	[Fact]
-	public void Sound_VolumeAndMusicSwitchReachTheMenuMusicAndTheEngine_AndAreSaved()
+	public void Sound_VolumeAndMusicSwitchReachTheMenuAndRaceMusicAndTheEngine_AndAreSaved()
 	{
 		string dir = TestGame.Boot();
 		AudioSource music = Sound("menuSoundtrack");
@@ -102,6 +102,9 @@ public class OptionsJobsTests
 		TestGame.Run("click BackButton", "click OptionsButton", "slide VolumeSlider 0.3", "click MusicSwitch", "click UISoundSwitch");
 		Assert.Equal(0.3f, music.volume, 3);
 		Assert.False(music.isPlaying);
+		ToGarage();
+		TestGame.Run("click RaceButton", "wait 2");
+		Assert.False(Sound("levelSoundtrack").isPlaying);
 
 		TestGame.Boot(dir);
 		music = Sound("menuSoundtrack");
@@ -116,6 +119,14 @@ public class OptionsJobsTests
 		EventInstance engine = Scenes.GetField<EventInstance>(LevelManager.Instance.vehicleAudioController, "engineSound");
 		Assert.True(Scenes.GetField<bool>(engine, "playing"));
 		Assert.Equal(0.3f, Scenes.GetField<float>(engine, "volume"), 3);
+		// The track's soundtrack at the chosen volume (Forest's music volume is 1), the menu's again back in the menu.
+		AudioSource race = Sound("levelSoundtrack");
+		Assert.True(race.isPlaying);
+		Assert.Equal(0.3f, race.volume, 3);
+		Assert.False(music.isPlaying);
+		TestGame.Run("click PauseButton", "click ExitButton", "wait 2");
+		Assert.False(race.isPlaying);
+		Assert.True(music.isPlaying);
 	}
 
 	[Fact]
