@@ -13,8 +13,7 @@ public class CareerJobsTests
 	// A fresh profile with licence C (another job earns it), at the career's seasons.
 	static string ToSeasons()
 	{
-		Game.LicenseCoursePassed(VehicleClass.C, 0, 10f, CupType.Gold, true);
-		Game.LicenseCoursePassed(VehicleClass.C, 1, 10f, CupType.Gold, true);
+		TestGame.PassLicenceC();
 		return TestGame.Run("click ClaimButton", "click BackButton", "click PlayButton", "click CareerMode", "show Menu");
 	}
 

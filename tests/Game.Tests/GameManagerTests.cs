@@ -39,8 +39,7 @@ public class GameManagerTests
 	{
 		string dir = TestGame.Boot();
 		GameManager game = GameManager.Instance;
-		game.LicenseCoursePassed(VehicleClass.C, 0, 10f, CupType.Gold, true);
-		game.LicenseCoursePassed(VehicleClass.C, 1, 10f, CupType.Gold, true);
+		TestGame.PassLicenceC();
 		game.UpdateMoney(4999, PriceType.Money, Operation.Equal);
 		// The first upgrade of the default car costs 5,000.
 		TestGame.Run("click BackButton", "click PlayButton", "click TrainingMode", "click TrainingTracks/Forest", "click UpgradeButton");
@@ -80,8 +79,7 @@ public class GameManagerTests
 	{
 		string dir = TestGame.Boot();
 		GameManager game = GameManager.Instance;
-		game.LicenseCoursePassed(VehicleClass.C, 0, 10f, CupType.Gold, true);
-		game.LicenseCoursePassed(VehicleClass.C, 1, 10f, CupType.Gold, true);
+		TestGame.PassLicenceC();
 		TestGame.Run("click BackButton", "click PlayButton", "click CareerMode", "click SeasonNode", "click EventNode");
 		game.CompleteCurrentEvent();
 

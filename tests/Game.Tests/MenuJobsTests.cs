@@ -52,8 +52,7 @@ public class MenuJobsTests
 		Assert.Contains("ModesWindow", TestGame.Show("Menu"));
 
 		GameManager game = GameManager.Instance;
-		game.LicenseCoursePassed(VehicleClass.C, 0, 10f, CupType.Gold, true);
-		game.LicenseCoursePassed(VehicleClass.C, 1, 10f, CupType.Gold, true);
+		TestGame.PassLicenceC();
 		Assert.Contains("ArenaTracks", TestGame.Run("click ArenaMode", "show TracksWindow"));
 		string training = TestGame.Run("click BackButton", "click TrainingMode", "show TracksWindow");
 		Assert.Contains("TrainingTracks", training);

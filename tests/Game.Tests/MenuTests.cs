@@ -68,8 +68,7 @@ public class MenuTests
 		Assert.DoesNotContain("Panel", TestGame.Show("PopUp"));
 		// Without a restart the default car is there: the garage shows it and a training race starts.
 		GameManager game = GameManager.Instance;
-		game.LicenseCoursePassed(VehicleClass.C, 0, 10f, CupType.Gold, true);
-		game.LicenseCoursePassed(VehicleClass.C, 1, 10f, CupType.Gold, true);
+		TestGame.PassLicenceC();
 		TestGame.Run("wait 2", "click PlayButton", "click TrainingMode", "click TrainingTracks/Forest");
 		Assert.Equal(game.defaultVehicle, GarageBase.Instance.currentVehicle.vehicleId);
 		TestGame.Run("click RaceButton", "wait 6");

@@ -11,8 +11,7 @@ public class OptionsJobsTests
 	// The first licence opens the training tracks; its Forest track opens the garage.
 	static void ToGarage()
 	{
-		Game.LicenseCoursePassed(VehicleClass.C, 0, 10f, CupType.Gold, true);
-		Game.LicenseCoursePassed(VehicleClass.C, 1, 10f, CupType.Gold, true);
+		TestGame.PassLicenceC();
 		TestGame.Run("click BackButton", "click PlayButton", "click TrainingMode", "click TrainingTracks/Forest");
 	}
 

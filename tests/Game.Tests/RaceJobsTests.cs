@@ -17,8 +17,7 @@ public class RaceJobsTests
 	static LevelManager Race(string mode, int wait = 6)
 	{
 		TestGame.Boot();
-		GameManager.Instance.LicenseCoursePassed(VehicleClass.C, 0, 10f, CupType.Gold, true);
-		GameManager.Instance.LicenseCoursePassed(VehicleClass.C, 1, 10f, CupType.Gold, true);
+		TestGame.PassLicenceC();
 		TestGame.Run("click BackButton", "click PlayButton", "click " + mode + "Mode", "click Forest", "click RaceButton", "wait " + wait);
 		return LevelManager.Instance;
 	}

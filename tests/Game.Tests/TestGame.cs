@@ -40,6 +40,13 @@ public static class TestGame
 
 	public static string Show(string name = null) => Run(name == null ? "show" : "show " + name);
 
+	/// <summary>Licence C passed, both courses with gold: the other modes open.</summary>
+	public static void PassLicenceC()
+	{
+		GameManager.Instance.LicenseCoursePassed(VehicleClass.C, 0, 10f, CupType.Gold, true);
+		GameManager.Instance.LicenseCoursePassed(VehicleClass.C, 1, 10f, CupType.Gold, true);
+	}
+
 	/// <summary>Runs ACT with the game's server replaced by one that answers each request with ANSWER's bytes.</summary>
 	public static void WithServer(Func<HttpListenerRequest, byte[]> answer, Action act)
 	{
