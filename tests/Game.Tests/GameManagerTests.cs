@@ -1,4 +1,4 @@
-// GameManager's rules as the start runs them: money, upgrades, course and event completion, the
+// GameManager's rules as the start runs them: money, course and event completion, the
 // first-run inventory and the options, each read back after a restart on the saved data.
 using System.Linq;
 using Xunit;
@@ -32,26 +32,6 @@ public class GameManagerTests
 		TestGame.Boot(dir);
 		Assert.Equal(money, GameManager.Instance.finance.money);
 		Assert.Equal(gold, GameManager.Instance.finance.gold);
-	}
-
-	[Fact]
-	public void GarageUpgrade_RefusedWithoutFunds_AcceptedOneIsPaidAndSaved()
-	{
-		string dir = TestGame.Boot();
-		GameManager game = GameManager.Instance;
-		TestGame.PassLicenceC();
-		game.UpdateMoney(4999, PriceType.Money, Operation.Equal);
-		// The first upgrade of the default car costs 5,000.
-		TestGame.Run("click BackButton", "click PlayButton", "click TrainingMode", "click TrainingTracks/Forest", "click UpgradeButton");
-		Assert.Equal(4999, game.finance.money);
-		Assert.Equal(-1, game.GetUserVehicleLastUpgradeInd(game.defaultVehicle));
-
-		game.UpdateMoney(1);
-		TestGame.Run("click UpgradeButton");
-		Assert.Equal(0, game.finance.money);
-		TestGame.Boot(dir);
-		Assert.Equal(0, GameManager.Instance.finance.money);
-		Assert.Equal(0, GameManager.Instance.GetUserVehicleLastUpgradeInd(game.defaultVehicle));
 	}
 
 	[Fact]

@@ -55,9 +55,9 @@ public class OptionsJobsTests
 	}
 
 	[Fact]
-	public void GarageUpgrade_EachChargesThePriceShown_ARefusalOpensTheStore_TheLastDisablesTheButton()
+	public void GarageUpgrade_EachChargesThePriceShown_ARefusalOpensTheStore_TheLastDisablesTheButton_Saved()
 	{
-		TestGame.Boot();
+		string dir = TestGame.Boot();
 		Game.UpdateMoney(13999, PriceType.Money, Operation.Equal);
 		ToGarage();
 		string garage = TestGame.Run("click UpgradeButton", "show Garage");
@@ -67,12 +67,16 @@ public class OptionsJobsTests
 
 		Assert.Contains("StoreWindow", TestGame.Run("click UpgradeButton", "show Menu"));
 		Assert.Equal(8999, Game.finance.money);
+		Assert.Equal(0, Game.GetUserVehicleLastUpgradeInd("Hatch"));
 
 		Game.UpdateMoney(1);
 		TestGame.Run("click BackButton", "click UpgradeButton");
 		Assert.Equal(0, Game.finance.money);
 		Assert.Equal(1, Game.GetUserVehicleLastUpgradeInd("Hatch"));
 		Assert.False(Player.Find("UpgradeButton").GetComponent<UIButton>().isEnabled);
+		TestGame.Boot(dir);
+		Assert.Equal(0, Game.finance.money);
+		Assert.Equal(1, Game.GetUserVehicleLastUpgradeInd("Hatch"));
 	}
 
 	[Fact]
