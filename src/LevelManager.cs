@@ -1695,7 +1695,7 @@ public class LevelManager : LevelUIs
             // In demo playback, AIs replay their stored licence runs instead of driving.
             if (ais[i].demo)
             {
-                ais[i].aiController.enabled = false;
+                ais[i].ModeSettings();
                 ais[i].replayer.Prepare(ais[i].licenseAI.replayData);
                 ais[i].replayer.Reposition();
                 ais[i].replayer.StartPlayback();

@@ -123,9 +123,15 @@ public class LicenseJobsTests
 		Assert.Equal(Player.Find("Course1/Start/AISpawn2").transform.position, Player.Find("AICar").transform.position);
 		Assert.Contains("totalRank: 2", TestGame.Show("HUD"));
 
-		// Its demo, watched after the run (the AI spawned, so it takes the AI's recording too), plays to its end;
-		// the course is passed, so the next one's detail follows.
-		TestGame.Run("wait 5", "trigger enter FinishLine PlayerCar", "wait 2", "click NextButton", "click Courses/CourseButton", "click DemoButton", "wait 10");
+		// Its demo, watched after the run (the AI spawned, so it takes the AI's recording too), plays to its end
+		// with the AI following its recording; the course is passed, so the next one's detail follows.
+		TestGame.Run("wait 5", "trigger enter FinishLine PlayerCar", "wait 2", "click NextButton", "click Courses/CourseButton", "click DemoButton");
+		for (int i = 0; i < 400 && LevelManager.Instance.player.replayer.state != ReplayState.Playbacking; i++)
+			EngineLoop.Frame();
+		Player.Pass(4f);
+		ReplayData ai = GameManager.Instance.currentLicenseCourse.ais[0].replayData;
+		Assert.True(Vector3.Distance(ai.snapshots[ai.times.Count - 1].position, LevelManager.Instance.ais[0].m_transform.position) < 1f, $"AI at {LevelManager.Instance.ais[0].m_transform.position}");
+		TestGame.Run("wait 6");
 		Assert.Contains("courseName: Hard Stop", TestGame.Show("CourseDetail"));
 	}
 }
