@@ -97,9 +97,7 @@ public class LicenseJobsTests
 		ReplayData demo = shown.courses[0].replayData;
 		OpenLicense("License" + shown.licenseName);
 		Assert.Contains("ReplayUI: DEMO", TestGame.Run("click DemoButton", "show LevelUI"));
-		ObjectReplayer replayer = LevelManager.Instance.player.replayer;
-		for (int i = 0; i < 400 && replayer.state != ReplayState.Playbacking; i++)
-			EngineLoop.Frame();
+		TestGame.UntilPlayback();
 		Transform car = LevelManager.Instance.player.self.transform;
 		for (int k = 1; k < demo.times.Count; k++)
 		{
@@ -126,8 +124,7 @@ public class LicenseJobsTests
 		// Its demo, watched after the run (the AI spawned, so it takes the AI's recording too), plays to its end
 		// with the AI following its recording; the course is passed, so the next one's detail follows.
 		TestGame.Run("wait 5", "trigger enter FinishLine PlayerCar", "wait 2", "click NextButton", "click Courses/CourseButton", "click DemoButton");
-		for (int i = 0; i < 400 && LevelManager.Instance.player.replayer.state != ReplayState.Playbacking; i++)
-			EngineLoop.Frame();
+		TestGame.UntilPlayback();
 		Player.Pass(4f);
 		ReplayData ai = GameManager.Instance.currentLicenseCourse.ais[0].replayData;
 		Assert.True(Vector3.Distance(ai.snapshots[ai.times.Count - 1].position, LevelManager.Instance.ais[0].m_transform.position) < 1f, $"AI at {LevelManager.Instance.ais[0].m_transform.position}");

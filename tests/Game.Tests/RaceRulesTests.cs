@@ -60,8 +60,7 @@ public class RaceRulesTests
 		// The car's recorded poses (the unsimulated wheels never touch ground, so the car was also reset once).
 		Func<int, Vector3> Recorded = j => player.replayer.replayData.snapshots[j].position;
 		Assert.True(Vector3.Distance(Path(start, 50), Recorded(50)) < 1e-3f);
-		for (int i = 0; i < 400 && player.replayer.state != ReplayState.Playbacking; i++)
-			EngineLoop.Frame();
+		TestGame.UntilPlayback();
 		for (int k = 1; k <= 40; k++)
 		{
 			EngineLoop.Frame();

@@ -47,6 +47,13 @@ public static class TestGame
 		GameManager.Instance.LicenseCoursePassed(VehicleClass.C, 1, 10f, CupType.Gold, true);
 	}
 
+	/// <summary>Lets frames pass until the player's car plays back its recording (a replay's or demo's countdown over).</summary>
+	public static void UntilPlayback()
+	{
+		for (int i = 0; i < 400 && LevelManager.Instance.player.replayer.state != ReplayState.Playbacking; i++)
+			UnityEngine.EngineLoop.Frame();
+	}
+
 	/// <summary>Runs ACT with the game's server replaced by one that answers each request with ANSWER's bytes.</summary>
 	public static void WithServer(Func<HttpListenerRequest, byte[]> answer, Action act)
 	{
