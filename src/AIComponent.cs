@@ -103,11 +103,10 @@ public class AIComponent : VehicleComponent
 				if (canRefresh)
 					RightCar();
 			}
-			else {
-				// The timestamp moves only while still inside the window, so the check runs off
-				// the time since the previous slow frame.
-				velocityOkTime = Time.time;
-			}
+		}
+		else {
+			// Any frame that is not stuck restarts the window, as for the wheels above.
+			velocityOkTime = Time.time;
 		}
 	}
 

@@ -228,10 +228,10 @@ public class PlayerComponent : VehicleComponent
             {
                 RightCar();
             }
-            else
-            {
-                velocityOkTime = Time.time;
-            }
+        }
+        else
+        {
+            velocityOkTime = Time.time;
         }
     }
 

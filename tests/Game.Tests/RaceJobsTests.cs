@@ -251,6 +251,25 @@ public class RaceJobsTests
 		Assert.Equal(expected, car.position);
 	}
 
+	// Stuck slow against the off-road with the wheels down, the car and the AIs are put back once the limit has passed.
+	[Fact]
+	public void CarReset_StuckOffRoad_ThePlayerAndTheAIsArePutBackAfterTheLimit()
+	{
+		LevelManager level = Career();
+		VehicleComponent[] cars = { level.player, level.ais[0], level.ais[1] };
+		foreach (VehicleComponent car in cars)
+		{
+			// No physics grounds the wheels or reports the contact here: the grounded-wheel reset is held off.
+			Scenes.Set(car, "wheelsOkTime", 1e6f);
+			car.vehicleController.hasOffroadCollision = true;
+			car.m_transform.position = new Vector3(40f, 0f, 40f);
+		}
+		TestGame.Run("wait 1");
+		Assert.All(cars, car => Assert.Equal(new Vector3(40f, 0f, 40f), car.m_transform.position));
+		TestGame.Run("wait 1.5");
+		Assert.All(cars, car => Assert.Equal(level.waypoints[0].position, car.m_transform.position));
+	}
+
 	[Fact]
 	public void Driving_LockedUntilTheStart_ThenInputsTurnIntoTorqueAndSteering_TheAIsDriveTowardTheirTargets()
 	{
