@@ -103,8 +103,9 @@ public class VehicleComponent
 		}
 
 		Transform next = LevelManager.Instance.waypoints [ind];
-		// The waypoint's height is flattened to zero before the local-space conversion.
-		Vector3 relative = m_transform.InverseTransformPoint(new Vector3 (next.position.x, 0, next.position.z));
+		// The waypoint is put at the vehicle's own height before the local-space conversion, so
+		// height does not count.
+		Vector3 relative = m_transform.InverseTransformPoint(new Vector3 (next.position.x, m_transform.position.y, next.position.z));
 
 		// Squared distance, so only compare it against other squared values.
 		this.distanceToNextPoint = relative.sqrMagnitude;

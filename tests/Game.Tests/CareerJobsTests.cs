@@ -52,6 +52,20 @@ public class CareerJobsTests
 		Assert.True(Game.seasons[0].careerEvents[0].completed);
 	}
 
+	// Height is not distance: on a hill just before the next waypoint, the player leads the AIs behind on flat ground.
+	[Fact]
+	public void CareerRank_ByTheDistanceToTheNextWaypoint_ACarOnAHillIsNotPutBack()
+	{
+		TestGame.Boot();
+		ToFirstCareerRace();
+		TestGame.Run("wait 6");
+		Vector3 next = Level.waypoints[1].position;
+		Level.player.m_transform.position = new Vector3(next.x, 20f, next.z - 5f);
+		Level.ais[0].m_transform.position = new Vector3(next.x, 0f, next.z - 10f);
+		Level.ais[1].m_transform.position = new Vector3(next.x, 0f, next.z - 15f);
+		Assert.Contains("rank: 1", TestGame.Run("wait 0.1", "show HUD"));
+	}
+
 	[Fact]
 	public void SeasonLockedUntilThePreviousIsDone_ItsLastEventsNextOpensTheSeasons()
 	{
