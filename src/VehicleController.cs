@@ -992,7 +992,7 @@ public class VehicleController : MonoBehaviour
         {
             steer = aiSteer;
             accel = aiAccel < 0 ? 0 : aiAccel;
-            footbrake = aiFootbrake > 0 ? aiFootbrake : 0;
+            footbrake = aiFootbrake > 0 ? -aiFootbrake : 0;
             m_IsDrifting = aiHandbrake > 0;
 
             accel = Mathf.Clamp01(accel);

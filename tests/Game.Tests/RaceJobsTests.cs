@@ -293,6 +293,14 @@ public class RaceJobsTests
 			float side = ai.m_transform.InverseTransformPoint(ai.waypointProgressTracker.target.position).x;
 			Assert.Equal(Math.Sign(side), Math.Sign(ai.self.GetComponentInChildren<WheelCollider>().steerAngle));
 		}
+		// Ahead of the player (rank 3) an AI wants less than its top speed: driven at it, it brakes.
+		for (int i = 0; i < 3; i++)
+		{
+			foreach (AIComponent ai in level.ais)
+				ai.m_rigidbody.velocity = ai.m_transform.forward * ai.vehicleController.maxSpeed / 3.6f;
+			EngineLoop.Frame();
+		}
+		Assert.All(level.ais, ai => Assert.True(ai.self.GetComponentInChildren<WheelCollider>().brakeTorque > 0f));
 	}
 
 	// Issue 10: nothing checked the achievements during or at the end of a run.
