@@ -80,8 +80,8 @@ public class VehicleDB : ScriptableObject
 	}
 
 	/// <summary>
-	/// Rebuilds the maps without removing null entries, then appends every non-overtake AI car to
-	/// aiVehicles.
+	/// Rebuilds the maps without removing null entries, then fills aiVehicles anew with every
+	/// non-overtake AI car.
 	/// </summary>
 	public void Init()
 	{
@@ -96,7 +96,7 @@ public class VehicleDB : ScriptableObject
 			vehiclesById.Add (item.vehicle.vehicleId, item.vehicle);
 		}
 
-		// Appends without clearing, so each extra Init call adds the same AI cars again.
+		this.aiVehicles = new VehicleAIObj[0];
 		for (int i = 0; i < this.m_aiVehicles.Length; i++) {
 			if ( !this.m_aiVehicles[i].isOvertake ) {
 				List<VehicleAIObj> temp = new List<VehicleAIObj> (this.aiVehicles);

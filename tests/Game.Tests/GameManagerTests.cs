@@ -16,6 +16,11 @@ public class GameManagerTests
 			Assert.Equal(game.defaultVehicle, game.GetUserCurrentVehicleDetails().vehicleId);
 			TestGame.Boot(dir);
 		}
+		// The vehicles' asset set up again (another scene load) lists its AI cars once.
+		VehicleDB vehicles = GameManager.Instance.vehicleDB;
+		int ais = vehicles.aiVehicles.Length;
+		vehicles.Init();
+		Assert.Equal(ais, vehicles.aiVehicles.Length);
 	}
 
 	[Theory]
