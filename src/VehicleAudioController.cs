@@ -440,6 +440,7 @@ public class VehicleAudioController : MonoBehaviour
         try
         {
             StopFMOD();
+            engineSound.release();
         }
         catch { }
     }

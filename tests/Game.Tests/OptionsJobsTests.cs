@@ -136,6 +136,7 @@ public class OptionsJobsTests
 		TestGame.Run("click PauseButton", "click ExitButton", "wait 2");
 		Assert.False(race.isPlaying);
 		Assert.True(music.isPlaying);
+		Assert.True(Scenes.GetField<bool>(engine, "released"));
 	}
 
 	[Fact]

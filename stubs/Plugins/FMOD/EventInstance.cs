@@ -1,6 +1,7 @@
 // Stand-in of FMOD Studio (FMOD.Studio.EventInstance, ParameterInstance, STOP_MODE, EVENT_PROPERTY): no
 // sound, but an instance keeps what it is told: started or stopped, paused, volume, properties, 3D
-// attributes and its parameters' values. Every parameter name exists (there is no bank to say otherwise).
+// attributes, its parameters' values and whether it was released. Every parameter name exists (there
+// is no bank to say otherwise).
 using System.Collections.Generic;
 
 namespace FMOD.Studio
@@ -40,6 +41,7 @@ namespace FMOD.Studio
 		readonly Dictionary<EVENT_PROPERTY, float> properties = new Dictionary<EVENT_PROPERTY, float>();
 		bool playing;
 		bool paused;
+		bool released;
 		float volume = 1f;
 		ATTRIBUTES_3D attributes;
 
@@ -92,6 +94,12 @@ namespace FMOD.Studio
 		public RESULT setVolume(float volume)
 		{
 			this.volume = volume;
+			return RESULT.OK;
+		}
+
+		public RESULT release()
+		{
+			released = true;
 			return RESULT.OK;
 		}
 	}
