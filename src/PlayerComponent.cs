@@ -154,7 +154,7 @@ public class PlayerComponent : VehicleComponent
                 if (colorObj == null)
                     colorObj = vehicle.FindColor(GameManager.Instance.FindFreeVehicleColor(vehicle.vehicleId));
 
-                if (colorObj == null)
+                if (colorObj == null && vehicle.colors.Length > 0)
                     colorObj = vehicle.colors[0];
 
                 if (colorObj == null) {
@@ -256,7 +256,7 @@ public class PlayerComponent : VehicleComponent
             // Arena has no waypoints, so the car goes 1 unit above its last grounded spot with its
             // roll and pitch cleared.
             m_transform.localPosition = lastPos + Vector3.up;
-            m_transform.rotation = Quaternion.LookRotation(m_transform.forward);
+            m_transform.rotation = Quaternion.Euler(0f, m_transform.eulerAngles.y, 0f);
         }
         else
         {

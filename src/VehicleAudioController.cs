@@ -90,7 +90,7 @@ public class VehicleAudioController : MonoBehaviour
     int gearValInd = -1;
     VehicleController m_controller;
     public bool cached;
-    float lastCrashTime;
+    float lastCrashTime = float.NegativeInfinity;
     bool isScraping;
     float scrapeVal;
     bool collisionDetected;
@@ -571,7 +571,9 @@ public class VehicleAudioController : MonoBehaviour
     public void ExhaustBump()
     {
        
-        StartCoroutine(GearUp());
+        if (gearUpRoutine != null)
+            StopCoroutine(gearUpRoutine);
+        gearUpRoutine = StartCoroutine(GearUp());
     } 
 
     /// <summary>
@@ -585,6 +587,7 @@ public class VehicleAudioController : MonoBehaviour
     }
 
     float finishInSec = 0.5f;
+    Coroutine gearUpRoutine;
     
     void StopGearUp()
     {

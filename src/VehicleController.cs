@@ -836,6 +836,8 @@ public class VehicleController : MonoBehaviour
 
         orgExtremum = frontWheel.extremumValue;
         orgSlip = backWheel.extremumSlip;
+        currentExtremum = orgExtremum;
+        currentSlip = orgSlip;
 
         orgTekBasinaEtki = tekBasinaEtki;
 
@@ -1154,8 +1156,8 @@ public class VehicleController : MonoBehaviour
             {
                 frontWheel.extremumValue = currentExtremum;
 
-                // Front friction is written only in drift mode. currentExtremum starts at 0, so it
-                // lerps up from zero on the first frames.
+                // Front friction is written only in drift mode. currentExtremum starts at the
+                // original value read in OnEnable.
                 wheels[0].wheelCollider.sidewaysFriction =
                     wheels[1].wheelCollider.sidewaysFriction = frontWheel;
             }
@@ -1196,7 +1198,7 @@ public class VehicleController : MonoBehaviour
 		m_CurveSpeed = currentSpeedKMH / maxSpeed;
 	
 		if (!autoStart && currentSpeedKMH > maxSpeed)
-			m_Rigidbody.velocity = (isReversing ? reverseTopSpeed : maxSpeed / 3.6f) * m_Rigidbody.velocity.normalized;
+			m_Rigidbody.velocity = (isReversing ? reverseTopSpeed : maxSpeed) / 3.6f * m_Rigidbody.velocity.normalized;
 
 		for (int i = 0; i < 4; i++)
 		{
@@ -1230,11 +1232,9 @@ public class VehicleController : MonoBehaviour
 					if (m_GearNum != i)
 					{
 
-							// gearUp and gearDown compare the gear being left against the one
-							// before it, not against the new gear i, so they describe the previous
-							// change and lag one shift behind.
-							gearUp = m_GearNum > prevGearNum;
-							gearDown = m_GearNum < prevGearNum;
+							// gearUp and gearDown compare the new gear i against the one being left.
+							gearUp = i > m_GearNum;
+							gearDown = i < m_GearNum;
 
 							prevGearNum = m_GearNum;
 							m_GearNum = i;

@@ -1,7 +1,6 @@
 /*
  * Reports a vehicle passing this waypoint, together with the previous waypoint's index, to the
- * level manager. On exit it clears the wrong-way warning if the last vehicle to enter was the
- * player.
+ * level manager. On exit it clears the wrong-way warning if the vehicle leaving is the player.
  */
 using UnityEngine;
 
@@ -46,12 +45,13 @@ public class WaypointTrigger : MonoBehaviour {
 		LevelManager.Instance.OnWaypointTriggered(index, prevInd, ref tracker);
 	}
 
-	private void OnTriggerExit(){
+	private void OnTriggerExit(Collider col){
 		if (!isActive) {
 			return;
 		}
 
-		if (tracker != null && tracker.isPlayer) {
+		VehicleController leaving = col.GetComponentInParent<VehicleController>();
+		if (leaving != null && leaving.isPlayer) {
 			LevelManager.Instance.WrongWay(false);
 		}
 	}
