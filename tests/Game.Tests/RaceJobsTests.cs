@@ -251,6 +251,25 @@ public class RaceJobsTests
 		Assert.Equal(expected, car.position);
 	}
 
+	// Stuck slow against the off-road with the wheels down, the car and the AIs are put back once the limit has passed.
+	[Fact]
+	public void CarReset_StuckOffRoad_ThePlayerAndTheAIsArePutBackAfterTheLimit()
+	{
+		LevelManager level = Career();
+		VehicleComponent[] cars = { level.player, level.ais[0], level.ais[1] };
+		foreach (VehicleComponent car in cars)
+		{
+			// No physics grounds the wheels or reports the contact here: the grounded-wheel reset is held off.
+			Scenes.Set(car, "wheelsOkTime", 1e6f);
+			car.vehicleController.hasOffroadCollision = true;
+			car.m_transform.position = new Vector3(40f, 0f, 40f);
+		}
+		TestGame.Run("wait 1");
+		Assert.All(cars, car => Assert.Equal(new Vector3(40f, 0f, 40f), car.m_transform.position));
+		TestGame.Run("wait 1.5");
+		Assert.All(cars, car => Assert.Equal(level.waypoints[0].position, car.m_transform.position));
+	}
+
 	[Fact]
 	public void Driving_LockedUntilTheStart_ThenInputsTurnIntoTorqueAndSteering_TheAIsDriveTowardTheirTargets()
 	{
@@ -274,6 +293,14 @@ public class RaceJobsTests
 			float side = ai.m_transform.InverseTransformPoint(ai.waypointProgressTracker.target.position).x;
 			Assert.Equal(Math.Sign(side), Math.Sign(ai.self.GetComponentInChildren<WheelCollider>().steerAngle));
 		}
+		// Ahead of the player (rank 3) an AI wants less than its top speed: driven at it, it brakes.
+		for (int i = 0; i < 3; i++)
+		{
+			foreach (AIComponent ai in level.ais)
+				ai.m_rigidbody.velocity = ai.m_transform.forward * ai.vehicleController.maxSpeed / 3.6f;
+			EngineLoop.Frame();
+		}
+		Assert.All(level.ais, ai => Assert.True(ai.self.GetComponentInChildren<WheelCollider>().brakeTorque > 0f));
 	}
 
 	// Issue 10: nothing checked the achievements during or at the end of a run.
