@@ -172,7 +172,7 @@ public class RuntimeStat
         }
         else if (missionType == MissionType.TimeTrial)
         {
-            completed = bestLapTime <= targetScore;
+            completed = bestLapTime > 0 && bestLapTime <= targetScore;
         }
         else if (missionType == MissionType.Drift)
         {

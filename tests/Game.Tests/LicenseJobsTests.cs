@@ -66,6 +66,19 @@ public class LicenseJobsTests
 		Assert.Contains("courseName: Stop Zone", TestGame.Run("click RetryButton", "wait 2", "show CourseDetail"));
 	}
 
+	// The finish reached the moment the course starts, before any time is run: no lap, so not passed.
+	[Fact]
+	public void Course_FinishedBeforeAnyTimeIsRun_IsNotPassed()
+	{
+		TestGame.Boot();
+		OpenLicense("LicenseC");
+		TestGame.Run("click GoButton");
+		for (int i = 0; i < 400 && LevelManager.Instance.levelState != LevelState.Started; i++)
+			EngineLoop.Frame();
+		Assert.DoesNotContain("NextButton", TestGame.Run("trigger enter FinishLine PlayerCar", "wait 2", "show CourseResult"));
+		Assert.Null(GameManager.Instance.FindUserLicense(VehicleClass.C));
+	}
+
 	// A passed licence starts again at its first course; a cup already won pays nothing again.
 	[Fact]
 	public void PassedLicence_CupWonAgain_PaysNothing()
