@@ -390,7 +390,7 @@ public class Custom
 		str = str.Replace("ı", "i");
 		
 		str = str.Replace("Ş", "S");
-		str = str.Replace("s", "s");
+		str = str.Replace("ş", "s");
 		
 		str = str.Replace("ğ", "g");
 
@@ -531,10 +531,10 @@ public class Custom
 	{
 		if (a.Length != b.Length) { return false; }
 
-        List<string> ina = a.ToList();
+        List<string> inb = b.ToList();
 
-        foreach(string x in ina){
-			if (!b.Contains(x)){
+        foreach(string x in a){
+			if (!inb.Remove(x)){
 				return false;
 			}
 		}
@@ -646,10 +646,10 @@ public class Custom
 		}
 		if (span.Days > 30)
 		{
-			// The count rounds up. For example, 45 days gives 45 / 30 = 1, and 45 % 31 = 14 is not
+			// The count rounds up. For example, 45 days gives 45 / 30 = 1, and 45 % 30 = 15 is not
 			// zero, so the result is 2 months.
 			int months = (span.Days / 30);
-			if (span.Days % 31 != 0)
+			if (span.Days % 30 != 0)
 				months += 1;
 			return string.Format(CultureInfo.InvariantCulture, "{0} {1} {2}",
 			                     months, months==1 ? GetLocalizeStr("month") : GetLocalizeStr("months"), GetLocalizeStr("ago"));
@@ -1173,10 +1173,10 @@ public class Custom
 
 	public static long GetMaxScore(MissionType missionType, long score1,long score2)
 	{
-		// For time trials lower is better, and 0 means no time recorded. So score1 wins only when
-		// it is a positive, shorter time. Otherwise score2 is returned, even if it is 0.
+		// For time trials lower is better, and 0 means no time recorded. So score1 wins when it is
+		// a positive time and score2 is none or longer. Otherwise score2 is returned.
 		if (missionType == MissionType.TimeTrial) {
-			if(score1 > 0 && score1 < score2){
+			if(score1 > 0 && (score2 <= 0 || score1 < score2)){
 				return score1;
 			}else{
 				return score2;
@@ -1195,7 +1195,7 @@ public class Custom
 	{
 		// This uses the same rule as GetMaxScore, keyed by score type instead of mission type.
 		if (scoreType == ScoreType.TimeTrial) {
-			if(score1 > 0 && score1 < score2){
+			if(score1 > 0 && (score2 <= 0 || score1 < score2)){
 				return score1;
 			}else{
 				return score2;
