@@ -570,8 +570,10 @@ public class AudioController : MonoBehaviour {
 				// until TimeAlert(false) stops it.
 				if (timeAlert.isPlaying)
 					timeAlert.loop = true;
-				else
+				else {
+					timeAlert.loop = false;
 					timeAlert.Play ();
+				}
 
 				
 			}else if(!play) {

@@ -51,8 +51,8 @@ public class GameDataSummary {
 		this.isDifferent	= user.isDifferent;
 		this.last_sync		= user.profile.last_sync;
 
-		// When the user has no licenses, the licenses string stays as it was instead of being
-		// cleared.
+		// When the user has no licenses, the licenses string is left empty.
+		this.licenses = string.Empty;
 		if (user.userLicenses.Count > 0) {
 			List<string> completedLicenses = new List<string>();
 			foreach(KeyValuePair<VehicleClass, UserLicense> entry in user.userLicenses){

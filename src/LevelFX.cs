@@ -50,6 +50,8 @@ public class LevelFX : MonoBehaviour {
 	}
 
 	public GameObject GetPooledParticle(string tag){
+		if(tag == Tags.wood) return woodParticlePool;
+		if(tag == Tags.snow) return snowParticlePool;
 		return metalParticlePool;
 	}
 }

@@ -1434,10 +1434,9 @@ public class LevelManager : LevelUIs
         // Range upper bound is exclusive). For example, 300 units at carpan 0.75 gives 13.5
         // seconds.
         float timeTemp = Mathf.Max(myInd[ind] * 0.06f * carpan, UnityEngine.Random.Range(5, 8));
-        // This measures the angle between the car's forward vector and the spawn's world position
-        // treated as a direction, not the direction from the car to the spawn. Above 120 degrees,
-        // 3 extra seconds are granted.
-        float angle = Vector3.Angle(player.m_transform.forward, arenaCheckpointSpawns[ind].position);
+        // This measures the angle between the car's forward vector and the direction from the car
+        // to the spawn. Above 120 degrees (a spawn behind the car), 3 extra seconds are granted.
+        float angle = Vector3.Angle(player.m_transform.forward, arenaCheckpointSpawns[ind].position - player.m_transform.position);
         if (angle > 120f)
             timeTemp += 3;
         stat.countDownTimer += timeTemp;

@@ -374,7 +374,7 @@ public class VehicleCamera : MonoBehaviour
 
         gameOver = false;
         lookAtFwd = false;
-        m_smoothLastPos = target.position * 10;
+        m_smoothLastPos = target.position;
         m_smoothVelocity = target.forward * 10;
         m_smoothTargetAngle = target.eulerAngles.y;
         orgDistance = distance;
@@ -863,7 +863,6 @@ public class VehicleCamera : MonoBehaviour
         dist = Mathf.Clamp(dist, distance * 0.95f, distance * 1.1f);
 
         relativeDistance = Mathf.Lerp(relativeDistance, dist, Time.deltaTime * movementSpeed);
-        relativeDistance = distance;
 
         if (lookAtFwd)
         {
