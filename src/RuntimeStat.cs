@@ -86,8 +86,9 @@ public class RuntimeStat
         {
             if (scoreType == ScoreType.TimeTrial)
             {
-                // For time trials lower is better; a stored best of 0 means none yet.
-                isHiScore = (bestScore == 0 || bestScore > bestLapTime);
+                // For time trials lower is better; a stored best of 0 means none yet, and a lap time
+                // of 0 means no lap.
+                isHiScore = bestLapTime > 0 && (bestScore == 0 || bestScore > bestLapTime);
             }
         }
         else if (missionType == MissionType.Drift)

@@ -80,6 +80,16 @@ public class RaceRulesTests
 		Assert.True(On(level.gameOverPanel) && On(level.trainingResults) && !On(level.replayUI));
 	}
 
+	// A finish the moment the run starts has no lap time: no high score.
+	[Fact]
+	public void TrainingRun_FinishedBeforeAnyTimeIsRun_ShowsNoHighScore()
+	{
+		LevelManager level = StartRace("Mode_Training", gm => gm.CreateNewRegularGame(gm.FindTrackByName("Forest")));
+		for (int i = 0; i < 400 && level.levelState != LevelState.Started; i++)
+			EngineLoop.Frame();
+		Assert.DoesNotContain("hiScore", TestGame.Run("trigger enter FinishLine PlayerCar", "wait 3", "show Results"));
+	}
+
 	[Fact]
 	public void CareerRace_PauseShowsPauseUI_EachControlShowsItsTouchButtons_FinishShowsCareerResults()
 	{
