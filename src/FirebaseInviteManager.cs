@@ -6,6 +6,7 @@ using Prime31;
 using UnityEngine;
 using UnityEngine.Networking;
 using Firebase.Invites;
+using Firebase.Extensions;
 
 public class FirebaseInviteManager : MonoBehaviour {
 	public static FirebaseInviteManager Instance = null;
@@ -23,6 +24,7 @@ public class FirebaseInviteManager : MonoBehaviour {
 
 	public void Disable() {
 		StopCoroutine ("DavetlerKabulOlmusMu");
+		islemYapiliyor = false;
 
 		this.enabled = false;
 	}
@@ -35,7 +37,7 @@ public class FirebaseInviteManager : MonoBehaviour {
 		Firebase.DependencyStatus dependencyStatus = Firebase.FirebaseApp.CheckDependencies();
 
 		if (dependencyStatus != Firebase.DependencyStatus.Available) {
-			Firebase.FirebaseApp.FixDependenciesAsync().ContinueWith(task => {
+			Firebase.FirebaseApp.FixDependenciesAsync().ContinueWithOnMainThread(task => {
 				dependencyStatus = Firebase.FirebaseApp.CheckDependencies();
 				if (dependencyStatus == Firebase.DependencyStatus.Available) {
 					InitializeFirebase();
@@ -77,7 +79,7 @@ public class FirebaseInviteManager : MonoBehaviour {
 		GameManager.Instance.GetLocalInvites ();
 
 		if ( GameManager.Instance.invites.Count > 0 ) {
-			StartCoroutine(DavetlerKabulOlmusMu());
+			StartCoroutine("DavetlerKabulOlmusMu");
 		} else {
 			islemYapiliyor = false;
 		}
@@ -185,7 +187,7 @@ public class FirebaseInviteManager : MonoBehaviour {
         };
 
 		FirebaseInvites.SendInviteAsync(options)
-			.ContinueWith(task => HandleSentInvite(task));
+			.ContinueWithOnMainThread(task => HandleSentInvite(task));
     }
 
 	void HandleSentInvite(Task<SendInviteResult> sendTask) {
@@ -320,9 +322,6 @@ public class FirebaseInviteManager : MonoBehaviour {
 			yield break;
 		}
 
-		davetEdildim = true;
-		ES2.Save(true, "davetedildim");
-
 		ServerForm form = new ServerForm();
 		form.AddField("client_id", GameManager.Instance.clientId);
 		form.AddField("invite_id", invite_id);
@@ -343,6 +342,9 @@ public class FirebaseInviteManager : MonoBehaviour {
 
 			yield break;
 		}
+
+		davetEdildim = true;
+		ES2.Save(true, "davetedildim");
 
 		Custom.DebugLog("DAVET KABUL EDİLDİ VE SUNUCUDAN CEVAP GELDİ " + invite_id, Custom.DebugType.FirebaseInvite);
 
