@@ -35,6 +35,8 @@ public static class Player
 		SetStatic(typeof(GameSettings), "isInit", false);
 		SetStatic(typeof(AdManager), "interstitialCalls", -1);
 		SetStatic(typeof(MesajButon), "sunucuyaBakalimMi", true);
+		FieldInfo messages = typeof(MesajButon).GetField("sunucuMesajlari", BindingFlags.Static | BindingFlags.NonPublic);
+		messages.SetValue(null, Activator.CreateInstance(messages.FieldType));
 		SetStatic(typeof(FirebaseInviteManager), "davetEdildim", false);
 		SetStatic(typeof(Oyunlarimiz), "interval", 120);
 		SetStatic(typeof(Oyunlarimiz), "otomatik_goster", false);

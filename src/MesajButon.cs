@@ -40,6 +40,8 @@ public class MesajButon : MonoBehaviour
 	/// </summary>
 	private static bool sunucuyaBakalimMi = true;
 
+	private static List<Mesaj> sunucuMesajlari = new List<Mesaj>();
+
 	private Action positiveAction;
 
 	private Action negativeAction;
@@ -109,10 +111,11 @@ public class MesajButon : MonoBehaviour
 			{
 				// The server list replaces the whole list, so it must come before Diger adds the
 				// local offer.
-				mesajlar = Prime31.Json.decodeObject<List<Mesaj>>(value);
+				sunucuMesajlari = Prime31.Json.decodeObject<List<Mesaj>>(value);
 			}
 			sunucuyaBakalimMi = false;
 		}
+		mesajlar = new List<Mesaj>(sunucuMesajlari);
 		Diger();
 		GorulduEle();
 		mesajSayisi.SetActive(mesajVar);

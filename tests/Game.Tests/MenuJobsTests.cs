@@ -139,6 +139,10 @@ public class MenuJobsTests
 	{
 		TestGame.Boot();
 		Assert.Contains("mesajSayiLabel: 2", TestGame.Show("MessagesButton"));
+		// The menu opened again (back from a race) still holds the server's messages.
+		UnityEngine.SceneManagement.SceneManager.LoadScene("Menu");
+		Player.Pass(Player.Settle);
+		Assert.Contains("mesajSayiLabel: 2", TestGame.Show("MessagesButton"));
 		Assert.Contains("Welcome, racer!", TestGame.Run("click MessagesButton", "show PopUp"));
 		Assert.Contains("Take 500 coins on us.", TestGame.Run("click CloseButton", "click MessagesButton", "show PopUp"));
 		int money = Money;
