@@ -35,10 +35,9 @@ public class NewGameButton : MonoBehaviour
         {
             yield break;
         }
-        // The flag is set only after the 2 second wait, so clicks during the wait can each start a
-        // payout.
-        yield return Yielders.Get(2f);
+        // The flag is set before the 2 second wait, so clicks during the wait start no second payout.
         prized = true;
+        yield return Yielders.Get(2f);
         GameManager.Instance.UpdateMoney(ad.oyunPara, PriceType.Money, Operation.Add);
 
     }

@@ -104,7 +104,8 @@ public class MenuJobsTests
 		int money = Money;
 		string click = TestGame.Run("click StoreButton", "click NewGameNode");
 		Assert.Contains("OpenURL market://details?id=com.example.othergame", click);
-		TestGame.Run("wait 2");
+		// A second tap while the first waits pays nothing more.
+		TestGame.Run("click NewGameNode", "wait 2");
 		Assert.Equal(money + 1000, Money);
 	}
 
