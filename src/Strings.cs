@@ -49,7 +49,7 @@ public class Strings {
 	/// </summary>
 	public const string wrongBundleError = "BUNDLE_HATALI";
 	public const string emptyWWWError = "EKSIK_BILGI";
-	public const string wrongTokenError = "TOKEN_HATASI";
+	public const string wrongTokenError = "TOKEN_HATALI";
 	public const string never_time = "Never";
 	public const string time_text = "Time";
 	public const string time_extended_text = "TIME\nEXTENDED";
