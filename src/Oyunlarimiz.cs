@@ -78,7 +78,7 @@ public class Oyunlarimiz : MonoBehaviour
         // the time but not the count.
         if (otomatik_goster)
         {
-            gosterim_sayisi++;
+            gosterim_sayisi = (ES2.Exists("oyunGosterim") ? ES2.Load<int>("oyunGosterim") : 0) + 1;
             ES2.Save(gosterim_sayisi, "oyunGosterim");
         }
     }
@@ -105,7 +105,7 @@ public class Oyunlarimiz : MonoBehaviour
         }
         else
         {
-            StartCoroutine(OyunlariCek());
+            StartCoroutine("OyunlariCek");
         }
     }
     void MesajButonuGoster()
@@ -225,14 +225,14 @@ public class Oyunlarimiz : MonoBehaviour
         WWW www = new WWW(oyun.icon_url);
         yield return www;
         // The 4x4 texture is a placeholder; LoadImageIntoTexture resizes it to the downloaded
-        // image. The new texture is never null, so the check below does not catch a failed
-        // download.
+        // image. A failed download leaves no icon, so the button is not shown.
         oyun.icon = new Texture2D(4, 4, TextureFormat.ETC_RGB4, false);
         www.LoadImageIntoTexture(oyun.icon);
 
         //CHECKLE
-        if (oyun.icon == null)
+        if (!string.IsNullOrEmpty(www.error))
         {
+            oyun.icon = null;
             yield break;
         }
 
@@ -261,8 +261,9 @@ public class Oyunlarimiz : MonoBehaviour
         www.LoadImageIntoTexture(oyun.banner_img);
 
         //CHECKLE
-        if (oyun.banner_img == null)
+        if (!string.IsNullOrEmpty(www.error))
         {
+            oyun.banner_img = null;
             yield break;
         }
 
@@ -326,8 +327,7 @@ public class Oyunlarimiz : MonoBehaviour
     }
     public void Disable()
     {
-        // Stopping by name only affects coroutines started by name; OyunlariCek is started by
-        // reference, so disabling mainly works through the enabled check at its start.
+        // Stopping by name only affects coroutines started by name, as Hazir starts OyunlariCek.
         StopCoroutine("OyunlariCek");
         enabled = false;
     }

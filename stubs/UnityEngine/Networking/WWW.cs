@@ -15,6 +15,8 @@ namespace UnityEngine
 
 		public override bool keepWaiting { get { return false; } }
 
+		public string error { get { return result.networkError ?? (result.responseCode >= 400 ? result.responseCode + " " + result.reason : null); } }
+
 		// The downloaded PNG or JPEG gives the texture its size; anything else leaves Unity's 8x8 texture.
 		public void LoadImageIntoTexture(Texture2D tex) { tex.LoadImage(result.data); }
 	}
