@@ -104,7 +104,8 @@ public class MenuJobsTests
 		int money = Money;
 		string click = TestGame.Run("click StoreButton", "click NewGameNode");
 		Assert.Contains("OpenURL market://details?id=com.example.othergame", click);
-		TestGame.Run("wait 2");
+		// A second tap while the first waits pays nothing more.
+		TestGame.Run("click NewGameNode", "wait 2");
 		Assert.Equal(money + 1000, Money);
 	}
 
@@ -138,6 +139,10 @@ public class MenuJobsTests
 	public void ServerMessages_ShowInTurn_TheCoinMessagePays()
 	{
 		TestGame.Boot();
+		Assert.Contains("mesajSayiLabel: 2", TestGame.Show("MessagesButton"));
+		// The menu opened again (back from a race) still holds the server's messages.
+		UnityEngine.SceneManagement.SceneManager.LoadScene("Menu");
+		Player.Pass(Player.Settle);
 		Assert.Contains("mesajSayiLabel: 2", TestGame.Show("MessagesButton"));
 		Assert.Contains("Welcome, racer!", TestGame.Run("click MessagesButton", "show PopUp"));
 		Assert.Contains("Take 500 coins on us.", TestGame.Run("click CloseButton", "click MessagesButton", "show PopUp"));
