@@ -76,6 +76,7 @@ public class Android_GameServices : GSObject {
 		isFriendsCallFinished = false;
 		isScoresCallFinished = false;
 		isAchievementsCallFinished = false;
+		isAuthenticating = true;
 		((PlayGamesLocalUser) Social.localUser).Authenticate ( OnLoginProgress );
 	}
 
@@ -129,9 +130,9 @@ public class Android_GameServices : GSObject {
 			return;
 		}
 
-		// The cached profile wins once saved; later sign-ins read it instead of the live account
-		// data.
-		if ( !ES2.Exists("Profile_GS") ) {
+		// The cached profile wins once saved; later sign-ins of the same account read it instead of
+		// the live account data.
+		if ( !ES2.Exists("Profile_GS") || ES2.Load<ServiceUserProfile>("Profile_GS").playerId != ((PlayGamesLocalUser)Social.localUser).id ) {
 			profile = new ServiceUserProfile();
 			profile.playerId = ((PlayGamesLocalUser)Social.localUser).id;
 			profile.username = ((PlayGamesLocalUser)Social.localUser).userName;
@@ -244,8 +245,12 @@ public class Android_GameServices : GSObject {
 	}
 
 	private void OnLeaderboardScoreLoaded( LeaderboardScoreData data ){
-		// Counted before the validity checks, so failed responses still complete the sync.
+		// Counted and checked before the validity checks, so failed responses still complete the sync.
 		this.loadedScores++;
+		// Completes only when the response count reaches the number of leaderboard ids.
+		if ( this.loadedScores >= GameManager.Instance.leaderboardsId.Count ) {
+			this.isScoresCallFinished = true;
+		}
 		if ( data == null) {
 			Custom.DebugLog ( "GetPlayerScore() cevap, data bos" , Custom.DebugType.GameServices);
 			return;
@@ -262,10 +267,6 @@ public class Android_GameServices : GSObject {
 					playerLeaderScores.Add(data.Id, data.PlayerScore.value);
 				}
 			}
-		}
-		// Completes only when the response count reaches the number of leaderboard ids.
-		if ( this.loadedScores >= GameManager.Instance.leaderboardsId.Count ) {
-			this.isScoresCallFinished = true;
 		}
 	}
 

@@ -51,6 +51,26 @@ public class AccountJobsTests
 		Assert.Equal(clientId, Game.profile.client_id);
 	}
 
+	// Another account signing in on this device is that account, not the one saved before: the device's profile refuses it.
+	[Fact]
+	public void Login_AnotherAccountOnThisDevice_IsThatAccount_AndRefused()
+	{
+		TestGame.Boot();
+		LogIn();
+		TestGame.Run("click LogoutButton", "wait 1", "click BackButton", "click OptionsButton");
+		Environment.SetEnvironmentVariable("GPG_PLAYER_ID", "player2");
+		try
+		{
+			TestGame.Run("click GameServicesSwitch", "wait 1");
+		}
+		finally
+		{
+			Environment.SetEnvironmentVariable("GPG_PLAYER_ID", null);
+		}
+		Assert.Equal("player2", Game.gameServices.profile.playerId);
+		Assert.Contains("You must login as Player", TestGame.Show("TopMessage"));
+	}
+
 	[Fact]
 	public void Leaderboards_LogInAndShowTheTracksBoards_ATrainingTimeIsSubmittedAndShown()
 	{
