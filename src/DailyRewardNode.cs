@@ -82,7 +82,7 @@ public class DailyRewardNode : MonoBehaviour {
 
 		if (reward.rewardType == DailyRewardType.Car){
 			car.Set(m_reward);
-			car.SetState(true);
+			car.SetState(car.vehicle != null);
 			coin.SetState(false);
 		} else {
 			coin.Set(m_reward);

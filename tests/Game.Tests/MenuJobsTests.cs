@@ -169,6 +169,15 @@ public class MenuJobsTests
 		Assert.Contains("Reward 2", TestGame.Run("click DailyRewardsButton", "show DailyRewardsWindow"));
 	}
 
+	// A car reward naming no vehicle of the game shows no car.
+	[Fact]
+	public void DailyRewards_ACarRewardOfNoKnownVehicle_ShowsNoCar()
+	{
+		TestGame.Boot();
+		GameManager.Instance.dailyRewards[3].vehicleId = "NoSuchCar";
+		Assert.DoesNotContain("brand", TestGame.Run("click BackButton", "click DailyRewardsButton", "show DailyRewardsWindow"));
+	}
+
 	[Fact]
 	public void FriendInvites_SentAfterLogin_AnAcceptedOnePaysAtTheNextStart()
 	{
