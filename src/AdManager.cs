@@ -100,7 +100,7 @@ public class AdManager : MonoBehaviour
         _form.AddField("data", form.GetForm());
         _form.AddField("token", form.GetToken(GameManager.Instance.serverSignature));
 
-        UnityWebRequest request = UnityWebRequest.Post("http://ads.example/Ads/ad_list.php", _form);
+        using UnityWebRequest request = UnityWebRequest.Post("http://ads.example/Ads/ad_list.php", _form);
         yield return request.Send();
 
         // On a request error the coroutine ends with orderedAds unchanged, so no ads are cached
@@ -499,6 +499,7 @@ public class AdManager : MonoBehaviour
         }
 
         if (interstitialReady || inerstitialIsCaching) return;
+        inerstitialIsCaching = true;
         StartCoroutine(CacheInterstitialCoroutine());
 
     }
@@ -926,8 +927,9 @@ public class AdManager : MonoBehaviour
             return;
         }
         // A new interstitial object is made for each prepare, and its handlers are attached to
-        // that object. The closed handler then drops the object, so the next request builds a
-        // fresh one.
+        // that object. The closed handler then destroys and drops the object, so the next request
+        // builds a fresh one.
+        if (admobInterstitial != null) admobInterstitial.Destroy();
         admobInterstitial = new InterstitialAd(orderedAds[AdCompany.Admob].interstitialUnitId);
         AdRequest request = new AdRequest.Builder().AddTestDevice(telefon).Build();
         admobInterstitial.LoadAd(request);
@@ -944,6 +946,7 @@ public class AdManager : MonoBehaviour
         ExecuteInterstitialAction();
         // Clearing the reference makes Admob_ShowInterstitial fall back to the action until a new
         // interstitial is prepared.
+        if (admobInterstitial != null) admobInterstitial.Destroy();
         admobInterstitial = null;
         interstitialCekiyorum = false;
         orderedAds[AdCompany.Admob].isInterstitialReady = false;

@@ -1,6 +1,6 @@
 // Stand-in of Google Mobile Ads (GoogleMobileAds.Api.InterstitialAd): LoadAd loads at once (OnAdLoaded at
 // the next frame, IsLoaded true from then); Show raises OnAdOpening then OnAdClosed at the next frame, and
-// the ad is then used up.
+// the ad is then used up. Destroy frees it (not loaded from then).
 using System;
 
 namespace GoogleMobileAds.Api
@@ -45,6 +45,11 @@ namespace GoogleMobileAds.Api
 				if (OnAdClosed != null)
 					OnAdClosed(this, EventArgs.Empty);
 			});
+		}
+
+		public void Destroy()
+		{
+			loaded = false;
 		}
 	}
 }

@@ -20,7 +20,7 @@ namespace UnityEngine.Networking
 	{
 	}
 
-	public partial class UnityWebRequest
+	public partial class UnityWebRequest : System.IDisposable
 	{
 		readonly string url;
 		readonly byte[] body;
@@ -50,6 +50,9 @@ namespace UnityEngine.Networking
 
 		// The old name of SendWebRequest.
 		public AsyncOperation Send() { return SendWebRequest(); }
+
+		// Nothing native is held here.
+		public void Dispose() { }
 
 		public bool isNetworkError { get { return result != null && result.networkError != null; } }
 		public bool isHttpError { get { return result != null && result.networkError == null && result.responseCode >= 400; } }
