@@ -59,7 +59,7 @@ public class DailyRewardsCek : MonoBehaviour
         // serverSignature, so both must come from one form.
         wwwform.AddField("data", form.GetForm());
         wwwform.AddField("token", form.GetToken(GameManager.Instance.serverSignature));
-        UnityWebRequest request = UnityWebRequest.Post("https://rewards.example/Rewards/daily_rewards.php", wwwform);
+        using UnityWebRequest request = UnityWebRequest.Post("https://rewards.example/Rewards/daily_rewards.php", wwwform);
         yield return request.Send();
 
         // On a request error the flag is cleared and no window opens.
@@ -151,7 +151,7 @@ public class DailyRewardsCek : MonoBehaviour
         WWWForm wwwform = new WWWForm();
         wwwform.AddField("data", form.GetForm());
         wwwform.AddField("token", form.GetToken(GameManager.Instance.serverSignature));
-        UnityWebRequest request = UnityWebRequest.Post("https://rewards.example/Rewards/claim_daily_rewards.php", wwwform);
+        using UnityWebRequest request = UnityWebRequest.Post("https://rewards.example/Rewards/claim_daily_rewards.php", wwwform);
         yield return request.Send();
     }
 }

@@ -197,7 +197,7 @@ public class StoreManager : MonoBehaviour, IStoreListener
 		{
 			YeniOyun oyun = newGames[x];
 			oyun.resimYolu = Custom.UrlDecode(oyun.resimYolu);
-			WWW www = new WWW(oyun.resimYolu);
+			using WWW www = new WWW(oyun.resimYolu);
 			yield return www;
 
 			oyun.banner = new Texture2D(4, 4, TextureFormat.ETC_RGB4, false);

@@ -4,7 +4,7 @@ using UnityEngine.Networking;
 
 namespace UnityEngine
 {
-	public partial class WWW : CustomYieldInstruction
+	public partial class WWW : CustomYieldInstruction, System.IDisposable
 	{
 		readonly StandInHttp result;
 
@@ -17,5 +17,8 @@ namespace UnityEngine
 
 		// The downloaded PNG or JPEG gives the texture its size; anything else leaves Unity's 8x8 texture.
 		public void LoadImageIntoTexture(Texture2D tex) { tex.LoadImage(result.data); }
+
+		// Nothing native is held here.
+		public void Dispose() { }
 	}
 }
