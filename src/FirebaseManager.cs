@@ -19,14 +19,14 @@ public class FirebaseManager : MonoBehaviour {
 	public void VehicleUnlocked(string vehicleId, int price) {
 		FirebaseAnalytics.LogEvent ("Unlock_Vehicle",
 			new Parameter(FirebaseAnalytics.ParameterCharacter, vehicleId),
-			new Parameter(FirebaseAnalytics.ParameterCurrency, (long) price)
+			new Parameter(FirebaseAnalytics.ParameterValue, (long) price)
 		);
 	}
 
 	public void ItemPurchased(string itemId, int currency) {
 		FirebaseAnalytics.LogEvent (FirebaseAnalytics.EventEarnVirtualCurrency,
 			new Parameter(FirebaseAnalytics.ParameterVirtualCurrencyName, itemId),
-			new Parameter(FirebaseAnalytics.ParameterCurrency, (long) currency)
+			new Parameter(FirebaseAnalytics.ParameterValue, (long) currency)
 		);
 	}
 
@@ -34,7 +34,7 @@ public class FirebaseManager : MonoBehaviour {
 		FirebaseAnalytics.LogEvent ("Paint_Vehicle", 
 			new Parameter(FirebaseAnalytics.ParameterCharacter, vehicleId),
 			new Parameter("paint_type", style.ToString()),
-			new Parameter(FirebaseAnalytics.ParameterCurrency, (long) price)
+			new Parameter(FirebaseAnalytics.ParameterValue, (long) price)
 		);
 	}
 
@@ -42,7 +42,7 @@ public class FirebaseManager : MonoBehaviour {
 		FirebaseAnalytics.LogEvent (FirebaseAnalytics.EventLevelUp, 
 			new Parameter(FirebaseAnalytics.ParameterCharacter, vehicleId),
 			new Parameter(FirebaseAnalytics.ParameterLevel, (long) level),
-			new Parameter(FirebaseAnalytics.ParameterCurrency, (long) price)
+			new Parameter(FirebaseAnalytics.ParameterValue, (long) price)
 		);
 	}
 

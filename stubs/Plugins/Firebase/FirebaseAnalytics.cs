@@ -34,6 +34,7 @@ namespace Firebase.Analytics
 		public const string ParameterCurrency = "currency";
 		public const string ParameterLevel = "level";
 		public const string ParameterScore = "score";
+		public const string ParameterValue = "value";
 		public const string ParameterVirtualCurrencyName = "virtual_currency_name";
 		public const string UserPropertySignUpMethod = "sign_up_method";
 
