@@ -18,8 +18,11 @@ public static class AspectRatio {
 		float ratio = ((float)x / (float)y);
 		int mul = 0;
 		
-		// Has no upper bound on mul; a zero or odd height gives a ratio that may never meet the
-		// test.
+		// Has no upper bound on mul; a zero height gives a ratio that never meets the test, so its
+		// size is returned as it is (x:0).
+		if (y == 0) {
+			return new Vector2(x, y);
+		}
 		while (true) {
 			mul++;
 			if (Math.Round((ratio*mul), 2) == Mathf.RoundToInt(ratio*mul)) {
@@ -42,6 +45,9 @@ public static class AspectRatio {
 		float ratio = (xy.x / xy.y);
 		int mul = 0;
 
+		if (xy.y == 0) {
+			return xy;
+		}
 		while (true) {
 			mul++;
 			if (Math.Round((ratio*mul), 2) == Mathf.RoundToInt(ratio*mul)) {
@@ -64,6 +70,9 @@ public static class AspectRatio {
 		float ratio = ((float)x / (float)y);
 		int mul = 0;
 		
+		if (y == 0) {
+			return new Vector2(x, y);
+		}
 		while (true) {
 			mul++;
 			if (Math.Round((ratio*mul), 2) == Mathf.RoundToInt(ratio*mul)) {
@@ -89,6 +98,9 @@ public static class AspectRatio {
 		float ratio = (xy.x / xy.y);
 		int mul = 0;
 
+		if (xy.y == 0) {
+			return xy;
+		}
 		while (true) {
 			mul++;
 			if (Math.Round((ratio*mul), 2) == Mathf.RoundToInt(ratio*mul)) {
