@@ -85,8 +85,8 @@ public class MenuManager : MenuUIManager
 		}
 		GameManager.Instance.CreateMode(careerMode);
 
-		// Reads selectedMenuSeason without a null check, so a caller must set it before this runs.
-		if (GameManager.selectedMenuSeason.completed)
+		// With no season remembered, or a completed one, the first uncompleted season is opened.
+		if (GameManager.selectedMenuSeason == null || GameManager.selectedMenuSeason.completed)
 		{
 
 			int readySeasonInd = -1;
