@@ -26,8 +26,11 @@ public class MenuTree : WindowUI {
     /// </summary>
     public void Open(bool kucult = false, MenuNode _node = null)
     {
-        // A close still animating would deactivate the reopened window when it ends.
+        // A close still animating would deactivate the reopened window when it ends, and its
+        // tweens would go on fading and scaling it.
         StopAllCoroutines();
+        foreach (UITweener tw in GetComponents<UITweener>())
+            tw.enabled = false;
         ClearNodes();
         //Menu opening
 

@@ -41,6 +41,15 @@ public class MenuJobsTests
 		string main = TestGame.Run("click BackButton", "show Menu");
 		Assert.Contains("MainScreen", main);
 		Assert.DoesNotContain("ModesWindow", main);
+
+		// Back tapped at once: the main screen, still closing, opens again from unseen, not through its closing fade.
+		Player.Find("PlayButton").SendMessage("OnClick");
+		UnityEngine.EngineLoop.Frame();
+		Player.Find("BackButton").SendMessage("OnClick");
+		UnityEngine.EngineLoop.Frame();
+		Assert.Equal(0f, Player.Find("MainScreen").GetComponent<UIPanel>().alpha);
+		TestGame.Run("wait 1");
+		Assert.Equal(1f, Player.Find("MainScreen").GetComponent<UIPanel>().alpha);
 	}
 
 	[Fact]
