@@ -164,13 +164,12 @@ public class AlphaTweener : VOTweener
 
 	public void ReverseAndHide(float reverseDelay = -1f, float hideDelay = 0f)
 	{
-		// Jumps to the start alpha first, so the reverse tween starts there and ends at the same
-		// value.
-		ResetVals ();
+		// Starts from the end alpha, so the reverse tween fades back to the start alpha.
+		SetToLastState ();
 
 		Reverse (reverseDelay);
 
 		//hide too
-		Invoke("Hide", duration + delay + hideDelay);
+		Invoke("Hide", duration + (reverseDelay == -1f ? delay : reverseDelay) + hideDelay);
 	}
 }

@@ -91,6 +91,6 @@ public class PositionTweener : VOTweener
 		Reverse (reverseDelay);
 
 		//hide too
-		Invoke("Hide", duration + delay + hideDelay);
+		Invoke("Hide", duration + (reverseDelay == -1f ? delay : reverseDelay) + hideDelay);
 	}
 }

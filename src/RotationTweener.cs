@@ -94,6 +94,6 @@ public class RotationTweener : VOTweener
 		Reverse (reverseDelay);
 
 		//hide too
-		Invoke("Hide", duration + delay + hideDelay);
+		Invoke("Hide", duration + (reverseDelay == -1f ? delay : reverseDelay) + hideDelay);
 	}
 }

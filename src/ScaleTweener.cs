@@ -72,8 +72,9 @@ public class ScaleTweener : VOTweener
 
 		//handle periodic
 		if (timer > 0) {
-			// Each call starts another periodic loop; earlier loops run until disable.
-			StartCoroutine (PeriodicTweener ());
+			// Each call restarts the periodic loop, so only one runs at a time.
+			StopCoroutine ("PeriodicTweener");
+			StartCoroutine ("PeriodicTweener");
 		}
 
 		if(hide) {
@@ -107,7 +108,7 @@ public class ScaleTweener : VOTweener
 		Reverse (reverseDelay);
 
 		//hide too
-		Invoke(hideFunc, duration + delay + hideDelay);
+		Invoke(hideFunc, duration + (reverseDelay == -1f ? delay : reverseDelay) + hideDelay);
 	}
 
 	IEnumerator PeriodicTweener()
