@@ -64,8 +64,8 @@ public class HUDText : MonoBehaviour {
 		SetBestScore (LevelManager.Instance.missionType, GameManager.Instance.statics.GetBestScore (scoreType, GameManager.Instance.currentTrack.sceneName));
 		SetTotalDrift (LevelManager.Instance.totalDrift);
 
-		// The tweeners are fetched after SetTotalDrift has already run once, so that first call
-		// must not reach the tween code.
+		// The tweeners are fetched after SetTotalDrift has already run once; until then it sets
+		// only the text.
 		if (totalDrift != null) {
 			totalDriftScaleEffect = totalDrift.GetComponent<ScaleTweener> ();
 			totalDriftColorEffect = totalDrift.GetComponent<ColorTweener> ();
@@ -155,7 +155,7 @@ public class HUDText : MonoBehaviour {
 
 			totalDrift.text = Custom.ToHit (drift).ToUpper ();
 
-			if (drift != prevDrift) {
+			if (drift != prevDrift && totalDriftScaleEffect != null) {
 				totalDriftScaleEffect.Tween (false);
 				totalDriftColorEffect.Tween ();
 			}
