@@ -90,7 +90,8 @@ public class CountToValue : MonoBehaviour
 
 		//smart check - dont apply if target if equal to the current value - might be needed at initialization
 		if (target == score) {
-			// Nothing to count when the target is zero.
+			// Nothing to count when the target is zero; the label shows it at once.
+			label.text = formatterFunc(Custom.ToInt32(score));
 			StopCoroutine (CountTo (delay, target));
 			yield break;
 		}

@@ -10,9 +10,8 @@ public class FlipLabelText : MonoBehaviour
 	void OnEnable()
 	{
 		transform.localScale = Vector3.one;
-		// Calling Flip() here makes a new iterator, so this does not stop the flip already
-		// running.
-		StopCoroutine (Flip ());
+		// Stops a flip still running from before the component was disabled.
+		StopAllCoroutines ();
 
 		// Requires a first text; with one text only it is shown and no flip happens.
 		if (texts.Length > 0 && !string.IsNullOrEmpty(texts[0])) {

@@ -94,9 +94,9 @@ public class UISwitchButton : MonoBehaviour, ISwitchButton
     {
 
         Vector3 totalDelta = UICamera.currentTouch.totalDelta;
-        // The touch delta is rotated by the switch's rotation, so a rotated switch still reads
+        // The touch delta is rotated back by the switch's rotation, so a rotated switch still reads
         // drags along its own axis.
-        Vector3 dragDir = transform.rotation * totalDelta;
+        Vector3 dragDir = Quaternion.Inverse(transform.rotation) * totalDelta;
 
         if (Mathf.Abs(dragDir.x) > 0f && Mathf.Abs(dragDir.x) > Mathf.Abs(dragDir.y))
         {
