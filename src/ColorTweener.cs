@@ -110,9 +110,9 @@ public class ColorTweener : VOTweener
 		// A positive timer makes the colour swing back and forth every timer seconds until disable
 		// stops the coroutine.
 		if (timer > 0) {
-			// Each call starts another loop; earlier loops keep running until the object is
-			// disabled.
-			StartCoroutine (PeriodicTweener ());
+			// Each call restarts the loop, so only one runs at a time.
+			StopCoroutine ("PeriodicTweener");
+			StartCoroutine ("PeriodicTweener");
 		}
 	}
 
@@ -140,7 +140,7 @@ public class ColorTweener : VOTweener
 		Reverse (reverseDelay);
 
 		//hide too
-		Invoke("Hide", duration + delay + hideDelay);
+		Invoke("Hide", duration + (reverseDelay == -1f ? delay : reverseDelay) + hideDelay);
 	}
 
 	IEnumerator PeriodicTweener()

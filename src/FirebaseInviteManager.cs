@@ -104,7 +104,7 @@ public class FirebaseInviteManager : MonoBehaviour {
 		wForm.AddField("data", form.GetForm());
 		wForm.AddField("token", form.GetToken(GameManager.Instance.serverSignature));
 
-		UnityWebRequest request = UnityWebRequest.Post("http://rrdevo.example/Profile/check_invites.php", wForm);
+		using UnityWebRequest request = UnityWebRequest.Post("http://rrdevo.example/Profile/check_invites.php", wForm);
 		yield return request.Send();
 
 		if ( GameManager.Instance.CheckWWError(request, Custom.DebugType.FirebaseInvite, false, true) ) {
@@ -241,7 +241,7 @@ public class FirebaseInviteManager : MonoBehaviour {
 		wForm.AddField("data", form.GetForm());
 		wForm.AddField("token", form.GetToken(GameManager.Instance.serverSignature));
 
-		UnityWebRequest request = UnityWebRequest.Post("http://rrdevo.example/Profile/invite_friends.php", wForm);
+		using UnityWebRequest request = UnityWebRequest.Post("http://rrdevo.example/Profile/invite_friends.php", wForm);
 		yield return request.Send();
 
 		if ( GameManager.Instance.CheckWWError(request, Custom.DebugType.FirebaseInvite, true, true) ) {
@@ -334,7 +334,7 @@ public class FirebaseInviteManager : MonoBehaviour {
 
 		Utils.logObject(form);
 
-		UnityWebRequest request = UnityWebRequest.Post("http://rrdevo.example/Profile/invite_success.php", wForm);
+		using UnityWebRequest request = UnityWebRequest.Post("http://rrdevo.example/Profile/invite_success.php", wForm);
 		yield return request.Send();
 
 		if ( GameManager.Instance.CheckWWError(request, Custom.DebugType.FirebaseInvite, true, true) ) {
