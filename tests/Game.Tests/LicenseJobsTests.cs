@@ -73,8 +73,7 @@ public class LicenseJobsTests
 		TestGame.Boot();
 		OpenLicense("LicenseC");
 		TestGame.Run("click GoButton");
-		for (int i = 0; i < 400 && LevelManager.Instance.levelState != LevelState.Started; i++)
-			EngineLoop.Frame();
+		TestGame.UntilStarted();
 		Assert.DoesNotContain("NextButton", TestGame.Run("trigger enter FinishLine PlayerCar", "wait 2", "show CourseResult"));
 		Assert.Null(GameManager.Instance.FindUserLicense(VehicleClass.C));
 	}

@@ -85,8 +85,7 @@ public class RaceRulesTests
 	public void TrainingRun_FinishedBeforeAnyTimeIsRun_ShowsNoHighScore()
 	{
 		LevelManager level = StartRace("Mode_Training", gm => gm.CreateNewRegularGame(gm.FindTrackByName("Forest")));
-		for (int i = 0; i < 400 && level.levelState != LevelState.Started; i++)
-			EngineLoop.Frame();
+		TestGame.UntilStarted();
 		Assert.DoesNotContain("hiScore", TestGame.Run("trigger enter FinishLine PlayerCar", "wait 3", "show Results"));
 	}
 

@@ -54,6 +54,13 @@ public static class TestGame
 			UnityEngine.EngineLoop.Frame();
 	}
 
+	/// <summary>Lets frames pass until the run starts (its countdown over), not a frame more.</summary>
+	public static void UntilStarted()
+	{
+		for (int i = 0; i < 400 && LevelManager.Instance.levelState != LevelState.Started; i++)
+			UnityEngine.EngineLoop.Frame();
+	}
+
 	/// <summary>Runs ACT with the game's server replaced by one that answers each request with ANSWER's bytes.</summary>
 	public static void WithServer(Func<HttpListenerRequest, byte[]> answer, Action act)
 	{
