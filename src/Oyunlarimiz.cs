@@ -63,11 +63,12 @@ public class Oyunlarimiz : MonoBehaviour
     {
         get
         {
-            // Nothing saved yet means no banner was shown automatically so far.
-            int showed = ES2.Exists("oyunGosterim") ? ES2.Load<int>("oyunGosterim") : 0;
+            int showed = kayitliGosterim;
             return showed < max_gosterim;
         }
     }
+    // Nothing saved yet means no banner was shown automatically so far.
+    int kayitliGosterim => ES2.Exists("oyunGosterim") ? ES2.Load<int>("oyunGosterim") : 0;
     //GOSTERILDIGINDE KAYDEDILIYOR
     void Gosterdim()
     {
@@ -78,7 +79,7 @@ public class Oyunlarimiz : MonoBehaviour
         // the time but not the count.
         if (otomatik_goster)
         {
-            gosterim_sayisi = (ES2.Exists("oyunGosterim") ? ES2.Load<int>("oyunGosterim") : 0) + 1;
+            gosterim_sayisi = kayitliGosterim + 1;
             ES2.Save(gosterim_sayisi, "oyunGosterim");
         }
     }
