@@ -41,7 +41,7 @@ public static class Player
 		SetStatic(typeof(Oyunlarimiz), "interval", 120);
 		SetStatic(typeof(Oyunlarimiz), "otomatik_goster", false);
 		SetStatic(typeof(Oyunlarimiz), "max_gosterim", 3);
-		SetStatic(typeof(Oyunlarimiz), "oyunListesi", new List<LorroLia>());
+		SetStatic(typeof(Oyunlarimiz), "oyunListesi", new List<BizimOyun>());
 		SetStatic(typeof(Oyunlarimiz), "gosterim_sayisi", 0);
 		SetStatic(typeof(FirebaseInvites), "inviteReceived", null);
 		SetStatic(typeof(FirebaseInvites), "inviteNotReceived", null);

@@ -91,7 +91,7 @@ public class Delegates : MonoBehaviour
     
     public static OyunlarimizDelegate OyunlarimizButonGoster;
     public static OyunlarimizDelegate OyunlarimizBannerGoster;
-    public delegate void OyunlarimizDelegate(LorroLia oyun);
+    public delegate void OyunlarimizDelegate(BizimOyun oyun);
 
     public static CourseSelectDelegate OnCourseSelected;
     public delegate void CourseSelectDelegate(LicenseCourseObj courseObj);

@@ -31,7 +31,7 @@ public class Oyunlarimiz : MonoBehaviour
     static int interval = 120;
     static bool otomatik_goster = false;
     static int max_gosterim = 3;
-    static List<LorroLia> oyunListesi = new List<LorroLia>();
+    static List<BizimOyun> oyunListesi = new List<BizimOyun>();
     static int gosterim_sayisi = 0;
 
     const string listeyiGosterFunc = "ListeyiGoster";
@@ -171,7 +171,7 @@ public class Oyunlarimiz : MonoBehaviour
         {
             // Replaces the static list only when the key is present; otherwise the earlier list,
             // empty by default, is kept.
-            oyunListesi = Prime31.Json.decodeObject<List<LorroLia>>(oyunlar);
+            oyunListesi = Prime31.Json.decodeObject<List<BizimOyun>>(oyunlar);
         }
 
         object iograf;
@@ -210,7 +210,7 @@ public class Oyunlarimiz : MonoBehaviour
     void OyunButonGoster()
     {
         // Only the first game is ever shown; callers make sure the list is not empty.
-        LorroLia oyun = oyunListesi[0];
+        BizimOyun oyun = oyunListesi[0];
         if (oyun.icon != null)
         {
             OyunButonAc(oyun);
@@ -220,7 +220,7 @@ public class Oyunlarimiz : MonoBehaviour
         StartCoroutine(OyunIconYukle(oyun));        
     }
     //OYUN ICON
-    IEnumerator OyunIconYukle(LorroLia oyun)
+    IEnumerator OyunIconYukle(BizimOyun oyun)
     {
         oyun.icon_url = Custom.UrlDecode(oyun.icon_url);
         WWW www = new WWW(oyun.icon_url);
@@ -240,7 +240,7 @@ public class Oyunlarimiz : MonoBehaviour
         OyunButonAc(oyun);
     }
     //GOSTER
-    void OyunButonAc(LorroLia oyun)
+    void OyunButonAc(BizimOyun oyun)
     {
         //AYARLA
         oyunlarimizButonUI.Ayarla(oyun);
@@ -253,7 +253,7 @@ public class Oyunlarimiz : MonoBehaviour
 
     }
     //OYUN BANNER
-    public IEnumerator OyunBannerYukle(LorroLia oyun, bool hemen_goster = true)
+    public IEnumerator OyunBannerYukle(BizimOyun oyun, bool hemen_goster = true)
     {
         oyun.banner_url = Custom.UrlDecode(oyun.banner_url);
         WWW www = new WWW(oyun.banner_url);
@@ -271,7 +271,7 @@ public class Oyunlarimiz : MonoBehaviour
         OyunBannerAc(oyun);
     }
     //GOSTER
-    void OyunBannerAc(LorroLia oyun)
+    void OyunBannerAc(BizimOyun oyun)
     {
         // Cancels any pending automatic call so one banner is not opened twice.
         CancelInvoke(listeyiGosterFunc);
@@ -296,7 +296,7 @@ public class Oyunlarimiz : MonoBehaviour
     {
         // Throws on an empty list; the header button, which calls this, is only shown when the
         // list has entries.
-        LorroLia oyun = oyunListesi[0];
+        BizimOyun oyun = oyunListesi[0];
         if (oyun.banner_img != null)
         {
             OyunBannerAc(oyun);

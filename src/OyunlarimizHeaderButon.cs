@@ -5,7 +5,7 @@ public class OyunlarimizHeaderButon : MonoBehaviour
     [SerializeField]
     UITexture butonTexture;
 
-    LorroLia oyun;
+    BizimOyun oyun;
 
     /// <summary>
     /// Each time the button becomes visible it asks for an automatic banner; the timer and count
@@ -16,7 +16,7 @@ public class OyunlarimizHeaderButon : MonoBehaviour
         OtomatikGoster();
     }
 
-    public void Ayarla(LorroLia bizimOyun)
+    public void Ayarla(BizimOyun bizimOyun)
     {
         oyun = bizimOyun;
 

@@ -5,7 +5,7 @@ public class OyunlarimizListe : MonoBehaviour
     [SerializeField]
     UITexture bannerTexture;
 
-    LorroLia oyun;
+    BizimOyun oyun;
     /// <summary>
     /// Opening the list hides the banner when the header button is not showing.
     /// </summary>
@@ -19,7 +19,7 @@ public class OyunlarimizListe : MonoBehaviour
         }
             catch { }
     }
-    public void Ayarla(LorroLia m_oyun)
+    public void Ayarla(BizimOyun m_oyun)
     {
         this.oyun = m_oyun;
 

@@ -1,10 +1,10 @@
 using UnityEngine;
 
 /// <summary>
-/// Serializable data holder with URL strings and loaded textures.
+/// One of our other games, as the "our games" list gives it, with its loaded icon and banner.
 /// </summary>
 [System.Serializable]
-public class LorroLia
+public class BizimOyun
 {
 	public string baslik;	
     public string market_url;
