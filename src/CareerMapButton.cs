@@ -28,8 +28,8 @@ public class CareerMapButton : MonoBehaviour {
 	void Animasyon () {
 		bool hasLicense = GameManager.Instance.HasAnyLicense();
 
-		bool hasEvent = GameManager.Instance.userEvents.Count == 0;
-		if (hasLicense && hasEvent) {
+		bool noEventCompleted = GameManager.Instance.userEvents.Count == 0;
+		if (hasLicense && noEventCompleted) {
 			tweener.Tween(false);
 		} else {
 			enabled = false;

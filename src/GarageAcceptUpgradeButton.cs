@@ -17,10 +17,10 @@ public class GarageAcceptUpgradeButton : MonoBehaviour {
         currentVehicle = GarageBase.Instance.currentVehicle;
         lastLevel = GameManager.Instance.GetUserVehicleLastUpgradeInd(currentVehicle.vehicleId);
 
-        int isLevel = lastLevel + 1;
+        int nextLevel = lastLevel + 1;
 
         if (lastLevel < currentVehicle.upgrades.Length - 1) {
-            upgradeSpec = currentVehicle.upgrades[isLevel];
+            upgradeSpec = currentVehicle.upgrades[nextLevel];
             priceLabel.text = Custom.ToCurrency(upgradeSpec.price);
         } else {
             GarageBase.Instance.DecideButton();

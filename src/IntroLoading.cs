@@ -28,9 +28,9 @@ public class IntroLoading : MonoBehaviour {
 		while(!ao.isDone){
 			float progress = Mathf.Clamp01(ao.progress);
 			// Rounds up; a progress of 0.423 shows as 43.
-			int progressPrecent =  Mathf.CeilToInt (progress * 100);
-			if (oran < progressPrecent) {
-				oran = progressPrecent;
+			int progressPercent =  Mathf.CeilToInt (progress * 100);
+			if (oran < progressPercent) {
+				oran = progressPercent;
 			}
 			label.text = Custom.ToPrecent(oran);
 

@@ -12,9 +12,9 @@ public class Leaderboard {
 
 	public Leaderboard() {}
 
-	public Leaderboard(ScoreType _scoreType, string _andorid_id = "", string _ios_id = "") {
+	public Leaderboard(ScoreType _scoreType, string _android_id = "", string _ios_id = "") {
 		scoreType 	= _scoreType;
-		androidId 	= _andorid_id;
+		androidId 	= _android_id;
 		iosId 		= _ios_id;
 	}
 

@@ -24,7 +24,7 @@ public class LicenseCourseDetailWindow : MonoBehaviour {
     /// The course the Go and Demo buttons act on. It stays null until Open or SelectCourse is
     /// called.
     /// </summary>
-    private LicenseCourseObj toBeSeleced;
+    private LicenseCourseObj toBeSelected;
     private bool created;
 
     /// <summary>
@@ -40,7 +40,7 @@ public class LicenseCourseDetailWindow : MonoBehaviour {
 
     public void Open(LicenseCourseObj obj){
         CreateCourseList(obj);
-        toBeSeleced = obj;
+        toBeSelected = obj;
         ShowDetails(ref obj);
         if(menuTree==null){gameObject.SetActive(true);return;}
         menuTree.Open(true);
@@ -57,7 +57,7 @@ public class LicenseCourseDetailWindow : MonoBehaviour {
         // The course-selected event is raised before the details change, so listeners run while
         // the panel still shows the previous course.
         Delegates.OnCourseSelected(obj);
-        toBeSeleced = obj;
+        toBeSelected = obj;
         ShowDetails(ref obj);
     }
 
@@ -84,10 +84,10 @@ public class LicenseCourseDetailWindow : MonoBehaviour {
     }
 
     public void GoButtonClicked() {
-		LevelManager.Instance.SelectAndStartCourse(toBeSeleced);
+		LevelManager.Instance.SelectAndStartCourse(toBeSelected);
     }
     public void DemoButtonClicked() {
-        LevelManager.Instance.SelectAndWatchDemo(toBeSeleced);
+        LevelManager.Instance.SelectAndWatchDemo(toBeSelected);
     }
 
     private void CreateCourseList(LicenseCourseObj selected){

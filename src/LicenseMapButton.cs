@@ -31,8 +31,8 @@ public class LicenseMapButton : MonoBehaviour
 
 	private void Animasyon()
 	{
-		int num = GameManager.Instance.WaitingLCoursesCount();
-		if (num > 0)
+		int waitingCount = GameManager.Instance.WaitingLCoursesCount();
+		if (waitingCount > 0)
 		{
 			tweener.Tween();
 		}

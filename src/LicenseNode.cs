@@ -44,7 +44,7 @@ public class LicenseNode : MonoBehaviour
 		{
 			Debug.LogError("game manager bulunamadi");
 		}
-		int num = GameManager.Instance.GetFinishedCourseCount(license.vehicleClass);
+		int finishedCount = GameManager.Instance.GetFinishedCourseCount(license.vehicleClass);
 		License prevLicense = GameManager.Instance.GetPrevLicense(ref license);
 		bool completed = true;
 		// A licence with no previous licence is always unlocked.
@@ -55,7 +55,7 @@ public class LicenseNode : MonoBehaviour
 		kilitli = !completed;
 		locked.SetActive(kilitli);
 		// For example "3/5" when 3 of 5 courses in this vehicle class are finished.
-		courseCount.text = $"{num}/{license.courses.Count}";
+		courseCount.text = $"{finishedCount}/{license.courses.Count}";
 		bitti = license.completed;
 		passed.SetActive(bitti);
 		bool active = !bitti;

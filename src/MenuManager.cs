@@ -320,14 +320,14 @@ public class MenuManager : MenuUIManager
             }
         }
 
-        Vector3 ttoBgScale = toBgScale;
+        Vector3 clampedScale = toBgScale;
 
-        ttoBgScale.x = Mathf.Clamp(ttoBgScale.x, 1f, 1.3f);
+        clampedScale.x = Mathf.Clamp(clampedScale.x, 1f, 1.3f);
         // y and z are clamped from x, so all three axes end up equal.
-        ttoBgScale.y = Mathf.Clamp(ttoBgScale.x, 1f, 1.3f);
-        ttoBgScale.z = Mathf.Clamp(ttoBgScale.x, 1f, 1.3f);
+        clampedScale.y = Mathf.Clamp(clampedScale.x, 1f, 1.3f);
+        clampedScale.z = Mathf.Clamp(clampedScale.x, 1f, 1.3f);
 
-        toBgScale = ttoBgScale;
+        toBgScale = clampedScale;
 
         lastBgScale = toBgScale;
     }

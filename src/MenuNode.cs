@@ -9,8 +9,8 @@ public class MenuNode : MonoBehaviour {
     private Transform m_trans;
 
     private Vector3 openedScale = new Vector3(1, 1, 1);
-    private Vector3 normalize = new Vector3(0.7f, 0.7f, 0.7f);
-    private Vector3 normalizex2 = new Vector3(1.22f, 1.22f, 1.22f);
+    private Vector3 shrunkScale = new Vector3(0.7f, 0.7f, 0.7f);
+    private Vector3 enlargedScale = new Vector3(1.22f, 1.22f, 1.22f);
 
     public UIWidget widget {
         get{
@@ -46,9 +46,9 @@ public class MenuNode : MonoBehaviour {
     public void PlayClose(bool removeFromHistory) {
         Vector3 tmpScale = new Vector3(0.9f, 0.9f, 0.9f);
         if (removeFromHistory)
-            tmpScale = normalize;
+            tmpScale = shrunkScale;
         else
-            tmpScale = normalizex2;
+            tmpScale = enlargedScale;
 
         TweenScale.Begin(gameObject, 0.3f, tmpScale);
     }
@@ -59,9 +59,9 @@ public class MenuNode : MonoBehaviour {
     /// </summary>
     public void Prepare(bool enlarge) {
         if (enlarge)
-            _transform.localScale = normalize;
+            _transform.localScale = shrunkScale;
         else
-            _transform.localScale = normalizex2;
+            _transform.localScale = enlargedScale;
     }
 
     public void Prepare() {

@@ -32,14 +32,14 @@ public class MissionTypeDB : ScriptableObject
         missionTypes = new MissionTypeObj[allMissionTypes.missionTypes.Count];
 
         int x = 0;
-        foreach (MissionTypeObj trackObj in allMissionTypes.missionTypes)
+        foreach (MissionTypeObj missionTypeObj in allMissionTypes.missionTypes)
         {
-            missionTypes[x] = trackObj;
+            missionTypes[x] = missionTypeObj;
             x++;
 
-            if (!missionTypesByName.ContainsKey(trackObj.type))
+            if (!missionTypesByName.ContainsKey(missionTypeObj.type))
             {
-                missionTypesByName.Add(trackObj.type, trackObj);
+                missionTypesByName.Add(missionTypeObj.type, missionTypeObj);
             }
         }
     }
@@ -60,9 +60,9 @@ public class MissionTypeDB : ScriptableObject
         _missionTypes = allMissionTypes.missionTypes;
 
         int x = 0;
-        foreach (MissionTypeObj _trackObj in new List<MissionTypeObj>(allMissionTypes.missionTypes))
+        foreach (MissionTypeObj _missionTypeObj in new List<MissionTypeObj>(allMissionTypes.missionTypes))
         {
-            if (_trackObj == null)
+            if (_missionTypeObj == null)
             {
                 _missionTypes.RemoveAt(x);
                 continue;

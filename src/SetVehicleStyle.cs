@@ -48,10 +48,10 @@ public class SetVehicleStyle : MonoBehaviour
 				}
 			}
 		}
-        Transform transform3 = Custom.SearchHierarchyForBone(mainVehicle, glassStr);
-		if (transform3 != null)
+        Transform glassBone = Custom.SearchHierarchyForBone(mainVehicle, glassStr);
+		if (glassBone != null)
 		{
-			glassMesh = transform3.GetComponent<MeshRenderer>();
+			glassMesh = glassBone.GetComponent<MeshRenderer>();
 		}
 		SetObj();
 	}

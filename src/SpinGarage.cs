@@ -103,10 +103,10 @@ public class SpinGarage : MonoBehaviour
 		// xDirection is still zero here, so this has no effect; the spin direction only comes from
 		// a drag.
 		xDirection *= -1f;
-		GameObject gameObject = GameObject.FindGameObjectWithTag("MainCamera");
-		if (gameObject != null)
+		GameObject cameraObj = GameObject.FindGameObjectWithTag("MainCamera");
+		if (cameraObj != null)
 		{
-			cam = gameObject.transform;
+			cam = cameraObj.transform;
 			orgCamRot = cam.localRotation;
 			orgCamPos = cam.localPosition;
 			orgCamAngles = cam.eulerAngles;

@@ -36,12 +36,12 @@ public class VehicleObj : ScriptableObject
 	public void InitializeSpecs( List<VehicleLevelSpec> vehicleLevels )
 	{
 		if ( this.vehicle.upgrades.Length > 0  ) {
-			int chekedInd = 0;
+			int upgradeInd = 0;
 			// Upgrade slot k gets level table entry level+k, e.g. level 2 fills slot 0 from entry
 			// 2 and slot 1 from entry 3.
 			for (int i = vehicle.level; i < this.vehicle.maxUpgradeLevel; i++) {
 				try {
-					this.vehicle.upgrades [chekedInd++].technicSpec.Clone(vehicleLevels[i]);
+					this.vehicle.upgrades [upgradeInd++].technicSpec.Clone(vehicleLevels[i]);
 				}catch {
 					Debug.Log ( vehicle.vehicleId + " hata" );
 				}
