@@ -23,7 +23,7 @@ public class AssistWindow : MonoBehaviour
 		}
 		else
 		{
-			base.gameObject.SetActive(value: false);
+			gameObject.SetActive(false);
 		}
 	}
 }

@@ -23,10 +23,10 @@ public class LicenseMapButton : MonoBehaviour
 
 	private void OnEnable()
 	{
-		CancelInvoke("Animasyon");
+		CancelInvoke(animasyon);
 		// The 1.5 s wait lets the menu open before the pulse; cancelling first avoids a double
 		// invoke on quick re-enable.
-		Invoke("Animasyon", 1.5f);
+		Invoke(animasyon, 1.5f);
 	}
 
 	private void Animasyon()

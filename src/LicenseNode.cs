@@ -58,8 +58,7 @@ public class LicenseNode : MonoBehaviour
 		courseCount.text = $"{finishedCount}/{license.courses.Count}";
 		bitti = license.completed;
 		passed.SetActive(bitti);
-		bool active = !bitti;
-		go.SetActive(active);
+		go.SetActive(!bitti);
 		// Only licences that are open and not finished pulse their go marker.
 		if (!bitti && !kilitli)
 		{
@@ -70,7 +69,7 @@ public class LicenseNode : MonoBehaviour
 
 	private void SetDisable()
 	{
-		body.alpha = ((!kilitli) ? 1f : 0.25f);
+		body.alpha = kilitli ? 0.25f : 1f;
 	}
 
 	private void OnClick()

@@ -16,7 +16,6 @@ public class LoadAdditive : MonoBehaviour
 
 		while (!ao.isDone)
 		{
-			float progress = Mathf.Clamp01(ao.progress / 0.9f);
 			// With activation off, progress stops at 0.9, so any value past 0.85 means loading is
 			// complete and activation can be released.
 			if (ao.progress > 0.85f)

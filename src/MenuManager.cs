@@ -285,9 +285,7 @@ public class MenuManager : MenuUIManager
 	public void GoToStoreFree()
 	{
 		OnMenuButtonClicked(storePanel.window, null);
-	    GameObject storePanelObj = storePanel.gameObject;
-	    StoreUIManager storeUIMan = storePanelObj.GetComponent<StoreUIManager>();
-        storeUIMan.GoToFrees();
+	    storePanel.GetComponent<StoreUIManager>().GoToFrees();
     }
 
 	public void GoToStore()
@@ -320,14 +318,10 @@ public class MenuManager : MenuUIManager
             }
         }
 
-        Vector3 clampedScale = toBgScale;
-
-        clampedScale.x = Mathf.Clamp(clampedScale.x, 1f, 1.3f);
+        toBgScale.x = Mathf.Clamp(toBgScale.x, 1f, 1.3f);
         // y and z are clamped from x, so all three axes end up equal.
-        clampedScale.y = Mathf.Clamp(clampedScale.x, 1f, 1.3f);
-        clampedScale.z = Mathf.Clamp(clampedScale.x, 1f, 1.3f);
-
-        toBgScale = clampedScale;
+        toBgScale.y = Mathf.Clamp(toBgScale.x, 1f, 1.3f);
+        toBgScale.z = Mathf.Clamp(toBgScale.x, 1f, 1.3f);
 
         lastBgScale = toBgScale;
     }
@@ -366,8 +360,6 @@ public class MenuManager : MenuUIManager
 		while(!ao.isDone)
 		{	
 			
-			float progress = Mathf.Clamp01(ao.progress);
-
             // Hides the overlay once progress passes 0.85, and again after isDone in case the loop
             // ended before that point.
             if (ao.progress > 0.85f)

@@ -40,11 +40,10 @@ public class MenuNode : MonoBehaviour {
     }
 
     /// <summary>
-    /// removeFromHistory shrinks the item to 0.7, otherwise it grows to 1.22. The 0.9 start value
-    /// is always replaced.
+    /// removeFromHistory shrinks the item to 0.7, otherwise it grows to 1.22.
     /// </summary>
     public void PlayClose(bool removeFromHistory) {
-        Vector3 tmpScale = new Vector3(0.9f, 0.9f, 0.9f);
+        Vector3 tmpScale;
         if (removeFromHistory)
             tmpScale = shrunkScale;
         else

@@ -169,11 +169,9 @@ public class MenuTree : WindowUI {
         // ones.
         objs = GetComponentsInChildren<MenuNode>();
 
-        bool isVis;
         for (int a = 0; a < objs.Length; a++)
         {
-            isVis = panel.IsVisible(objs[a].widget);
-            if (isVis)
+            if (panel.IsVisible(objs[a].widget))
                 AddEffectObj(objs[a]);
             else
                 RemoveEffectObj(objs[a]);

@@ -174,7 +174,7 @@ public class MesajButon : MonoBehaviour
 
 	private void OnEnable()
 	{
-		mesajSayisi.SetActive(value: false);
+		mesajSayisi.SetActive(false);
 		// Cleared on every enable so local offers are not added twice.
 		mesajlar = new List<Mesaj>();
 		positiveAction = PositiveAction;
@@ -251,7 +251,7 @@ public class MesajButon : MonoBehaviour
 		mesajSayiLabel.text = Custom.ToString(mesajlar.Count, false, false);
 		if (!mesajVar)
 		{
-			mesajSayisi.SetActive(value: false);
+			mesajSayisi.SetActive(false);
 		}
 	}
 

@@ -55,9 +55,7 @@ public class MissionTypeDB : ScriptableObject
     /// </summary>
     private void RemoveNullObjects()
     {
-        List<MissionTypeObj> _missionTypes = new List<MissionTypeObj>();
-
-        _missionTypes = allMissionTypes.missionTypes;
+        List<MissionTypeObj> _missionTypes = allMissionTypes.missionTypes;
 
         int x = 0;
         foreach (MissionTypeObj _missionTypeObj in new List<MissionTypeObj>(allMissionTypes.missionTypes))

@@ -36,7 +36,7 @@ public class SetVehicleStyle : MonoBehaviour
         MeshRenderer[] childMeshes = GetComponentsInChildren<MeshRenderer>();
 		// Renderers are collected only while the list is empty, so a repeated Init adds no
 		// duplicates.
-		if ( ( sharedMeshes == null || sharedMeshes.Count == 0) )
+		if (sharedMeshes == null || sharedMeshes.Count == 0)
 		{
 			foreach (MeshRenderer x in childMeshes)
 			{
@@ -63,16 +63,15 @@ public class SetVehicleStyle : MonoBehaviour
 		{
 			// The cubemap is written into the shared material asset, so every renderer using that
 			// material sees it.
-			sharedMat.SetTexture("_Cubemap", cub);
+			sharedMat.SetTexture(cubemapVal, cub);
         }
         if (cub != null && glassMesh != null)
 		{
-			glassMesh.sharedMaterial.SetTexture("_Cubemap", cub);
+			glassMesh.sharedMaterial.SetTexture(cubemapVal, cub);
 		}
 		for (int i = 0; i < sharedMeshes.Count; i++)
 		{
-			MeshRenderer meshRenderer = sharedMeshes[i];
-			meshRenderer.sharedMaterial = sharedMat;
+			sharedMeshes[i].sharedMaterial = sharedMat;
         }
     }
 
@@ -113,7 +112,7 @@ public class SetVehicleStyle : MonoBehaviour
 		}
 		sharedMat = colorMat;
 		// The colour is written into colorMat itself, changing it for every renderer that uses it.
-		sharedMat.SetColor("_Color", color);
+		sharedMat.SetColor(colorVal, color);
 		SetObj();
 	}
 }

@@ -95,7 +95,7 @@ public class SpinGarage : MonoBehaviour
 	private void Awake()
 	{
 		Instance = this;
-		mTransform = base.transform;
+		mTransform = transform;
 		myOrgPos = mTransform.localPosition;
 		myOrgRot = mTransform.localRotation;
 		velocity = orgXVelocity;
@@ -145,15 +145,15 @@ public class SpinGarage : MonoBehaviour
 				velocity = Mathf.Lerp(velocity, 0f, Time.deltaTime * 4f);
 				// velocity shrinks toward zero each frame, so both the lerp factor and the step
 				// fade and the spin coasts to a stop.
-				mTransform.rotation = Quaternion.Lerp(mTransform.rotation, Quaternion.Euler(0f, (0f - rotationSpeed) * xDirection * 1f, 0f) * mTransform.rotation, velocity);
+				mTransform.rotation = Quaternion.Lerp(mTransform.rotation, Quaternion.Euler(0f, -rotationSpeed * xDirection, 0f) * mTransform.rotation, velocity);
 			}
 			if (!manual && autoRotate)
 			{
-				mTransform.rotation = Quaternion.Lerp(mTransform.rotation, Quaternion.Euler(0f, (0f - rotationSpeed) * 8f * xDirection * 1f, 0f) * mTransform.rotation, velocity);
+				mTransform.rotation = Quaternion.Lerp(mTransform.rotation, Quaternion.Euler(0f, -rotationSpeed * 8f * xDirection, 0f) * mTransform.rotation, velocity);
 			}
 			if (zoomCamera)
 			{
-				m_camera.fieldOfView = Mathf.Lerp(m_camera.fieldOfView, maxFov, Time.deltaTime * 1f);
+				m_camera.fieldOfView = Mathf.Lerp(m_camera.fieldOfView, maxFov, Time.deltaTime);
 			}
 			if (yDonuyor)
 			{
@@ -167,10 +167,8 @@ public class SpinGarage : MonoBehaviour
 			camRotation = Quaternion.Euler(y, orgCamAngles.y, orgCamAngles.z);
 			// The camera sits distance units behind the target along the rotated forward axis,
 			// which gives the orbit.
-			Vector3 vector = new Vector3(0f, 0f, 0f - distance);
-			Vector3 position = camRotation * vector + lookAtTarget.position;
 			cam.rotation = camRotation;
-			cam.position = position;
+			cam.position = camRotation * new Vector3(0f, 0f, -distance) + lookAtTarget.position;
 		}
 	}
 
@@ -194,7 +192,7 @@ public class SpinGarage : MonoBehaviour
 				// a delta of 60 turns 60*0.35*0.225, about 4.7 degrees.
 				velocity *= 0.3f;
 			}
-			mTransform.Rotate(0f, xDirection * (0f - rotationSpeed) * velocity, 0f);
+			mTransform.Rotate(0f, xDirection * -rotationSpeed * velocity, 0f);
 		}
 		else
 		{
@@ -228,7 +226,7 @@ public class SpinGarage : MonoBehaviour
 
 	private void OnDisable()
 	{
-		if ((bool)cam)
+		if (cam)
 		{
 			cam.localPosition = orgCamPos;
 			cam.localRotation = orgCamRot;

@@ -44,9 +44,7 @@ public class TrackDB : ScriptableObject
 
     private void RemoveNullObjects()
     {
-        List<TrackObj> _tracks = new List<TrackObj>();
-
-        _tracks = allTracks.tracks;
+        List<TrackObj> _tracks = allTracks.tracks;
 
         // After a removal the next item shifts into x and is skipped, so two nulls in a row leave
         // the second.

@@ -126,8 +126,7 @@ public class VehicleDB : ScriptableObject
 	/// </summary>
 	void RemoveNullObjects()
 	{
-		List<VehicleObj> userVehiclesTemp = new List<VehicleObj> ();
-		userVehiclesTemp = new List<VehicleObj> (this.vehicles.userVehicles);
+		List<VehicleObj> userVehiclesTemp = new List<VehicleObj> (this.vehicles.userVehicles);
 		for (int i=0;i<this.vehicles.userVehicles.Length;i++) {
 			VehicleObj item = this.vehicles.userVehicles [i];
 			if (!item) {
@@ -136,8 +135,7 @@ public class VehicleDB : ScriptableObject
 		}
 		this.vehicles.userVehicles = userVehiclesTemp.ToArray ();
 
-		List<VehicleAIObj> aiVehiclesTemp = new List<VehicleAIObj> ();
-		aiVehiclesTemp = new List<VehicleAIObj> (this.vehicles.aiVehicles);
+		List<VehicleAIObj> aiVehiclesTemp = new List<VehicleAIObj> (this.vehicles.aiVehicles);
 		for (int i=0;i<this.vehicles.aiVehicles.Length;i++) {
 			VehicleAIObj item = this.vehicles.aiVehicles [i];
 			// An AI car is also dropped when its self entry or that entry's prefab is missing.
