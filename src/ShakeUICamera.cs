@@ -54,7 +54,7 @@ public class ShakeUICamera : MonoBehaviour {
 	/// <summary>
 	/// Smoothed horizontal offset kept across frames.
 	/// </summary>
-	float xx;
+	float smoothX;
 
 	void LateUpdate () {
 		if(!init){
@@ -65,19 +65,17 @@ public class ShakeUICamera : MonoBehaviour {
 		pivotRot.z = 0f;
 
 		Vector3 playerRot = playerTransform.rotation * Vector3.forward;
-		float s = playerRot.y;
 		// The vertical offset is the driver bone's forward y scaled by 0.19, for example 0.5 gives
 		// 0.095.
 		float z = pivotRot.y * 0.19f;
 
 		// The player forward's y is capped to plus or minus 0.03; a value of 0.1 becomes 0.03.
-		float x = Mathf.Clamp(s, -0.03f, 0.03f);
+		float x = Mathf.Clamp(playerRot.y, -0.03f, 0.03f);
 
-		// At 30 fps the lerp factor is about 0.33, so xx covers a third of the gap each frame.
-		xx = Mathf.Lerp(xx, x, Time.deltaTime * 10);
+		// At 30 fps the lerp factor is about 0.33, so smoothX covers a third of the gap each frame.
+		smoothX = Mathf.Lerp(smoothX, x, Time.deltaTime * 10);
 
-		Vector3 enPos = new Vector3(-xx, z, 0f);
 		// This sets the world position, not the local one.
-		m_transform.position = enPos;
+		m_transform.position = new Vector3(-smoothX, z, 0f);
 	}
 }

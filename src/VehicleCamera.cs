@@ -200,7 +200,7 @@ public class VehicleCamera : MonoBehaviour
             return;
         }
 
-        if (LevelManager.Instance == null || LevelManager.Instance == null)
+        if (LevelManager.Instance == null)
         {
             return;
         }
@@ -211,25 +211,25 @@ public class VehicleCamera : MonoBehaviour
             return;
         }
 
-        var data = vehicleController;
+        var controller = vehicleController;
         if (player.vehicleController != null)
         {
-            data = player.vehicleController;
+            controller = player.vehicleController;
         }
 
         if (GameManager.Instance.options.TiltActive())
         {
-            var v = data.lowPassValue;
+            var v = controller.lowPassValue;
             var newRot = Quaternion.Euler(0, 0, -v.x * 45f);
             // A factor of deltaTime × 2 covers about 3% of the remaining angle per frame at 60
             // fps, so the roll trails the input.
             pivotTilt.localRotation = Quaternion.Lerp(pivotTilt.localRotation, newRot, Time.deltaTime * 2f);
         }
-        else if (data.currentSpeedKMH > 5f)
+        else if (controller.currentSpeedKMH > 5f)
         {
             var range = 7f;
             // For example a steer angle of 20° gives 10°, which the clamp cuts to 7°.
-            var st = data.steerAngle * 0.5f;
+            var st = controller.steerAngle * 0.5f;
             st = Mathf.Clamp(st, -range, range);
             var newRot = Quaternion.Euler(0, 0, st);
             pivotTilt.localRotation = Quaternion.Lerp(pivotTilt.localRotation, newRot, Time.deltaTime * 1.4f);
@@ -264,13 +264,11 @@ public class VehicleCamera : MonoBehaviour
     {
         if (target != null)
         {
-            const string driverFrontPos = "DriverFrontPos";
-            var sp = Custom.SearchHierarchyForBone(target, driverFrontPos);
             settings = new CameraSettings();
             // The driver-front anchor becomes the chase follow point.
-            settings.smoothFollowPos = sp;
-            settings.frontViewPos = Custom.SearchHierarchyForBone(target, "FrontViewPos");
-            settings.backViewPos = Custom.SearchHierarchyForBone(target, "BackViewPos");
+            settings.smoothFollowPos = Custom.SearchHierarchyForBone(target, driverFrontPos);
+            settings.frontViewPos = Custom.SearchHierarchyForBone(target, frontViewPos);
+            settings.backViewPos = Custom.SearchHierarchyForBone(target, backViewPos);
         }
     }
 
@@ -618,7 +616,7 @@ public class VehicleCamera : MonoBehaviour
     /// Zeroes the pivot and camera offsets, then snaps the rig to the anchor's pose, or to the
     /// target's when no anchor is set; there is no damping, so the view moves rigidly with the car.
     /// </summary>
-    private void DoFixedCam(Transform _fixedPos)
+    private void DoFixedCam(Transform anchor)
     {
         pivotTilt.localPosition = Vector3.zero;
         pivotTilt.localRotation = Quaternion.identity;
@@ -626,14 +624,14 @@ public class VehicleCamera : MonoBehaviour
         cameraTransform.localPosition = Vector3.zero;
         cameraTransform.localRotation = Quaternion.identity;
 
-        Transform __fixedPos = (_fixedPos != null) ? _fixedPos : target;
-        if (__fixedPos == null)
+        Transform pose = (anchor != null) ? anchor : target;
+        if (pose == null)
         {
             return;
         }
 
-        self.position = __fixedPos.position;
-        self.rotation = __fixedPos.rotation;
+        self.position = pose.position;
+        self.rotation = pose.rotation;
     }
 
     /// <summary>
@@ -642,15 +640,15 @@ public class VehicleCamera : MonoBehaviour
     /// </summary>
     private void DoBackCam()
     {
-        Transform __fixedPos = (settings.backViewPos != null) ? settings.backViewPos : target;
+        Transform pose = (settings.backViewPos != null) ? settings.backViewPos : target;
 
-        if (__fixedPos == null)
+        if (pose == null)
         {
             return;
         }
 
-        self.position = __fixedPos.position;
-        self.rotation = __fixedPos.rotation;
+        self.position = pose.position;
+        self.rotation = pose.rotation;
     }
 
     private void DoGameOverCam()
@@ -693,31 +691,31 @@ public class VehicleCamera : MonoBehaviour
         }
 
         // Drift latch: the side is taken from the steering sign on the first frame of a drift, and
-        // handbrake stays set until 0.3 s after drifting stops, so short gaps keep the drift view.
+        // driftLatched stays set until 0.3 s after drifting stops, so short gaps keep the drift view.
         // Reversing never counts.
         if (!vehicleController.isReversing && isDrifting)
         {
-            if (startDriftTime == 0)
+            if (driftDuration == 0)
             {
                 // Gives -1 or 1, since Mathf.Sign returns 1 for 0.
                 xDir = Mathf.Sign(vehicleController.steering);
             }
 
-            startDriftTime += Time.deltaTime;
+            driftDuration += Time.deltaTime;
 
-            if (startDriftTime > 0)
+            if (driftDuration > 0)
             {
-                handbrake = true;
-                driftTime = Time.time;
+                driftLatched = true;
+                lastDriftTime = Time.time;
             }
         }
-        else if (driftTime + 0.3f < Time.time)
+        else if (lastDriftTime + 0.3f < Time.time)
         {
-            startDriftTime = 0f;
-            handbrake = false;
+            driftDuration = 0f;
+            driftLatched = false;
         }
 
-        if (handbrake)
+        if (driftLatched)
         {
             // Lowers rotation damping toward 1, so the camera's yaw lags the car more while it
             // slides.
@@ -730,8 +728,8 @@ public class VehicleCamera : MonoBehaviour
         }
         else
         {
-            cameraTransform.localPosition = Vector3.Lerp(cam.transform.localPosition, Vector3.zero, Time.deltaTime * 1);
-            rotationDamping = Mathf.Lerp(rotationDamping, m_rotationDamping, Time.deltaTime * 1);
+            cameraTransform.localPosition = Vector3.Lerp(cam.transform.localPosition, Vector3.zero, Time.deltaTime);
+            rotationDamping = Mathf.Lerp(rotationDamping, m_rotationDamping, Time.deltaTime);
         }
 
         // Height and view ratio are applied again from the inspector values every frame.
@@ -741,8 +739,7 @@ public class VehicleCamera : MonoBehaviour
         if (lookAtFwd)
         {
             rotationDamping = 0;
-            Vector3 pos = target.position + target.forward * 5f - lookForwardSide * 0.2f;
-            newPos = pos;
+            newPos = target.position + target.forward * 5f - lookForwardSide * 0.2f;
             self.position = Vector3.Lerp(self.position, newPos, Time.deltaTime * lookAtFwdSpeed);
             Vector3 p = self.position;
             p.y = currentHeight;
@@ -752,8 +749,7 @@ public class VehicleCamera : MonoBehaviour
         else if (gameOver)
         {
             rotationDamping = 0;
-            Vector3 pos = target.position + target.forward * 4 + target.right * 2.5f + target.up * 1.2f;
-            newPos = pos;
+            newPos = target.position + target.forward * 4 + target.right * 2.5f + target.up * 1.2f;
             self.position = Vector3.Lerp(self.position, newPos, Time.deltaTime * gameOverSpeed);
             Vector3 p = self.position;
             p.y = currentHeight;
@@ -803,20 +799,19 @@ public class VehicleCamera : MonoBehaviour
 
         // The height the camera aims for: target y plus height, so 1.5 above the car by default.
         float dHeight = target.position.y + height;
-        float cureenAngle = self.eulerAngles.y;
+        float currentAngle = self.eulerAngles.y;
 
         currentHeight = self.position.y;
         // Lerp between camera's current angle and the target angle
-        cureenAngle = Mathf.LerpAngle(cureenAngle, m_smoothTargetAngle, rotationDamping * Time.deltaTime);
+        currentAngle = Mathf.LerpAngle(currentAngle, m_smoothTargetAngle, rotationDamping * Time.deltaTime);
         // Lerp the height between camera's current height and the target height
         currentHeight = Mathf.Lerp(currentHeight, dHeight, heightDamping * Time.deltaTime);
 
         // Only yaw is kept, so the offset behind the car stays level.
-        Quaternion currentRotAngle = Quaternion.Euler(0f, cureenAngle, 0f);
+        Quaternion currentRotAngle = Quaternion.Euler(0f, currentAngle, 0f);
 
         newPos = target.position;
 
-        velo.y = 0;
         float sqrMag = velo.sqrMagnitude;
         bool isMoving = sqrMag > 1f;
 
@@ -930,8 +925,8 @@ public class VehicleCamera : MonoBehaviour
     /// Drift latch state: the time of the last drift frame, the latched flag, the time spent
     /// drifting and the locked side sign.
     /// </summary>
-    float driftTime;
-    bool handbrake;
-    float startDriftTime;
+    float lastDriftTime;
+    bool driftLatched;
+    float driftDuration;
     float xDir;
 }

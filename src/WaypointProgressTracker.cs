@@ -91,13 +91,13 @@ public class WaypointProgressTracker : MonoBehaviour
 	{
 		setted = false;
 
-		var ciruy = GameObject.FindGameObjectWithTag("WaypointCircuit");
-		if ( !ciruy )
+		var circuitObj = GameObject.FindGameObjectWithTag("WaypointCircuit");
+		if ( !circuitObj )
 		{
 			setted = false;
 			return;
 		}
-		circuit = ciruy.GetComponent<WaypointCircuit>();
+		circuit = circuitObj.GetComponent<WaypointCircuit>();
 		deltaTime = 0f;
 		Reset();
 		ways = new System.Collections.Generic.List<Transform>();
@@ -138,9 +138,9 @@ public class WaypointProgressTracker : MonoBehaviour
 
 		if (debug)
 		{
-			foreach (Transform va in ways)
+			foreach (Transform waypoint in ways)
 			{
-				Debug.Log(va.name);
+				Debug.Log(waypoint.name);
 			}
 		}
 		circuit.CreatePath(this, ways);
@@ -163,7 +163,7 @@ public class WaypointProgressTracker : MonoBehaviour
 			this.Set();
 			return;
 		}
-		if (!base.enabled || !circuit || !(target) || !this.setted)
+		if (!enabled || !circuit || !target || !this.setted)
 		{
 			deltaTime = 0f;
 			lastPosition = myTransform.position;
@@ -183,12 +183,12 @@ public class WaypointProgressTracker : MonoBehaviour
 			target.position = circuit.GetRoutePoint(this, progressDistance + lookAheadForTargetOffset + lookAheadForTargetFactor * speed).position;
 			target.rotation = Quaternion.LookRotation(circuit.GetRoutePoint(this, progressDistance + lookAheadForSpeedOffset + lookAheadForSpeedFactor * speed).direction);
 			progressPoint = circuit.GetRoutePoint(this, progressDistance);
-			Vector3 vector = progressPoint.position - myTransform.position;
+			Vector3 toProgressPoint = progressPoint.position - myTransform.position;
 			// A negative dot product means the progress point is already behind the car. Progress
 			// then advances by half the gap, so it catches up over several frames.
-			if (Vector3.Dot(vector, progressPoint.direction) < 0f)
+			if (Vector3.Dot(toProgressPoint, progressPoint.direction) < 0f)
 			{
-				progressDistance += Mathf.Sqrt(vector.sqrMagnitude) * 0.5f;
+				progressDistance += Mathf.Sqrt(toProgressPoint.sqrMagnitude) * 0.5f;
 			}
 			lastPosition = myTransform.position;
 		}
@@ -203,10 +203,10 @@ public class WaypointProgressTracker : MonoBehaviour
 			target.position = circuit.Waypoints(this)[progressNum].position;
 			target.rotation = circuit.Waypoints(this)[progressNum].rotation;
 			progressPoint = circuit.GetRoutePoint(this, progressDistance);
-			Vector3 vector2 = progressPoint.position - myTransform.position;
-			if (Vector3.Dot(vector2, progressPoint.direction) < 0f)
+			Vector3 toProgressPoint = progressPoint.position - myTransform.position;
+			if (Vector3.Dot(toProgressPoint, progressPoint.direction) < 0f)
 			{
-				progressDistance += Mathf.Sqrt(vector2.sqrMagnitude);
+				progressDistance += Mathf.Sqrt(toProgressPoint.sqrMagnitude);
 			}
 			lastPosition = myTransform.position;
 		}
@@ -261,9 +261,9 @@ public class WaypointProgressTracker : MonoBehaviour
 	{
 		get
 		{
-			Vector3 vector = myTransform.InverseTransformPoint(target.position);
+			Vector3 localTarget = myTransform.InverseTransformPoint(target.position);
 			// Returns a signed angle in degrees, positive when the target lies to the car's right.
-			return Mathf.Atan2(vector.x, vector.z) * 57.29578f;
+			return Mathf.Atan2(localTarget.x, localTarget.z) * Mathf.Rad2Deg;
 		}
 	}
 

@@ -14,7 +14,7 @@ public class WaypointTrigger : MonoBehaviour {
 	/// <summary>
 	/// The last vehicle that entered; a later AI entry overwrites it.
 	/// </summary>
-	VehicleController tracker;
+	VehicleController vehicle;
 
 	private void OnTriggerEnter(Collider col){
 		if (!isActive) {
@@ -30,8 +30,8 @@ public class WaypointTrigger : MonoBehaviour {
 			return;
 		}
 
-		tracker = col.gameObject.GetComponentInParent<VehicleController>();
-		if (tracker == null) {
+		vehicle = col.gameObject.GetComponentInParent<VehicleController>();
+		if (vehicle == null) {
 			return;
 		}
 
@@ -42,7 +42,7 @@ public class WaypointTrigger : MonoBehaviour {
 			prevInd = index - 1;
 		}
 
-		LevelManager.Instance.OnWaypointTriggered(index, prevInd, ref tracker);
+		LevelManager.Instance.OnWaypointTriggered(index, prevInd, ref vehicle);
 	}
 
 	private void OnTriggerExit(Collider col){
