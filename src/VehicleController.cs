@@ -27,7 +27,7 @@ public class VehicleController : MonoBehaviour
     public Transform com;
 
     [SerializeField]
-    AnimationCurve footbakeCurve;
+    AnimationCurve footbrakeCurve;
     [SerializeField]
     private Transform gearUpPos;
     private bool isDriftMode;
@@ -400,7 +400,7 @@ public class VehicleController : MonoBehaviour
 
     private WaypointProgressTracker tracker;
 
-    private float avgSlip;
+    private float totalSlip;
     private bool isVehicleBraking;
 
     private float extremum;
@@ -663,9 +663,7 @@ public class VehicleController : MonoBehaviour
             }
 
             // The option is halved with a floor of 0.1, so a zero setting still steers.
-            float ssrevize = Mathf.Max(0.1f, GameManager.Instance.options.steeringSens * 0.5f);
-
-            return ssrevize;
+            return Mathf.Max(0.1f, GameManager.Instance.options.steeringSens * 0.5f);
         }
     }
 
@@ -750,13 +748,13 @@ public class VehicleController : MonoBehaviour
     /// <summary>
     /// Class that handle sound effects of the vehicle
     /// </summary>
-    VehicleAudioController va;
+    VehicleAudioController m_vehicleAudioController;
     private VehicleAudioController vehicleAudioController
     {
         get
         {
-            if (va == null) va = GetComponent<VehicleAudioController>();
-            return va;
+            if (m_vehicleAudioController == null) m_vehicleAudioController = GetComponent<VehicleAudioController>();
+            return m_vehicleAudioController;
         }
     }
 
@@ -812,7 +810,7 @@ public class VehicleController : MonoBehaviour
         m_Rigidbody = GetComponent<Rigidbody>();
         // com must be assigned, or enabling throws.
         m_Rigidbody.centerOfMass = com.localPosition;
-        reverseTorquePerWheel = reverseTorque / 4f;
+        reverseTorquePerWheel = reverseTorque / wheelCount;
 
 
         m_GearFrames = motorCurve.keys;
@@ -859,8 +857,7 @@ public class VehicleController : MonoBehaviour
 		{
             handbrake = Input.GetKey(KeyCode.Space) ? 1 : 0;
             var vertical = Input.GetAxis("Vertical");
-            var footb = vertical < 0 ? -1 : 0;
-            footbrake = footb;
+            footbrake = vertical < 0 ? -1 : 0;
 
             if (autoThrottle)
             {
@@ -869,9 +866,8 @@ public class VehicleController : MonoBehaviour
             }
             else
             {
-                // Passing vertical twice is the same as Min(vertical, maxHiz). Negative values are
-                // clamped to 0 later, so reverse input never becomes acceleration.
-                accel = Mathf.Min(vertical, vertical, maxHiz);
+                // Negative values are clamped to 0 later, so reverse input never becomes acceleration.
+                accel = Mathf.Min(vertical, maxHiz);
             }
             if (Input.GetKey(KeyCode.LeftArrow) || Input.GetKey(KeyCode.A))
             {
@@ -889,8 +885,7 @@ public class VehicleController : MonoBehaviour
         else if(platform.Equals(Platform.Mobile))
 		{
             handbrake = touchHandbrake ? 1 : 0;
-            var footb = touchFootbrake1 || touchFootbrake2 ? -1 : 0;
-            footbrake = footb;
+            footbrake = touchFootbrake1 || touchFootbrake2 ? -1 : 0;
 
             if (autoThrottle)
             {
@@ -963,7 +958,7 @@ public class VehicleController : MonoBehaviour
             finalSteeringResponseSpeed *= oppositeLockSteeringCorrection;
         }
 
-        CurrentSteerAngle = Mathf.MoveTowards(CurrentSteerAngle, (steer) * finalMaxSteerAngle, Time.deltaTime * finalSteeringResponseSpeed);
+        CurrentSteerAngle = Mathf.MoveTowards(CurrentSteerAngle, steer * finalMaxSteerAngle, Time.deltaTime * finalSteeringResponseSpeed);
     }
 
 
@@ -1035,8 +1030,8 @@ public class VehicleController : MonoBehaviour
             assistActive = GameManager.Instance != null && GameManager.Instance.drivingAssistActive;
             maxSteerAngle = assistActive ? easyMaxSteerAngle : proMaxSteerAngle;
 
-            if (autoStart && isPlayer) steering = 0;
-            if (!autoStart && isPlayer && playMode.Equals(PlayMode.Playing))
+            if (autoStart) steering = 0;
+            if (!autoStart && playMode.Equals(PlayMode.Playing))
             {
                 PlatformInputs(currentPlatform);
             }
@@ -1200,7 +1195,7 @@ public class VehicleController : MonoBehaviour
 		if (!autoStart && currentSpeedKMH > maxSpeed)
 			m_Rigidbody.velocity = (isReversing ? reverseTopSpeed : maxSpeed) / 3.6f * m_Rigidbody.velocity.normalized;
 
-		for (int i = 0; i < 4; i++)
+		for (int i = 0; i < wheelCount; i++)
 		{
 			Quaternion quat;
 			Vector3 position;
@@ -1295,7 +1290,7 @@ public class VehicleController : MonoBehaviour
 				{
 					isVehicleBraking = true;
 
-                    for (int i = 0; i < 4; i++)
+                    for (int i = 0; i < wheelCount; i++)
 					{
 						wheelData[i].isBraking = true;
 						wheels[i].wheelCollider.motorTorque = 0;
@@ -1303,7 +1298,7 @@ public class VehicleController : MonoBehaviour
 
 					// The curve is evaluated at deltaTime, so the braking strength depends on the
 					// frame time.
-					m_Rigidbody.velocity = Vector3.Lerp (m_Rigidbody.velocity, Vector3.zero, footbakeCurve.Evaluate (Time.deltaTime) * 0.1f);
+					m_Rigidbody.velocity = Vector3.Lerp (m_Rigidbody.velocity, Vector3.zero, footbrakeCurve.Evaluate (Time.deltaTime) * 0.1f);
 				
                     {
 						// While the car keeps braking, frenSayaci counts held time. Brake torque
@@ -1353,7 +1348,7 @@ public class VehicleController : MonoBehaviour
 
 						m_Rigidbody.AddForce (m_Transform.forward * m_Rigidbody.mass * -10);
 
-						for (int i = 0; i < 4; i++)
+						for (int i = 0; i < wheelCount; i++)
 						{
 							// footbrake is in the range [-1, 0], so this motor torque is negative
 							// and drives the wheels backward. Each wheel gets at most
@@ -1381,7 +1376,7 @@ public class VehicleController : MonoBehaviour
 						m_Rigidbody.AddForce (m_Transform.forward * m_Rigidbody.mass * -10);
 					}
 
-					for (int i = 0; i < 4; i++)
+					for (int i = 0; i < wheelCount; i++)
 					{
 						wheels[i].wheelCollider.motorTorque = footbrake * reverseTorquePerWheel;
 						wheels[i].wheelCollider.brakeTorque = 0;
@@ -1401,7 +1396,7 @@ public class VehicleController : MonoBehaviour
             {
                 isVehicleBraking = true;
 
-                for (int i = 0; i < 4; i++)
+                for (int i = 0; i < wheelCount; i++)
                 {
                     wheels[i].wheelCollider.motorTorque = 0;
                     wheels[i].wheelCollider.brakeTorque = footbrakeTorque;
@@ -1410,7 +1405,7 @@ public class VehicleController : MonoBehaviour
 
                 m_Rigidbody.velocity = Vector3.Lerp(m_Rigidbody.velocity, Vector3.zero, idleCurve.Evaluate(Time.deltaTime) * 4);
             }
-            else if (!isReversing)
+            else
             {
                 isVehicleBraking = false;
 
@@ -1420,7 +1415,7 @@ public class VehicleController : MonoBehaviour
                 // 600.
                 wheelTorque = maxTorque / wheelCount * forceTorque * accel;
 				
-                for (int i = 0; i < 4; i++)
+                for (int i = 0; i < wheelCount; i++)
                 {
                     // Indices 2 and 3 are the rear wheels, as the friction setup in OnEnable and
                     // Update also assumes. While the handbrake is held they get neither drive nor
@@ -1453,7 +1448,7 @@ public class VehicleController : MonoBehaviour
 			firstPress = true;
 			isVehicleBraking = false;
 
-			for (int i = 0; i < 4; i++)
+			for (int i = 0; i < wheelCount; i++)
 			{
 				wheels[i].wheelCollider.brakeTorque = 0;
 				wheels[i].wheelCollider.motorTorque = 0;
@@ -1475,7 +1470,7 @@ public class VehicleController : MonoBehaviour
             // gravity while the horizontal speed is pulled to zero.
             m_Rigidbody.velocity = Vector3.Lerp(m_Rigidbody.velocity, new Vector3(0, m_Rigidbody.velocity.y, 0), idleCurve.Evaluate(Time.deltaTime) * slowDownSpeed);
 
-            for (int i = 0; i < 4; ++i)
+            for (int i = 0; i < wheelCount; ++i)
             {
                 wheelData[i].isBraking = false;
                 wheels[i].wheelCollider.motorTorque = 0;
@@ -1496,7 +1491,7 @@ public class VehicleController : MonoBehaviour
 
 		m_GroundedWheelCount = 0;
 
-		avgSlip = 0f;
+		totalSlip = 0f;
 		for (int i = 0; i < m_WheelData.Length; i++)
 		{
 			var wd = m_WheelData [i];
@@ -1512,16 +1507,15 @@ public class VehicleController : MonoBehaviour
 			//calculate drift amount
 			if (wd.grounded)
 			{
-				var slip = wd.hit.sidewaysSlip;
 				// This sums the signed sideways slip of every grounded wheel before taking the
 				// absolute value. Slips in opposite directions cancel, and wheels in the air count
 				// as 0.
-				avgSlip += slip;
+				totalSlip += wd.hit.sidewaysSlip;
 			}
 		}
 
 		//update stats
-		m_DriftAmount = Mathf.Abs (avgSlip);
+		m_DriftAmount = Mathf.Abs (totalSlip);
 		// Drift mode lowers the threshold to 80% of driftLimit, so drifts register sooner. For
 		// example, a limit of 1.5 becomes 1.2.
 		m_IsDrifting = m_DriftAmount > (isDriftMode ? driftLimit * .8f : driftLimit);
@@ -1759,7 +1753,7 @@ public class VehicleController : MonoBehaviour
     void Start()
     {
         // This gives a blend factor of 1/6 per sample for the accelerometer low-pass filter.
-        LowPassFilterFactor = AccelerometerUpdateINterval / LowPassKernelWidthInSeconds; // tweakable
+        LowPassFilterFactor = AccelerometerUpdateInterval / LowPassKernelWidthInSeconds; // tweakable
         Input.gyro.enabled = true;
         // The gyro is briefly enabled to seed the filter with the current tilt, so steering does
         // not start from zero.
@@ -1767,7 +1761,7 @@ public class VehicleController : MonoBehaviour
         Input.gyro.enabled = false;
     }
 
-    private float AccelerometerUpdateINterval = 1.0f / 6.0f;
+    private float AccelerometerUpdateInterval = 1.0f / 6.0f;
     private float LowPassKernelWidthInSeconds = 1.0f;
 
 
@@ -1799,7 +1793,6 @@ public class VehicleController : MonoBehaviour
         touchSteerRight = false;
 
         steer = 0;
-        steering = 0;
 
         steerAngle = 0;
         CurrentSteerAngle = 0;
