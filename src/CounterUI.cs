@@ -6,7 +6,7 @@ public class CounterUI : MonoBehaviour {
 
 	private int counter;
 	private string countDownFunc = "CountDown";
-	private bool ok;
+	private bool levelStarted;
 
 	/// <summary>
 	/// If the race has already started, the lights are hidden and the object is deactivated; the
@@ -17,11 +17,10 @@ public class CounterUI : MonoBehaviour {
 			LevelManager.Instance.levelState == LevelState.Started) {
 			TurnLights (false);
 			this.gameObject.SetActive (false);
-			ok = true;
 		}
 
 		counter = 0;
-		ok = false;
+		levelStarted = false;
 		ResetLights ();
 
 		if (this.gameObject.activeInHierarchy)
@@ -49,9 +48,10 @@ public class CounterUI : MonoBehaviour {
 				lights [counter].SetActive (true);
 		}
 
-		// The ok flag makes the level start only once, even if the countdown runs more than once.
-		if (!ok) {
-			ok = true;
+		// The levelStarted flag makes the level start only once, even if the countdown runs more
+		// than once.
+		if (!levelStarted) {
+			levelStarted = true;
 			AudioController.Instance.TimeCounter (false);
 			AudioController.Instance.Go (true);
 			LevelManager.Instance.ChangeLevelState (LevelState.Started);

@@ -58,7 +58,7 @@ public class FinishTrigger : MonoBehaviour {
 				if(col.gameObject.layer == Layers.wheel){
 					// Sent on every physics step while a wheel stays inside; for example, with
 					// four wheels entered the level manager receives 4.
-					LevelManager.Instance.CheckBakingState(wheels);
+					LevelManager.Instance.CheckBrakingState(wheels);
 				}
 			}
 		}

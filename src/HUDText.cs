@@ -119,7 +119,7 @@ public class HUDText : MonoBehaviour {
 		if (bestScore != null) {
 			switch (missionType) {
 				case MissionType.TimeTrial:
-					bestScore.text = Custom.Time2String (score);;
+					bestScore.text = Custom.Time2String (score);
 					break;
 				case MissionType.Classic:
 					bestScore.text = Custom.Time2String (score);
@@ -181,7 +181,7 @@ public class HUDText : MonoBehaviour {
 				break;
 		}
 
-		if (cup == 0 && goldCupScore != null) {
+		if (cup == CupType.Gold && goldCupScore != null) {
 			goldCupScore.text = scoreTime;
 		} else if (cup == CupType.Silver && silverCupScore != null) {
 			silverCupScore.text = scoreTime;

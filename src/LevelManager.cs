@@ -133,7 +133,7 @@ public class LevelManager : LevelUIs
     public Type gameMode { get { return GameManager.Instance.currentGameMode; } }
     public int lapCount { get { return GameManager.Instance.levelLaps; } }
     private float countDownTimerStartVal { get { return GameManager.Instance.levelCountDownTimer; } }
-    private bool IsDrifting { get { return vehicleController.isDrifting; } }
+    private bool vehicleDrifting { get { return vehicleController.isDrifting; } }
     public bool driftFailed { get { return vehicleController.driftFailed; } }
 
     /// <summary>
@@ -289,7 +289,7 @@ public class LevelManager : LevelUIs
                 }
                 else
                 {
-                    ai.aiController.hizCarpan = 1f * refreshCarpan;
+                    ai.aiController.hizCarpan = refreshCarpan;
                 }
             }
         }
@@ -379,7 +379,7 @@ public class LevelManager : LevelUIs
         // Drift is debounced. The controller must report drifting for startDriftDuration seconds
         // of fixed steps before points start counting. After it stops, the drift only ends (and is
         // banked) once endDriftDuration has passed since the last drifting step.
-        if (IsDrifting)
+        if (vehicleDrifting)
         {
             if (!driftStarted)
             {
@@ -531,7 +531,6 @@ public class LevelManager : LevelUIs
             //License
             CacheWaypoints();
             player.vehicle = GameManager.Instance.GetVehicleById(GameManager.Instance.currentLicenseCourse.vehicleId);
-            GameObject licManagerObj = GameObject.FindGameObjectWithTag("LicenseManager");
 
             if (licenseManager != null)
             {
@@ -1174,7 +1173,7 @@ public class LevelManager : LevelUIs
     /// The car must be nearly stopped (speed at most 1). Stopping with all four wheels counts as
     /// finishing; any other wheel count fails.
     /// </summary>
-    public void CheckBakingState(int wheelCount)
+    public void CheckBrakingState(int wheelCount)
     {
         if (levelState == LevelState.Started && vehicleController.currentVelocityMagnitude <= 1)
         {
@@ -1384,9 +1383,9 @@ public class LevelManager : LevelUIs
         // and changes no multiplier, so the countdown start value alone covers the first leg.
         if (firstCheckpointSpawn)
         {
-            lastCheckpont = checkpointFirstPos;
-            checkpointObj.position = lastCheckpont.position;
-            checkpointObj.rotation = lastCheckpont.rotation;
+            lastCheckpoint = checkpointFirstPos;
+            checkpointObj.position = lastCheckpoint.position;
+            checkpointObj.rotation = lastCheckpoint.rotation;
             checkpointObj.gameObject.SetActive(true);
             firstCheckpointSpawn = false;
             return;
@@ -1406,7 +1405,7 @@ public class LevelManager : LevelUIs
         {
             carpan *= 0.75f;
         }
-        Dictionary<int, float> myInd = new Dictionary<int, float>();
+        Dictionary<int, float> candidateSpawns = new Dictionary<int, float>();
 
         // minMesafe is compared with a squared distance, so 14400 means 120 units. Only spawns
         // farther than 120 units from the car, and not the one just used, are candidates. Each
@@ -1414,34 +1413,34 @@ public class LevelManager : LevelUIs
         for (int i = 0; i < arenaCheckpointSpawns.Length; i++)
         {
             float dist = (player.m_transform.position - arenaCheckpointSpawns[i].position).sqrMagnitude;
-            if (((lastCheckpont != arenaCheckpointSpawns[i]) && dist > minMesafe))
+            if (((lastCheckpoint != arenaCheckpointSpawns[i]) && dist > minMesafe))
             {
-                myInd.Add(i, Mathf.Sqrt(dist));
+                candidateSpawns.Add(i, Mathf.Sqrt(dist));
             }
         }
 
-        if (myInd.Count == 0)
+        if (candidateSpawns.Count == 0)
         {
             Debug.Log("checkpoint icin yer bulunamadi");
-            myInd.Add(0, 200);
+            candidateSpawns.Add(0, 200);
         }
 
-        int keyVal = UnityEngine.Random.Range(0, myInd.Count);
-        ind = myInd.Keys.ToList()[keyVal];
+        int keyVal = UnityEngine.Random.Range(0, candidateSpawns.Count);
+        checkpointSpawnInd = candidateSpawns.Keys.ToList()[keyVal];
 
-        lastCheckpont = arenaCheckpointSpawns[ind];
+        lastCheckpoint = arenaCheckpointSpawns[checkpointSpawnInd];
         // Time added is distance * 0.06 * carpan, but never below a random 5 to 7 seconds (the int
         // Range upper bound is exclusive). For example, 300 units at carpan 0.75 gives 13.5
         // seconds.
-        float timeTemp = Mathf.Max(myInd[ind] * 0.06f * carpan, UnityEngine.Random.Range(5, 8));
+        float addedTime = Mathf.Max(candidateSpawns[checkpointSpawnInd] * 0.06f * carpan, UnityEngine.Random.Range(5, 8));
         // This measures the angle between the car's forward vector and the direction from the car
         // to the spawn. Above 120 degrees (a spawn behind the car), 3 extra seconds are granted.
-        float angle = Vector3.Angle(player.m_transform.forward, arenaCheckpointSpawns[ind].position - player.m_transform.position);
+        float angle = Vector3.Angle(player.m_transform.forward, arenaCheckpointSpawns[checkpointSpawnInd].position - player.m_transform.position);
         if (angle > 120f)
-            timeTemp += 3;
-        stat.countDownTimer += timeTemp;
-        checkpointObj.position = arenaCheckpointSpawns[ind].position;
-        checkpointObj.rotation = arenaCheckpointSpawns[ind].rotation;
+            addedTime += 3;
+        stat.countDownTimer += addedTime;
+        checkpointObj.position = arenaCheckpointSpawns[checkpointSpawnInd].position;
+        checkpointObj.rotation = arenaCheckpointSpawns[checkpointSpawnInd].rotation;
 
         // When a checkpoint is reached during the slow-down after the timer ran out, the run
         // resumes. The time-up screen is hidden and the state goes back to Started.
@@ -1452,7 +1451,7 @@ public class LevelManager : LevelUIs
         }
     }
     private bool firstCheckpointSpawn = true;
-    private int ind = -1;
+    private int checkpointSpawnInd = -1;
     private float carpan = 1f;
 
     public void OnCheckpointTriggered()
@@ -1571,7 +1570,6 @@ public class LevelManager : LevelUIs
             RepositionAIs();
             return;
         }
-        ais = null;
         ais = new List<AIComponent>();
 
         if (gameMode == typeof(LicenseMode))
@@ -1609,7 +1607,6 @@ public class LevelManager : LevelUIs
                     }
                 }
             }
-            spawnpoint = null;
         }
         else
         {
@@ -1622,8 +1619,8 @@ public class LevelManager : LevelUIs
                 spawnpoint = spawnpoints.Pop();
                 if (spawnpoint != null)
                 {
-                    VehicleAIObj vaio = GameManager.Instance.levelAis[i];
-                    GameObject obj = Custom.CreateObject(vaio.prefab, null);
+                    VehicleAIObj aiObj = GameManager.Instance.levelAis[i];
+                    GameObject obj = Custom.CreateObject(aiObj.prefab, null);
                     AIComponent ai = new AIComponent();
                     ai.Reset();
                     ai.licenseAI = null;
@@ -1632,7 +1629,7 @@ public class LevelManager : LevelUIs
                     ai.spawnpoint = spawnpoint;
                     ai.m_transform.position = spawnpoint.position;
                     ai.m_transform.rotation = spawnpoint.rotation;
-                    ai.vehicle = vaio;
+                    ai.vehicle = aiObj;
                     ai.ModeSettings();
                     // The distance is computed now so the first Ranking call has valid values.
                     ai.CalculateDistance();
@@ -1788,12 +1785,9 @@ public class LevelManager : LevelUIs
             {
                 if (ais[i].vehicleController == m_vehicleCtrl)
                 {
-                    if (ais[i].vehicleController == m_vehicleCtrl)
-                    {
-                        ais[i].currentWaypointInd = currentInd;
-                        if (ais[i].latestWaypointInd == prevInd)
-                            ais[i].latestWaypointInd = currentInd;
-                    }
+                    ais[i].currentWaypointInd = currentInd;
+                    if (ais[i].latestWaypointInd == prevInd)
+                        ais[i].latestWaypointInd = currentInd;
                     break;
                 }
             }
@@ -2199,11 +2193,7 @@ public class LevelManager : LevelUIs
                             }
                         }
                     }
-                    else
-                        continue;
                 }
-                else
-                    continue;
             }
         }
     }
@@ -2308,18 +2298,18 @@ public class LevelManager : LevelUIs
         // 165, and then it fades out.
         for (; ; )
         {
-            List<GameObject> asigns = new List<GameObject>();
+            List<GameObject> queuedSigns = new List<GameObject>();
             if (activeSignList != null && activeSignList.Count != 0)
             {
-                asigns = activeSignList;
+                queuedSigns = activeSignList;
                 activeSignList = new List<GameObject>();
             }
             if (isPlayingState)
             {
-                if (asigns.Count > 0)
+                if (queuedSigns.Count > 0)
                 {
                     int i = 0;
-                    foreach (GameObject s in asigns)
+                    foreach (GameObject s in queuedSigns)
                     {
                         s.transform.localPosition = Vector3.zero;
                         TweenAlpha.Begin(s, 0.2f, 1.0f, 0.0f);
@@ -2328,7 +2318,7 @@ public class LevelManager : LevelUIs
                         {
                             // On the last sign, i + 1 is out of range. The throw is caught, which
                             // skips the slide for that sign.
-                            if (asigns[i + 1] != null && asigns.Count > 0)
+                            if (queuedSigns[i + 1] != null && queuedSigns.Count > 0)
                             {
                                 TweenPosition.Begin(s, 0.3f, new Vector3(-165f, 0, 0));
                             }
@@ -2339,7 +2329,7 @@ public class LevelManager : LevelUIs
                         TweenAlpha.Begin(s, 1f, 0f, 0f);
                         i++;
                     }
-                    asigns = new List<GameObject>();
+                    queuedSigns = new List<GameObject>();
                 }
             }
             yield return null;
@@ -2352,5 +2342,5 @@ public class LevelManager : LevelUIs
     const string lisansManagerYok = "LisansManager yok";
 
     bool success;
-    Transform lastCheckpont;
+    Transform lastCheckpoint;
 }

@@ -319,17 +319,14 @@ public class PlayerComponent : VehicleComponent
 
 
     /// <summary>
-    /// Adds horizontal distance only; latestPos is a local, so lastPos is never updated here.
+    /// Adds horizontal distance only; lastPos is never updated here.
     /// </summary>
     private void SumDistance(){
 		Vector3 currentPos = new Vector3(m_transform.position.x, 0, m_transform.position.z);
 		Vector3 latestPos = new Vector3(lastPos.x, 0, lastPos.z);
-		float distance = (currentPos - latestPos).sqrMagnitude;
+		float sqrDistance = (currentPos - latestPos).sqrMagnitude;
 
-		totalDistance += Mathf.Sqrt(distance); 
-
-		latestPos = currentPos;
-
+		totalDistance += Mathf.Sqrt(sqrDistance); 
 	}
 
 	public void Update(bool m_canRefresh){
