@@ -361,7 +361,7 @@ public class Android_GameServices : GSObject {
 		});
 	}
 
-	public override void ShowCustomMsg (string title, string message, float duraction)
+	public override void ShowCustomMsg (string title, string message, float duration)
 	{
 	}
 

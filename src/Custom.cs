@@ -35,13 +35,11 @@ public class Custom
 		TimeSpan span = TimeSpan.FromSeconds(time);
 		// Only hours, minutes and seconds are summed, so fractions are dropped, as in 83.9
 		// becoming 83, and the Days part is not added.
-		int times = ( (span.Hours * (60*60)) + (span.Minutes * 60) + span.Seconds);
-		return times;
+		return (span.Hours * (60*60)) + (span.Minutes * 60) + span.Seconds;
 
 	}
 	public static string Time2String(float time)
 	{
-		time = time;
 		// Zero or negative seconds show the empty placeholder instead of a time.
 		if(time <= 0 ){
 			return bosZaman;
@@ -227,16 +225,13 @@ public class Custom
 
 	public static string ReadFile(string path)
 	{
-		string filename = path;
-		
-
-		if (!System.IO.File.Exists(filename))
+		if (!System.IO.File.Exists(path))
 		{
 			return null;
 		}
 
 		
-		System.IO.StreamReader file = System.IO.File.OpenText(filename);
+		System.IO.StreamReader file = System.IO.File.OpenText(path);
 		
 		string line;
 		string content = string.Empty;
@@ -273,8 +268,7 @@ public class Custom
 		tmp.Add("rot", rot);
 		tmp.Add("wheel", wheelRot);
 		tmp.Add("particle", alphas);
-		string json = Json.encode(tmp);
-		return json;
+		return Json.encode(tmp);
 	}
 
 	public static string Vector3ToString(Vector3 vec)
@@ -310,8 +304,7 @@ public class Custom
 		float y = float.Parse(values[1]);
 		float z = float.Parse(values[2]);
 		
-		Vector3 vec = new Vector3(x,y,z);
-		return vec;
+		return new Vector3(x,y,z);
 	}
 	public static string Ucfirst(string s)
 	{
@@ -331,8 +324,8 @@ public class Custom
 	
 	public static string GetFirstName(string name)
 	{
-		string[] oneName = name.ToString().Split(' ');
-		return ReplaceTR( oneName[0].ToUpper() );
+		string[] words = name.Split(' ');
+		return ReplaceTR( words[0].ToUpper() );
 	}
 
 	public static bool HasInvalidChar(string txt)
@@ -346,11 +339,7 @@ public class Custom
 		var matchPattern = Regex.Match(txt,@"([^A-Z-0-9-.])", RegexOptions.IgnoreCase);
         
         try {
-            if(matchPattern.Success){
-                return true;
-            }else{
-                return false;
-            }
+            return matchPattern.Success;
         }catch {
             return true;
         } 
@@ -832,7 +821,7 @@ public class Custom
         return UnityEngine.Random.Range(0, 99999) + Prime31.Utils.randomString (20) + UnityEngine.Random.Range(0, 99999);
 	}
 	
-	public static string stripslahes(string InputTxt)
+	public static string stripslashes(string InputTxt)
 	{
 		string result = InputTxt;
 		try {
@@ -848,10 +837,9 @@ public class Custom
 
 	public static bool ArrayContains(object[] _array, object _searchObj)
 	{
-		bool _isFinded = Array.Exists (_array, delegate(object obj) {
+		return Array.Exists (_array, delegate(object obj) {
 			return obj.Equals(_searchObj);
 		});
-		return _isFinded;
 	}
 
 	public static string GetLocalizeStr ( string key,  string[] replacements)
@@ -879,15 +867,15 @@ public class Custom
 
 	public static void ClearNodes(Transform _parent)
 	{
-		Transform[] App = _parent.GetComponentsInChildren<Transform>();
-		for (int i = 0; i < App.Length; i++){
+		Transform[] children = _parent.GetComponentsInChildren<Transform>();
+		for (int i = 0; i < children.Length; i++){
 			// The parent itself is kept. Destroy is deferred during play, while edit mode needs
 			// DestroyImmediate.
-			if (App[i] != _parent && App[i] != (Transform)null) {
+			if (children[i] != _parent && children[i] != null) {
 				if (Application.isPlaying) {
-					GameObject.Destroy (App [i].gameObject);
+					GameObject.Destroy (children [i].gameObject);
 				}else{
-					GameObject.DestroyImmediate (App [i].gameObject);
+					GameObject.DestroyImmediate (children [i].gameObject);
 				}
 			}
 		}
@@ -907,8 +895,8 @@ public class Custom
 	public static string GetHashSha256(string text)
 	{
 		byte[] bytes = Encoding.UTF8.GetBytes(text);
-		SHA256Managed hashstring = new SHA256Managed();
-		byte[] hash = hashstring.ComputeHash(bytes);
+		SHA256Managed sha256 = new SHA256Managed();
+		byte[] hash = sha256.ComputeHash(bytes);
 		string hashString = string.Empty;
 		foreach (byte x in hash)
 		{
@@ -919,7 +907,7 @@ public class Custom
 
 
 
-	public static string ToPrecent(int val){
+	public static string ToPercent(int val){
 		// The percent sign comes first. For example, 50 becomes "%50".
 		return string.Format ("%{0}", val);
 	}
@@ -931,14 +919,13 @@ public class Custom
 	
 	public static string GetShortLanguage(string language)
 	{
-		string result = "EN";
 		switch (language) {
 		case "English":
 			return "EN";
 		case "Turkish":
 			return "TR";
 		default:
-			return result;
+			return "EN";
 		}
 	}
 
@@ -1133,12 +1120,12 @@ public class Custom
 			return "nanik";
 		}
 
-		string _timestap = string.Empty;
+		string _timestamp = string.Empty;
 
 		if(addNumeric){
 			// This gives 18 digits ("yyyyMMddHHmmssffff") taken from local time. They are only
 			// used as characters to shuffle, not as a readable time.
-			_timestap = GetTimestamp(System.DateTime.Now);
+			_timestamp = GetTimestamp(System.DateTime.Now);
 		}
 
 		string _str = string.Empty;
@@ -1146,21 +1133,21 @@ public class Custom
 			_str = Prime31.Utils.randomString(25);
 		}
 		// Shuffling mixes digits and letters, so the taken slice is not just a timestamp prefix.
-		string _ss = Shuffle (_timestap + _str);
+		string _shuffled = Shuffle (_timestamp + _str);
 
-		int _length = _ss.Count();
+		int _length = _shuffled.Length;
 
-		int _nis = UnityEngine.Random.Range(0,4);
+		int _startIndex = UnityEngine.Random.Range(0,4);
 
 		// The last start index kept free is 3, so the result always fits. For example, an 18-digit
-		// timestamp plus 25 random characters gives 43 characters; with _nis = 2, _maxLen = 43 - 2
-		// - 1 = 40.
-		int _maxLen = _length - _nis - 1;
+		// timestamp plus 25 random characters gives 43 characters; with _startIndex = 2, _maxLen =
+		// 43 - 2 - 1 = 40.
+		int _maxLen = _length - _startIndex - 1;
 
 		// A count of zero or less, or one longer than the shuffled text allows, falls through to
 		// the capped length below.
 		if (count > 0 && count <= _maxLen) {
-			return _ss.Substring(_nis,count);
+			return _shuffled.Substring(_startIndex,count);
 		}
 
 		// The fallback length never exceeds 30 characters, whatever the source length.
@@ -1168,7 +1155,7 @@ public class Custom
 			_maxLen = 30;
 		}
 
-		return _ss.Substring(_nis, _maxLen);
+		return _shuffled.Substring(_startIndex, _maxLen);
 	}
 
 	public static long GetMaxScore(MissionType missionType, long score1,long score2)
@@ -1247,8 +1234,7 @@ public class Custom
 		// z > 0 keeps only points in front of the camera. The horizontal window, from -0.22 to 1.4
 		// of the viewport, is wider than the visible area. The vertical window is exactly the
 		// visible area.
-		bool onScreen = screenPoint.z > 0 && screenPoint.x > -0.22 && screenPoint.x < 1.4 && screenPoint.y > 0 && screenPoint.y < 1;
-		return onScreen;
+		return screenPoint.z > 0 && screenPoint.x > -0.22 && screenPoint.x < 1.4 && screenPoint.y > 0 && screenPoint.y < 1;
 	}
 
 	public static string ToDriftScore(float _score)

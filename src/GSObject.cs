@@ -61,7 +61,7 @@ public abstract class GSObject {
 
 	public abstract void TryGetEmail ();
 
-	public abstract void ShowCustomMsg ( string title, string message, float duraction );
+	public abstract void ShowCustomMsg ( string title, string message, float duration );
 
 	public abstract void ShowLeaderboardUI ( string leaderboardId );
 	public abstract void GetLocalUserPhoto ();

@@ -78,7 +78,7 @@ public class GameBase : GameSettings
 	{
 		// True when the current course lists at least one AI opponent. It throws if no course is
 		// set.
-		get{ return (currentLicenseCourse.ais.Count == 0) ? false : true; }
+		get{ return currentLicenseCourse.ais.Count != 0; }
 	}
 
 
@@ -168,12 +168,12 @@ public class GameBase : GameSettings
 	public bool isLoopTrack
 	{
 		// Returns false both when no level is loaded and when its scene has no track entry.
-		get{ return (levelValues != null && currentTrack != null) ? currentTrack.isLoop : false; }
+		get{ return levelValues != null && currentTrack != null && currentTrack.isLoop; }
 	}
 
 	public bool trackHasTunnel
 	{
-		get{ return (levelValues != null && currentTrack != null) ? currentTrack.hasTunnel : false; }
+		get{ return levelValues != null && currentTrack != null && currentTrack.hasTunnel; }
 	}
 
 	public string levelScoreText

@@ -56,7 +56,7 @@ public class GameDataSummary {
 		if (user.userLicenses.Count > 0) {
 			List<string> completedLicenses = new List<string>();
 			foreach(KeyValuePair<VehicleClass, UserLicense> entry in user.userLicenses){
-				if (entry.Value.completed == true) {
+				if (entry.Value.completed) {
 					// Licenses the database cannot find are silently left out.
 					License lic = GameManager.Instance.licenseDB.FindLicense(entry.Key);
 					if (lic != null) {

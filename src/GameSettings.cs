@@ -164,10 +164,7 @@ public class GameSettings : MonoBehaviour
 
 	public int perfectLimit { get { return allSettings.gameSettings.perfectLimit; } }
 
-	/// <summary>
-	/// Exposes GameSetter.excellentLimit under this name.
-	/// </summary>
-	public int excelentLimit { get { return allSettings.gameSettings.excellentLimit; } }
+	public int excellentLimit { get { return allSettings.gameSettings.excellentLimit; } }
 
 	public int outstandingLimit { get { return allSettings.gameSettings.outstandingLimit; } }
 

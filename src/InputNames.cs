@@ -17,7 +17,7 @@ public static class InputNames
     public static string yButton = "Button Y";
     public static string leftBumper = "Left Bumper";
     public static string rightBumper = "Right Bumper";
-    public static string letTrigger = "Left Trigger";
+    public static string leftTrigger = "Left Trigger";
     public static string rightTrigger = "Right Trigger";
     /// <summary>
     /// Driving maps onto the default Vertical, Horizontal and Jump axes, so keyboard and gamepad

@@ -32,7 +32,7 @@ public class IntroLoading : MonoBehaviour {
 			if (oran < progressPercent) {
 				oran = progressPercent;
 			}
-			label.text = Custom.ToPrecent(oran);
+			label.text = Custom.ToPercent(oran);
 
 			// Unity keeps progress at 0.9 until activation, so the text switches to the wait
 			// message once it passes 0.85.

@@ -106,7 +106,7 @@ public struct ReplayData {
 				return false;
 			}
 
-			return (this.snapshots.Count == 0) ? false : true;
+			return this.snapshots.Count != 0;
 		}
 	}
 }
@@ -130,7 +130,7 @@ public struct Snapshot {
 	/// </summary>
 	public bool exists {
 		get {
-			return (position == Vector3.zero) ? false : true;
+			return position != Vector3.zero;
 		}
 	}
 }

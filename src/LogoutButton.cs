@@ -9,16 +9,16 @@ public class LogoutButton : MonoBehaviour
     void OnClick()
     {
         // Repeated clicks restart the 0.5 second delay instead of queueing several refreshes.
-        CancelInvoke("Decide");
+        CancelInvoke("NotifyLoggedOut");
         GameManager.Instance.LogoutService(media);
-        Invoke("Decide", 0.5f);
+        Invoke("NotifyLoggedOut", 0.5f);
         
     }
 
     /// <summary>
     /// Tells listeners that the user is logged out after the logout has had time to take effect.
     /// </summary>
-    void Decide()
+    void NotifyLoggedOut()
     {
         if (Delegates.OnLoggedIn != null)
             Delegates.OnLoggedIn(false);

@@ -42,27 +42,27 @@ public class Message {
 
 		// Get Title
 		object titleObj = null;
-		if(objDic.TryGetValue("title", out titleObj) == true)
+		if(objDic.TryGetValue("title", out titleObj))
 			this.title = Custom.ToString(titleObj);
 
 		//Get Messages
 		object msgObj = null;
-		if (objDic.TryGetValue("messages", out msgObj) == true)
+		if (objDic.TryGetValue("messages", out msgObj))
 			this.messages = Json.decodeObject<Dictionary<string, string[]>>(msgObj);
 
 		//Get Button Action
 		object buttonActionObj = null;
-		if (objDic.TryGetValue("buttonAction", out buttonActionObj) == true)
+		if (objDic.TryGetValue("buttonAction", out buttonActionObj))
 			this.buttonAction = Custom.ToInt32(buttonActionObj);
 
 		//Get isNew
 		object isNewObj = null;
-		if (objDic.TryGetValue("isNew", out isNewObj) == true)
+		if (objDic.TryGetValue("isNew", out isNewObj))
 			this.isNew = (bool)isNewObj;
 
 		//Get Date
 		object dateObj = null;
-		if (objDic.TryGetValue("date", out dateObj) == true)
+		if (objDic.TryGetValue("date", out dateObj))
 			this.date = Custom.ToUInt32(dateObj);
 	}
 

@@ -71,10 +71,10 @@ public class UserFinance{
 	/// </summary>
 	public bool HasAmount(PriceType _type, int _price){
 		if (_type.Equals(PriceType.Gold)) {
-			return (this.gold >= _price) ? true : false;
+			return this.gold >= _price;
 		}
 
-		return (this.money >= _price) ? true : false;
+		return this.money >= _price;
 	}
 }
 
@@ -179,7 +179,7 @@ public class UserLicense {
 
 	public bool IsCourseCompleted(int ind){
 		var course = this.FindCourseByInd(ind);
-		return (course == null) ? false : true;
+		return course != null;
 	}
 
 	public float GetCourseScore(int courseInd){

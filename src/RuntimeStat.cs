@@ -25,7 +25,7 @@ public class RuntimeStat
     public float runtimeDrift;
     public int perfects;
     public int excellents;
-    public int outstanings;
+    public int outstandings;
 	public bool wonDriftPrize;
 	public int crashes;
 	public DriftPrizeType driftPrizeType;
@@ -55,11 +55,11 @@ public class RuntimeStat
     {
         if (runtimeDrift >= GameManager.Instance.outstandingLimit)
         {
-            outstanings++;
+            outstandings++;
             driftPrizeType = DriftPrizeType.Outstanding;
             wonDriftPrize = true;
         }
-        else if (runtimeDrift >= GameManager.Instance.excelentLimit)
+        else if (runtimeDrift >= GameManager.Instance.excellentLimit)
         {
             excellents++;
             driftPrizeType = DriftPrizeType.Excellent;
@@ -157,7 +157,7 @@ public class RuntimeStat
         runtimeDrift = 0;
         perfects = 0;
         excellents = 0;
-        outstanings = 0;
+        outstandings = 0;
 		checkpointMoney = 0;
         distance = 0;
         crashes = 0;

@@ -12,7 +12,7 @@ public class Strings {
 	public const string laterButton = "Later";
 	public const string unknownTxt = "Unknown";
 	public const string payment_cancelled_title = "PAYMENT CANCELLED";
-	public const string paymemnt_failed_title = "PAYMENT FAILED";
+	public const string payment_failed_title = "PAYMENT FAILED";
 	public const string payment_succeed_title = "PAYMENT SUCCESSFUL";
 	public const string payment_failed_msg = "The purchase has been failed";
 	public const string payment_succeed_msg = "The purchase has been successful.";
@@ -115,7 +115,7 @@ public class Strings {
 		"GIRIS_YAPILAN_KAYNAK_BULUNAMADI",
 		"KULLANICI_BULUNAMADI",
 		"FARKLI_KULLANICI",
-		"TOKEN_HATALI",
+		wrongTokenError,
 		"JSON_COZULEMEDI",
 		"PROGRESS_BULUNAMADI",
 		"ARKADAS_BULUNAMADI",
@@ -157,7 +157,7 @@ public class Strings {
 		// resolve it before display.
 		case "KULLANICI_BULUNAMADI":
 			return "user_not_found_msg";
-		case "TOKEN_HATALI":
+		case wrongTokenError:
 			return string.Empty;
 		case "PROGRESS_BULUNAMADI":
 			return string.Empty;

@@ -103,12 +103,12 @@ public class UserBase : GameBase
             var dict = Json.decode<Dictionary<string, string>>(ES2.Load<string>("uisd"));
             if (dict!=null)
             {
-                string moni = null;
-                if (dict.TryGetValue("mni", out moni))
+                string rrdMoney = null;
+                if (dict.TryGetValue("mni", out rrdMoney))
                 {
                     // int.Parse throws on a value that is not a number; then "uisd" is not deleted
                     // and the marker is not written, so the import runs again next time.
-                    this.finance.money = int.Parse(moni);
+                    this.finance.money = int.Parse(rrdMoney);
                     SaveLocalFinance();
                 }
             }
@@ -119,20 +119,20 @@ public class UserBase : GameBase
             List<string> vehicles = ES2.LoadList<string>("owncrs");
             for (int i = 0; i < vehicles.Count; i++)
             {
-                var vehst = ConvertRRDVehicle(vehicles[i]);
-                if(vehst!=null)
-                    if (!GameManager.Instance.HasVehicle(vehst.vehicleId))
+                var rrdVehicle = ConvertRRDVehicle(vehicles[i]);
+                if(rrdVehicle!=null)
+                    if (!GameManager.Instance.HasVehicle(rrdVehicle.vehicleId))
                     {
                         List<string> user_colors = new List<string>();
-                        for (int j = 0; j < vehst.colors.Length; j++)
+                        for (int j = 0; j < rrdVehicle.colors.Length; j++)
                         {
-                            if (vehst.colors[j].price.Equals(0))
-                                user_colors.Add(vehst.colors[j].id);
+                            if (rrdVehicle.colors[j].price.Equals(0))
+                                user_colors.Add(rrdVehicle.colors[j].id);
                         }
 
                         // Imported vehicles get only the colours whose price is 0; user_colors[0]
                         // needs at least one of them.
-                        UserVehicle user_vehicle = new UserVehicle(vehst.vehicleId ,-1,vehst.level, new List<string>(), user_colors, VehiclePaintStyle.Color, user_colors[0]);
+                        UserVehicle user_vehicle = new UserVehicle(rrdVehicle.vehicleId ,-1,rrdVehicle.level, new List<string>(), user_colors, VehiclePaintStyle.Color, user_colors[0]);
                         vehicleInventory.vehicles.Add(user_vehicle);
                     }
             }
@@ -234,14 +234,14 @@ public class UserBase : GameBase
             UserLicense userLicense = license.Value;
             if (userLicense.completed)
             {
-                int userlevel = 0;
+                int goldCourseCount = 0;
                 for (int index = 0; index < userLicense.courses.Count; ++index)
                 {
                     UserLicenseCourse course = userLicense.courses[index];
                     if (course.FindBestCup() == CupType.Gold)
-                        ++userlevel;
+                        ++goldCourseCount;
                 }
-                if (userlevel < userLicense.completedCourseCount())
+                if (goldCourseCount < userLicense.completedCourseCount())
                     return false;
             }
         }
@@ -249,27 +249,23 @@ public class UserBase : GameBase
     }
     public bool AllSeasonsCompleted()
     {
-        int num = 0;
+        int completedCount = 0;
         for (int index = 0; index < this.seasons.Length; ++index)
         {
             if (this.seasons[index].completed)
-                ++num;
+                ++completedCount;
         }
-        if (num < this.seasons.Length)
-            return false;
-        return true;
+        return completedCount >= this.seasons.Length;
     }
     public bool AllLicensesCompleted()
     {
-        int num = 0;
+        int completedCount = 0;
         for (int index = 0; index < this.licenseDB.licenses.Count; ++index)
         {
             if (this.licenseDB.licenses[index].completed)
-                ++num;
+                ++completedCount;
         }
-        if (num < this.licenseDB.licenses.Count)
-            return false;
-        return true;
+        return completedCount >= this.licenseDB.licenses.Count;
     }
     public bool UserHasLicense(VehicleClass m_vehicleClass)
     {
@@ -313,8 +309,8 @@ public class UserBase : GameBase
                 this.userLicenses = reader.ReadDictionary<VehicleClass, UserLicense>();
                 if (this.userLicenses.Count != 0)
                 {
-                    foreach (KeyValuePair<VehicleClass, UserLicense> userLicens in this.userLicenses)
-                        this.licenseDB.SetCompleted(userLicens.Value);
+                    foreach (KeyValuePair<VehicleClass, UserLicense> entry in this.userLicenses)
+                        this.licenseDB.SetCompleted(entry.Value);
                 }
             }
         }
@@ -326,8 +322,7 @@ public class UserBase : GameBase
     {
         get
         {
-            bool state = true;
-          return ES2.Exists("resetlendi") && ES2.Load<bool>("resetlendi") == state;
+          return ES2.Exists("resetlendi") && ES2.Load<bool>("resetlendi");
         }
     }
     public void GetLocalInvites()
@@ -398,8 +393,7 @@ public class UserBase : GameBase
     {
         if (car == null || string.IsNullOrEmpty(car.vehicleId))
             return;
-        bool hasVehicle = GameManager.Instance.HasVehicle(car.vehicleId);
-        if (hasVehicle)
+        if (GameManager.Instance.HasVehicle(car.vehicleId))
             return;
         List<string> user_colors = new List<string>();
         for (int i = 0; i < car.colors.Length; i++)
@@ -573,7 +567,7 @@ public class UserBase : GameBase
         SaveLocalEventRanks();
         this.remoteUser = new RemoteUser();
         profile = new UserProfile();
-        this.profile.Create(Custom.RandomUser(), SystemInfo.deviceUniqueIdentifier.ToString());
+        this.profile.Create(Custom.RandomUser(), SystemInfo.deviceUniqueIdentifier);
         finance = new UserFinance(defaultMoney,defaultGold);
         this.SaveLocalFinance();
         vehicleInventory = new VehicleInventory();
@@ -668,8 +662,7 @@ public class UserBase : GameBase
         else
         {
             // An already completed course index is replaced, not added again.
-            bool updated = userLicense.IsCourseCompleted(m_courseIndex);
-            if (updated)
+            if (userLicense.IsCourseCompleted(m_courseIndex))
                 userLicense.UpdateCourse(userCourse);
             else
                 userLicense.AddCourse(userCourse);
@@ -773,10 +766,10 @@ public class UserBase : GameBase
     public void AddLocalFreeProduct(MarketBedava bedava)
     {
         // Enum.Parse throws if enumTip names no FreeOperation value.
-        int fint = (int)Enum.Parse(typeof(FreeOperation), bedava.enumTip);
-        if (!this.usedFreeProducts.Contains(fint))
+        int freeOperation = (int)Enum.Parse(typeof(FreeOperation), bedava.enumTip);
+        if (!this.usedFreeProducts.Contains(freeOperation))
         {
-            this.usedFreeProducts.Add(fint);
+            this.usedFreeProducts.Add(freeOperation);
             SaveLocalFrees();
         }
     }
@@ -798,8 +791,8 @@ public class UserBase : GameBase
     }
     public bool CanUseFreeProduct(MarketBedava m_free)
     {
-        int fint = (int)Enum.Parse(typeof(FreeOperation), m_free.enumTip);
-        return !this.usedFreeProducts.Contains(fint);
+        int freeOperation = (int)Enum.Parse(typeof(FreeOperation), m_free.enumTip);
+        return !this.usedFreeProducts.Contains(freeOperation);
     }
     public void UpdateStatics(Type m_mode, string m_track, RuntimeStat m_gameResults)
     {
@@ -810,7 +803,7 @@ public class UserBase : GameBase
 
     public bool IsServerLoggedIn()
     {
-        return !(profile.client_id == 0);
+        return profile.client_id != 0;
     }
     public bool IsServiceLoggedIn()
     {
@@ -965,8 +958,7 @@ public class UserBase : GameBase
                                 // passed on to UpdateStatics unchanged.
                                 if (localScoreLong > 0)
                                 {
-                                    float finalGsScoreFloat = localScoreLong / 1000f;
-                                    localScore.bestLapTime = finalGsScoreFloat;
+                                    localScore.bestLapTime = localScoreLong / 1000f;
                                     Custom.DebugLog("En iyi skor bulundu " + localScore.bestLapTime, Custom.DebugType.GameServices);
                                 }
                                 break;
@@ -1016,18 +1008,18 @@ public class UserBase : GameBase
         Custom.DebugLog("SyncAchievements()", Custom.DebugType.GameServices);
         if (gameServices.allAchievements.Count > 0)
         {
-            foreach (KeyValuePair<string, Achievement> pair2 in gameServices.allAchievements)
+            foreach (KeyValuePair<string, Achievement> pair in gameServices.allAchievements)
             {
-                if (achievementsDB.achievementById.ContainsKey(pair2.Key) && pair2.Value.completed && !userAchievements.Contains(pair2.Key))
+                if (achievementsDB.achievementById.ContainsKey(pair.Key) && pair.Value.completed && !userAchievements.Contains(pair.Key))
                 {
-                    Custom.DebugLog("ACHIVEMENT KULLANICIYA EKLENECEK:" + pair2.Key + " " + pair2.Value.title, Custom.DebugType.GameServices);
-                    userAchievements.Add(pair2.Key);
+                    Custom.DebugLog("ACHIVEMENT KULLANICIYA EKLENECEK:" + pair.Key + " " + pair.Value.title, Custom.DebugType.GameServices);
+                    userAchievements.Add(pair.Key);
                 }
-                else if (userAchievements.Contains(pair2.Key))
+                else if (userAchievements.Contains(pair.Key))
                 {
-                    Custom.DebugLog("ACHIVEMENT AÇILACAK:" + pair2.Key + " " + pair2.Value.title, Custom.DebugType.GameServices);
-                    pair2.Value.completed = true;
-                    gameServices.CompleteAchievement(pair2.Key, false);
+                    Custom.DebugLog("ACHIVEMENT AÇILACAK:" + pair.Key + " " + pair.Value.title, Custom.DebugType.GameServices);
+                    pair.Value.completed = true;
+                    gameServices.CompleteAchievement(pair.Key, false);
                 }
             }
         }
@@ -1165,7 +1157,6 @@ public class UserBase : GameBase
             long sync = profile.last_sync;
             profile = serverProfile;
             profile.last_sync = sync;
-            profile.display_name = serverProfile.display_name;
             if (Delegates.OnLoggedIn != null)
             {
                 Delegates.OnLoggedIn(true);
@@ -1232,9 +1223,8 @@ public class UserBase : GameBase
             form.AddField("eventRanks", userEventRanks);
         if (tolist.Contains(SyncDataType.All) || tolist.Contains(SyncDataType.Licenses))
         {
-            List<UserLicense> charLicenses = new List<UserLicense>();
-            charLicenses = userLicenses.Values.ToList();
-            form.AddField("licenses", charLicenses);
+            List<UserLicense> licenseList = userLicenses.Values.ToList();
+            form.AddField("licenses", licenseList);
         }
 
             form.AddField("s", Custom.ToString(syncType, false, false));
@@ -1278,7 +1268,7 @@ public class UserBase : GameBase
         UserFinance remoteFinance = new UserFinance();
         remoteFinance.money = defaultMoney;
         remoteFinance.gold = defaultGold;
-       object responseFinance = new UserFinance();
+       object responseFinance = null;
         if (response.TryGetValue("finance", out responseFinance))
         {
             UserFinance tempFinance = Json.decodeObject<UserFinance>(responseFinance);

@@ -45,12 +45,12 @@ public class UserProgressWindowUI : MonoBehaviour
                         completedLicenses.Add(GameManager.Instance.licenses[i].licenseName);
                     }
                 }
-                string[] temp = new string[completedLicenses.Count];
+                string[] licenseNames = new string[completedLicenses.Count];
                 for (int i = 0; i < completedLicenses.Count; i++)
                 {
-                    temp[i] = completedLicenses[i];
+                    licenseNames[i] = completedLicenses[i];
                 }
-                licenses.text = Custom.Implode(temp, ", ");
+                licenses.text = Custom.Implode(licenseNames, ", ");
             }
             events.text = string.Format("{0}/{1}", GameManager.Instance.userEvents.Count, GameManager.Instance.seasons.Length);
             

@@ -92,7 +92,6 @@ public class UserStatics {
 			}
 
 			if (!found) {
-				found = true;
 				ModeStat m = new ModeStat(mode);
 				m.stats = new StatNode();
 				m.stats.SetDrift(results.drift);
@@ -115,7 +114,6 @@ public class UserStatics {
 			}
 
 			if (!trackFound) {
-				trackFound = true;
 				TrackStat t = new TrackStat(trackName);
 				t.stats = new StatNode();
 				t.stats.SetDrift(results.drift);

@@ -27,9 +27,9 @@ namespace Epoch
         /// <summary>
         /// Result has Kind Unspecified and the UTC clock time, e.g. 86400 gives 1970-01-02 00:00.
         /// </summary>
-        public static DateTime FromUnix(int secondsSinceepoch)
+        public static DateTime FromUnix(int secondsSinceEpoch)
         {
-            return epochStart.AddSeconds(secondsSinceepoch);
+            return epochStart.AddSeconds(secondsSinceEpoch);
         }
 
         /// <summary>

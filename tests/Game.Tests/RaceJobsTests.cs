@@ -123,12 +123,12 @@ public class RaceJobsTests
 		Drift(300);
 		Assert.Equal(DriftPrizeType.Outstanding, stat.driftPrizeType);
 		Assert.Equal("OUTSTANDING", Text("driftTitle"));
-		Assert.Equal((1, 1, 1, 699f), (stat.perfects, stat.excellents, stat.outstanings, stat.drift));
+		Assert.Equal((1, 1, 1, 699f), (stat.perfects, stat.excellents, stat.outstandings, stat.drift));
 
 		GameObject wall = new GameObject("Wall") { layer = Layers.offroad };
 		level.player.self.SendMessage("OnCollisionEnter", new Collision { collider = wall.AddComponent<BoxCollider>() });
 		Drift(300);
-		Assert.Equal((1, 699f), (stat.outstanings, stat.drift));
+		Assert.Equal((1, 699f), (stat.outstandings, stat.drift));
 		Assert.Equal("CRASH", Text("currentDriftPoints"));
 	}
 
