@@ -8,11 +8,11 @@ public static partial class CustomExtensions {
 	}
 
 	public static string ToCurrency(this long val) {
-		return Custom.ToCurrency((object)val);
+		return Custom.ToCurrency(val);
 	}
 
 	public static string ToCurrency(this float val) {
-		return Custom.ToCurrency((object)val);
+		return Custom.ToCurrency(val);
 	}
 
 	public static string ToString(this int val, bool toUpperCase, bool toLowerCase) {

@@ -41,7 +41,7 @@ public class ObjectRecorder : MonoBehaviour
 	/// Only the player's reset raises OnCarRefresh, so only the player's recording marks the next
 	/// snapshot as a jump that playback must not blend across.
 	/// </summary>
-	private void OnCarRefresh(bool val)
+	private void OnCarRefresh(bool newRun)
 	{
 		if (vehicleController.isPlayer)
 			refreshed = true;

@@ -121,7 +121,7 @@ public class LicenseJobsTests
 		Assert.False(shown.courses[0].completed);
 	}
 
-	// Issue 10: a licence course's AIs spawn at the points under the course's start.
+	// A licence course's AIs spawn at the points under the course's start.
 	[Fact]
 	public void LicenceB_FirstCourse_SpawnsItsAIAtTheCourseStart_ItsDemoPlaysAfterARun()
 	{

@@ -172,7 +172,7 @@ public class RaceJobsTests
 		Assert.Equal(CamMode.TPS, camera.ChangeCamera());
 	}
 
-	// Issue 10: past the last replay camera point a late report, and watching the replay again, index past the points.
+	// Past the last replay camera point, a late report and watching the replay again stay within the points.
 	[Fact]
 	public void ReplayCamera_CutsAtEachPoint_AndAReplayWatchedAgainStartsAtTheFirst()
 	{
@@ -189,7 +189,7 @@ public class RaceJobsTests
 		Assert.True(level.replayUI.gameObject.activeInHierarchy);
 	}
 
-	// Issue 10: the signs' loop ends with the run (it went on into the replay).
+	// The signs' loop ends with the run.
 	[Fact]
 	public void Signs_ASignShowsItsTurnThenFades_AndNoneShowsInTheReplay()
 	{
@@ -303,7 +303,7 @@ public class RaceJobsTests
 		Assert.All(level.ais, ai => Assert.True(ai.self.GetComponentInChildren<WheelCollider>().brakeTorque > 0f));
 	}
 
-	// Issue 10: nothing checked the achievements during or at the end of a run.
+	// The achievements are checked during and at the end of a run.
 	[Fact]
 	public void InRaceAchievement_DriftingPast500InAnArenaRunGrantsSideways_AndItIsKept()
 	{

@@ -1,4 +1,4 @@
-// The race's rules (issue 7): the recorder -> replayer round trip of the player's car, the LevelUIs panel
+// The race's rules: the recorder -> replayer round trip of the player's car, the LevelUIs panel
 // switches a race rests on (counter, results per mode, time-up offer, pause, touch controls), and the
 // waypoint route. Races are started as the garage's race button does (mode, game, LoadGame).
 using System;

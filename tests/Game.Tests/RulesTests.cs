@@ -30,8 +30,8 @@ public class RulesTests
 		Assert.Equal(ok, a.IsOk());
 	}
 
-	// Fails until issue 10's "In-race achievements: LevelManager.PrepareAchievements ... no caller" is mended
-	// (nothing fills the level's runtime achievements at a level start).
+	// The level start fills the level's runtime achievements (LevelManager.PrepareAchievements) that
+	// CheckAchievement reads.
 	[Fact]
 	public void CheckAchievement_GrantsWhenTheFigureMeetsTheCondition_AtMostOnce()
 	{
