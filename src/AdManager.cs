@@ -143,7 +143,7 @@ public class AdManager : MonoBehaviour
         // An empty or missing ads list leaves orderedAds empty, so no network is tried.
         if (serverAds.Count > 0)
         {
-            orderedAds = new Dictionary<AdManager.AdCompany, AdManager.VOAd>();
+            orderedAds = new Dictionary<AdCompany, VOAd>();
             for (int i = 0; i < serverAds.Count; i++)
             {
                 ServerAd serverAd = serverAds[i];
@@ -375,7 +375,7 @@ public class AdManager : MonoBehaviour
     /// </summary>
     public bool willShowRewardedVideo => rewardedAdReady || odulluReklamCekiyorum;
 
-    void FoundReadyRewardedAd()
+    void FindReadyRewardedAd()
     {
         for (int i = 0; i < ads.Count; i++)
         {
@@ -427,7 +427,7 @@ public class AdManager : MonoBehaviour
 
         if (readyRewarded == null)
         {
-            FoundReadyRewardedAd();
+            FindReadyRewardedAd();
         }
 
         if (readyRewarded != null && readyRewarded.showRewardedFunc != null)
@@ -478,7 +478,7 @@ public class AdManager : MonoBehaviour
     /// is set back to -1 only after an interstitial is actually shown.
     /// </summary>
     static int interstitialCalls = -1;
-    public bool inerstitialIsCaching, interstitialCekiyorum;
+    public bool interstitialIsCaching, interstitialCekiyorum;
     bool interstitialActionExecuted;
     public void RequestInterstitial(LevelState state)
     {
@@ -498,8 +498,8 @@ public class AdManager : MonoBehaviour
             return;
         }
 
-        if (interstitialReady || inerstitialIsCaching) return;
-        inerstitialIsCaching = true;
+        if (interstitialReady || interstitialIsCaching) return;
+        interstitialIsCaching = true;
         StartCoroutine(CacheInterstitialCoroutine());
 
     }
@@ -524,7 +524,7 @@ public class AdManager : MonoBehaviour
                 Debug.Log("iNTERSTiTiAL CEKMEYi DENEDiM");
                 if (ad.Value.isInterstitialReady)
                 {
-                    inerstitialIsCaching = false;
+                    interstitialIsCaching = false;
                     interstitialCekiyorum = false;
                     Custom.DebugLog("iNTERSTiTiAL CEKILDI FiRMA: " + ad.Key, Custom.DebugType.ADS);
                     StopCoroutine(CacheInterstitialCoroutine());
@@ -538,7 +538,7 @@ public class AdManager : MonoBehaviour
             }
         }
 
-        inerstitialIsCaching = false;
+        interstitialIsCaching = false;
     }
 
     public bool interstitialReady

@@ -31,7 +31,7 @@ public static class AspectRatio {
 		}
 		
 		// x is rounded to two decimals, y is the multiplier.
-		return new Vector2((float)Math.Round((ratio*mul), 2), (float)mul);
+		return new Vector2((float)Math.Round((ratio*mul), 2), mul);
 	}
 
 
@@ -55,7 +55,7 @@ public static class AspectRatio {
 			}
 		}
 
-		return new Vector2((float)Math.Round((ratio*mul), 2), (float)mul);
+		return new Vector2((float)Math.Round((ratio*mul), 2), mul);
 	}
 
 	/// <summary>
@@ -84,7 +84,7 @@ public static class AspectRatio {
 			Debug.Log("Aspect ratio is " + ratio*mul + ":" + mul + " (Resolution: " + x + "x" + y + ")");	
 		}
 		
-		return new Vector2((float)Math.Round((ratio*mul), 2), (float)mul);
+		return new Vector2((float)Math.Round((ratio*mul), 2), mul);
 	}
 
 	/// <summary>
@@ -112,6 +112,6 @@ public static class AspectRatio {
 			Debug.Log("Aspect ratio is " + ratio*mul + ":" + mul + " (Resolution: " + xy.x + "x" + xy.y + ")");	
 		}
 
-		return new Vector2((float)Math.Round((ratio*mul), 2), (float)mul);
+		return new Vector2((float)Math.Round((ratio*mul), 2), mul);
 	}
 }

@@ -140,7 +140,7 @@ public class AudioController : MonoBehaviour {
 		DriftEarned(false);
 		TimeUp(false);
 		TimeAlert(false);
-		CrowdClamping(false);
+		CrowdClapping(false);
 		LevelSoundtrack(false);
 		HiScore(false);
 		Finished(false);
@@ -317,7 +317,7 @@ public class AudioController : MonoBehaviour {
 		}
 	}
 
-	public void CrowdClamping(bool play)
+	public void CrowdClapping(bool play)
 	{
 		try	{
 			if(crowd==null || crowd.clip==null) return;
@@ -335,7 +335,7 @@ public class AudioController : MonoBehaviour {
 		}
 		catch(Exception e)
 		{
-			Custom.DebugLog(string.Format("{0} Method: CrowdClamping({1})",e.Message,play),Custom.DebugType.None);
+			Custom.DebugLog(string.Format("{0} Method: CrowdClapping({1})",e.Message,play),Custom.DebugType.None);
 		}
 	}
 

@@ -42,20 +42,20 @@ public class CountToValue : MonoBehaviour
 		}
 	}
 
-	long cachedTragetValue;
+	long cachedTargetValue;
 	Func<int, string> cachedFormatterFunc;
 
 	public void PrepareCounting(long targetValue, Func<int, string> formatterFunc)
 	{
 		m_formatterFunc = formatterFunc;
-		cachedTragetValue = targetValue;
+		cachedTargetValue = targetValue;
 		cachedFormatterFunc = formatterFunc;
 	}
 
 	public void StartPreparedCounting()
 	{
 		// The prepared count starts with no delay.
-		saydir = CountTo(0, cachedTragetValue, cachedFormatterFunc);
+		saydir = CountTo(0, cachedTargetValue, cachedFormatterFunc);
 		StartCoroutine (saydir);
 	}
 

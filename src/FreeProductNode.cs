@@ -48,7 +48,7 @@ public class FreeProductNode : MonoBehaviour {
           
     }
 
-    System.Collections.IEnumerator GivePrize()
+    IEnumerator GivePrize()
     {
         // The prized flag gives each node the reward only once; a repeated click just refreshes
         // the free product list.

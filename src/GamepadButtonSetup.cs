@@ -245,7 +245,6 @@ public class GamepadButtonSetup : MonoBehaviour
     /// </summary>
     private string ToInputName(string input)
     {
-        input = input.Replace("Joystick", string.Empty);
-        return input;
+        return input.Replace("Joystick", string.Empty);
     }
 }

@@ -985,7 +985,7 @@ public class LevelManager : LevelUIs
         AudioController.Instance.Finished(true);
         // The wait uses real seconds so it still ends if timeScale is 0.
         yield return StartCoroutine(Yielders.WaitForRealSeconds(.1f));
-        AudioController.Instance.CrowdClamping(true);
+        AudioController.Instance.CrowdClapping(true);
         GameOver();
         if (cup3D != null && stat.wonCup)
         {

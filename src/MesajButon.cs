@@ -142,7 +142,7 @@ public class MesajButon : MonoBehaviour
 		{
 			Mesaj item = new Mesaj
 			{
-				title = ("RATE US").GetLocalizeStr(), 
+				title = "RATE US".GetLocalizeStr(), 
 				msg = "Do you enjoy the game?".GetLocalizeStr(GameManager.Instance.rateMoney.ToCurrency()), 
 				url = "market://details?id=com.welbetra.rallyracerevo", 
 				odul = GameManager.Instance.rateMoney, 
@@ -156,9 +156,9 @@ public class MesajButon : MonoBehaviour
 		}
 		else if (bedavaKazansinMi)
 		{
-			Mesaj item2 = new Mesaj
+			Mesaj item = new Mesaj
 			{
-				title = ("NEED COINS?").GetLocalizeStr(), 
+				title = "NEED COINS?".GetLocalizeStr(), 
 				msg = "Would you like to earn free coins?".GetLocalizeStr(), 
 				url = null, 
 				odul = 0, 
@@ -168,7 +168,7 @@ public class MesajButon : MonoBehaviour
 				negativeButtonTitle = "NO", 
 				hasAction = true
 			};
-			mesajlar.Add(item2);
+			mesajlar.Add(item);
 		}
 	}
 
@@ -264,7 +264,7 @@ public class MesajButon : MonoBehaviour
 	private void RateNegativeAction()
 	{
 		// The short delay lets the current popup close before the thank-you popup opens.
-		Invoke("RateNegativePopup", 0.2f);
+		Invoke(rate_neg_msg, 0.2f);
 		ES2.Save(Custom.UtcTimestampNow(), "rateus");
 	}
 

@@ -63,8 +63,7 @@ public class Oyunlarimiz : MonoBehaviour
     {
         get
         {
-            int showed = kayitliGosterim;
-            return showed < max_gosterim;
+            return kayitliGosterim < max_gosterim;
         }
     }
     // Nothing saved yet means no banner was shown automatically so far.
@@ -174,10 +173,10 @@ public class Oyunlarimiz : MonoBehaviour
             oyunListesi = Prime31.Json.decodeObject<List<BizimOyun>>(oyunlar);
         }
 
-        object iograf;
-        if (data.TryGetValue("interval", out iograf))
+        object aralik;
+        if (data.TryGetValue("interval", out aralik))
         {
-            interval = Custom.ToInt32(iograf);
+            interval = Custom.ToInt32(aralik);
         }
 
 

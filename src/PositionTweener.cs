@@ -63,7 +63,7 @@ public class PositionTweener : VOTweener
 		tweener.method = method;
 		tweener.animationCurve = animationCurve;
 		tweener.worldSpace = worldSpace;
-		tweener.onFinished = new System.Collections.Generic.List<EventDelegate> (onFinish);
+		tweener.onFinished = new List<EventDelegate> (onFinish);
 	}
 
 	// Runs the position tween in reverse direction

@@ -66,7 +66,7 @@ public class RotationTweener : VOTweener
 		// With quaternion off, Euler angles are lerped, so spins over 180 degrees follow the given
 		// angles.
 		tweener.quaternionLerp = quaternion;
-		tweener.onFinished = new System.Collections.Generic.List<EventDelegate> (onFinish);
+		tweener.onFinished = new List<EventDelegate> (onFinish);
 	}
 
 	// Runs the rotation tween in reverse direction

@@ -68,7 +68,7 @@ public class ScaleTweener : VOTweener
 		tweener.style = style;
 		tweener.method = method;
 		tweener.animationCurve = animationCurve;
-		tweener.onFinished = new System.Collections.Generic.List<EventDelegate> (onFinish);
+		tweener.onFinished = new List<EventDelegate> (onFinish);
 
 		//handle periodic
 		if (timer > 0) {

@@ -66,8 +66,7 @@ public class SelectCtrlButton : MonoBehaviour {
 		}
 		Enable (false);
 		GameManager.Instance.ChangeControl (control);
-		bool jIsAlive = LevelManager.Instance != null;
-		if (jIsAlive) {
+		if (LevelManager.Instance != null) {
 			LevelManager.Instance.SetCtrl ();
 		}
 	}

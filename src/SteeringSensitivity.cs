@@ -6,16 +6,14 @@ using UnityEngine;
 /// </summary>
 public class SteeringSensitivity : MonoBehaviour {
     private UISlider mSlider;
-    private UILabel precent;
+    private UILabel percent;
 
     private void OnEnable()
     {
         mSlider = GetComponent<UISlider>();
-        precent = GetComponentInChildren<UILabel>();
+        percent = GetComponentInChildren<UILabel>();
 
-        float m_steeringSens = GameManager.Instance.options.steeringSens;
-
-        mSlider.value = m_steeringSens;
+        mSlider.value = GameManager.Instance.options.steeringSens;
         // Added on every enable with no Remove call in this class.
         EventDelegate.Add(mSlider.onChange, OnValueChange);
     }
@@ -26,9 +24,8 @@ public class SteeringSensitivity : MonoBehaviour {
         float value = mSlider.value;
 
         value = Mathf.Max(0.1f, value);
-        float f_value = value;
-        GameManager.Instance.ChangeSteeringSens(f_value);
+        GameManager.Instance.ChangeSteeringSens(value);
 
-        precent.text = Custom.ToString(Mathf.Ceil(value * 100f));
+        percent.text = Custom.ToString(Mathf.Ceil(value * 100f));
     }
 }

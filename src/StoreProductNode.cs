@@ -47,18 +47,17 @@ public class StoreProductNode : MonoBehaviour
         if (moneyIcon != null)
         {
             // The icon is chosen by position, so index 0 uses "CoinIcon1".
-            string sprite = "CoinIcon" + (ind + 1);
-            moneyIcon.spriteName = sprite;
+            moneyIcon.spriteName = "CoinIcon" + (ind + 1);
         }
         for (int i = 0; i < product.varliklar.Count; i++)
         {
-            MarketVarlik var = product.varliklar[i];
+            MarketVarlik varlik = product.varliklar[i];
             // Only the PARA asset sets the label; any other asset type leaves it unchanged.
-            switch (var.enumTip)
+            switch (varlik.enumTip)
             {
                 case PriceType.Money:
                     //Money
-                    gameMoney.text = Custom.ToCurrency(var.oyunPara);
+                    gameMoney.text = Custom.ToCurrency(varlik.oyunPara);
                     break;
 
 

@@ -6,16 +6,14 @@ using UnityEngine;
 /// </summary>
 public class TiltSensitivity : MonoBehaviour {
     private UISlider mSlider;
-    private UILabel precent;
+    private UILabel percent;
 
     private void OnEnable()
     {
         mSlider = GetComponent<UISlider>();
-        precent = GetComponentInChildren<UILabel>();
+        percent = GetComponentInChildren<UILabel>();
 
-		float m_tiltSens = GameManager.Instance.options.tiltSens;
-        
-        mSlider.value = m_tiltSens;
+        mSlider.value = GameManager.Instance.options.tiltSens;
         EventDelegate.Add(mSlider.onChange, OnValueChange);
     }
 
@@ -26,10 +24,9 @@ public class TiltSensitivity : MonoBehaviour {
 
 
 		value = Mathf.Max(0.2f, value);
-		float f_value = value;
-		GameManager.Instance.ChangeTiltSens(f_value);
+		GameManager.Instance.ChangeTiltSens(value);
 
 
-        precent.text = Custom.ToString(Mathf.Floor(value * 100f));
+        percent.text = Custom.ToString(Mathf.Floor(value * 100f));
     }
 }

@@ -316,7 +316,7 @@ public class VehicleAudioController : MonoBehaviour
         {
             // Moves about deltaTime of the remaining gap per frame toward driftingEndVal, so the
             // drift noise builds up over roughly a second or more.
-            driftingVal = Mathf.Lerp(driftingVal, driftingEndVal, deltaTime * 1f);
+            driftingVal = Mathf.Lerp(driftingVal, driftingEndVal, deltaTime);
             tireRolling.setValue(driftingVal);
         }
         else
@@ -324,9 +324,7 @@ public class VehicleAudioController : MonoBehaviour
             driftingVal = driftingStartVal;
             // The interpolation factor clamps at 1, so tyre noise tops out at about 83% of max
             // speed. At curveSpeed 0.5 it gives 0.26 + 0.6*0.05 = 0.29 with the default values.
-            var val = Mathf.Lerp(tireRollingStartVal, tireRollingEndVal, curveSpeed * 1.2f);
-
-            tireRolling.setValue(val);
+            tireRolling.setValue(Mathf.Lerp(tireRollingStartVal, tireRollingEndVal, curveSpeed * 1.2f));
         }
         // Keeps the event's position and velocity on the car so FMOD can pan and attenuate it
         // between the min and max distances set in CacheFmod.
@@ -480,7 +478,7 @@ public class VehicleAudioController : MonoBehaviour
         {
             scrapeStartTime = Time.time;
         }
-        StartCoroutine(CollisionEnterNum(col));
+        StartCoroutine(CollisionEnterRoutine(col));
     }
 
     /// <summary>
@@ -488,7 +486,7 @@ public class VehicleAudioController : MonoBehaviour
     /// Offroad and car contacts need a squared relative speed of at least 25; any other layer needs
     /// at least 1000.
     /// </summary>
-    IEnumerator CollisionEnterNum(Collision col)
+    IEnumerator CollisionEnterRoutine(Collision col)
     {
         if (isScraping)
         {
@@ -614,8 +612,7 @@ public class VehicleAudioController : MonoBehaviour
             // The *100 and /100 cancel out, giving elapsed/finishInSec. For example, 0.25 s of 0.5
             // s gives 0.5, which is midway.
             float lerpPercentage = m_ActualLerpTime*100/ finishInSec / 100f;
-            float actualLerpValue = Mathf.Lerp(gearValue.start, gearValue.end, lerpPercentage);
-            gear.setValue(actualLerpValue);
+            gear.setValue(Mathf.Lerp(gearValue.start, gearValue.end, lerpPercentage));
             // Lerp clamps at 1, so the last value sent is always gearValue.end.
             if (lerpPercentage >= 1f)
             {

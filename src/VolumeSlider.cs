@@ -17,16 +17,16 @@ public class VolumeSlider : MonoBehaviour {
             return m_label;
         }
     }
-    private UISlider mmSlider;
+    private UISlider m_slider;
     private UISlider mSlider
     {
         get
         {
-            if (mmSlider == null)
+            if (m_slider == null)
             {
-                mmSlider = GetComponent<UISlider>();
+                m_slider = GetComponent<UISlider>();
             }
-            return mmSlider;
+            return m_slider;
         }
     }
    
