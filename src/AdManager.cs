@@ -244,7 +244,7 @@ public class AdManager : MonoBehaviour
         }
         // Any failure moves the player to the paid continue path instead of ending the run. The
         // message is in its own try block so that an exception there cannot stop this call.
-        LevelManager.Instance.SwichContinueToPayable();
+        LevelManager.Instance.SwitchContinueToPayable();
     }
 
     void RewardedCompleted()

@@ -1479,7 +1479,7 @@ public class LevelManager : LevelUIs
             return GameManager.Instance.finance.HasAmount(pg.type, pg.amount);
         }
     }
-    public void SwichContinueToPayable()
+    public void SwitchContinueToPayable()
     {
         PriceGroup pg = CalculateContinuePrice();
         bool canContinue = GameManager.Instance.finance.HasAmount(pg.type, pg.amount);

@@ -139,7 +139,7 @@ public class RaceRulesTests
 		// The video fails to show (AdManager reports it so): the offer turns to the paid continue,
 		// and the try-again counter starts again (without that the run ends 13 s after time-up).
 		TestGame.Run("wait 8");
-		level.SwichContinueToPayable();
+		level.SwitchContinueToPayable();
 		Assert.True(!On(level.watchAdButton) && On(level.tryAgainPrice));
 		TestGame.Run("wait 8");
 		Assert.Equal(LevelState.Timeout, level.levelState);
