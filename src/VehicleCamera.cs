@@ -691,7 +691,8 @@ public class VehicleCamera : MonoBehaviour
         }
 
         // Drift latch: the side is taken from the steering sign on the first frame of a drift, and
-        // driftLatched stays set until 0.3 s after drifting stops, so short gaps keep the drift view.
+        // driftLatched stays set until 0.3 s after drifting stops, so short gaps keep the drift
+        // view.
         // Reversing never counts.
         if (!vehicleController.isReversing && isDrifting)
         {

@@ -866,7 +866,8 @@ public class VehicleController : MonoBehaviour
             }
             else
             {
-                // Negative values are clamped to 0 later, so reverse input never becomes acceleration.
+                // Negative values are clamped to 0 later, so reverse input never becomes
+                // acceleration.
                 accel = Mathf.Min(vertical, maxHiz);
             }
             if (Input.GetKey(KeyCode.LeftArrow) || Input.GetKey(KeyCode.A))

@@ -172,7 +172,8 @@ public class RaceJobsTests
 		Assert.Equal(CamMode.TPS, camera.ChangeCamera());
 	}
 
-	// Past the last replay camera point, a late report and watching the replay again stay within the points.
+	// Past the last replay camera point, a late report and watching the replay again stay within
+	// the points.
 	[Fact]
 	public void ReplayCamera_CutsAtEachPoint_AndAReplayWatchedAgainStartsAtTheFirst()
 	{
